@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class Test2_ChissokuArea : MonoBehaviour {
+    Test2_HitManager hitManager;
+    public bool IsHit { get; private set; }
+    public float ChissokuDownSpeed = 20.0f;
+    void Start () {
+        hitManager = GetComponent<Test2_HitManager>();
+	}
+	void Update () {
+        bool hit = false;
+        if (hitManager.IsHit) {
+            foreach (var collider in hitManager.HitColliders) {
+                var main = Test2_ParentTracker.Track<Test2_PlayerInWater>(collider.gameObject);
+                if (main != null) {
+                    main.AddChissokuArea(this);
+                    hit = true;
+                }
+            }
+        }
+        IsHit = hit;
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Test2_HitAND_IgnoreHook : Test2_HitAND
+{
+	public override bool AND(Collider2D collider)
+	{
+		return StaticAND (collider);
+	}
+	
+	public static bool StaticAND(Collider2D collider)
+	{
+		Test2_HookMain component = collider.GetComponent<Test2_HookMain>();
+		return component == null;
+	}
+}

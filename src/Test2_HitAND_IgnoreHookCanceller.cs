@@ -1,0 +1,3 @@
+public class Test2_HitAND_IgnoreHookCanceller : Test2_HitAND_IgnoreContainClass<Test2_HookCanceller>
+{
+}

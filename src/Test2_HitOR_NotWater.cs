@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Test2_HitOR_NotWater : Test2_HitOR
+{	
+	public override bool OR(Collider2D collider)
+	{
+		bool b = false;
+		
+		// ParentTracker を使って エリアが Collider を持っているか判定
+		Test2_NotChissokuArea area = Test2_ParentTracker.Track<Test2_NotChissokuArea>(collider.gameObject);
+		
+		// area が null で無ければエリアがColliderを持っているということ
+		b |= (area != null);
+		
+		return b;
+	}
+}

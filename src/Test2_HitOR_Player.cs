@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class Test2_HitOR_Player : Test2_HitOR
+{	
+	public override bool OR(Collider2D collider)
+	{
+		bool b = false;
+        
+        // ParentTracker を使って プレイヤーが Collider を持っているか判定
+        Test2_PlayerMain player = Test2_ParentTracker.Track<Test2_PlayerMain>(collider.gameObject);
+        
+        // player が null で無ければプレイヤーがColliderを持っているということ
+        b |= (player != null) && !player.IsDead();
+        
+        return b;
+	}
+
+	public override bool IgnoreOR(Collider2D collider)
+	{
+		bool b = false;
+        
+        // ParentTracker を使って プレイヤーが Collider を持っているか判定
+        Test2_PlayerMain player = Test2_ParentTracker.Track<Test2_PlayerMain>(collider.gameObject);
+        
+        // player が null で無ければプレイヤーがColliderを持っているということ
+        b |= (player != null);
+        
+        return b;
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Test2_HomeUIButton : MonoBehaviour
+{
+
+	void Start ()
+	{
+
+	}
+
+	void Update ()
+	{
+	
+	}
+}

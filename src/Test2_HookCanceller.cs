@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Test2_HookCanceller : MonoBehaviour
+{
+
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class Test2_OpenBridge : MonoBehaviour {
+
+	public Test2_HitTrigger playerCheckTrigger;
+	public GameObject bridgeBody;
+	public float openSpeed;
+	public float closeSpeed;
+
+	public float closeMax;
+	public float openMax = 90;
+
+	public float rotate;
+
+	private Vector3 startEularAngle;
+
+	void Start () {
+		startEularAngle = transform.localEulerAngles;
+	}
+
+	void Update () {
+		if (IsHitPlayer ()) {
+			float revRotate = Mathf.Max(openMax + rotate, 0);
+			rotate += -Mathf.Min (openSpeed, revRotate);
+		} else {
+			float revRotate = Mathf.Max(-(rotate + closeMax), 0);
+			rotate += Mathf.Min (closeSpeed, revRotate);
+		}
+
+		bridgeBody.transform.localEulerAngles = startEularAngle + new Vector3 (0, 0, rotate);
+	}
+
+	private bool IsHitPlayer() {
+		if (!playerCheckTrigger.IsHit) {
+			return false;
+		}
+		GameObject obj = playerCheckTrigger.HitCollider.gameObject;
+		while (obj != null) {
+			Test2_PlayerMain playerMain = obj.GetComponent<Test2_PlayerMain> ();
+			if (playerMain != null) {
+				return true;
+			}
+			obj = (obj.transform.parent != null) ? obj.transform.parent.gameObject : null;
+		}
+		return false;
+	}
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Test2_SceneChangeButton : MonoBehaviour 
+{
+	public string sceneName;
+	public void ChangeScene()
+	{
+		Application.LoadLevel( this.sceneName );
+	}
+}

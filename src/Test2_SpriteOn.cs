@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Test2_SpriteOn : MonoBehaviour
+{
+    private SpriteRenderer spriteRenderer;
+
+    void Start()
+    {
+        this.spriteRenderer = GetComponent<SpriteRenderer>();
+        if (this.spriteRenderer != null)
+        {
+            this.spriteRenderer.enabled = true;
+        }
+    }
+}
