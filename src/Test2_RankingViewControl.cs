@@ -29,6 +29,8 @@ public class Test2_RankingViewControl : MonoBehaviour {
 
 	List<string> GetRankString(string stagename) {
 		List<string> strings = new List<string> ();
+		foreach (Test2_PlayerLogManager.ClearData d in Test2_PlayerLogManager.GetSortedClearDat (stagename, true))
+			strings.Add (d.playerName + "   " + new Test2_TimeConverter (d.time).GetAllText ());
 
 		return strings;
 	}

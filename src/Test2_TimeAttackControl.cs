@@ -137,6 +137,7 @@ public class Test2_TimeAttackControl : MonoBehaviour
 
 		public void UpdateTimeup()
 		{
+			if(endTimeStamp < 0) endTimeStamp = Time.time;
 			if(Time.time - endTimeStamp > sceneChangeTime)
 				isEnd = true;
 		}

@@ -1,0 +1,13 @@
+/*
+ * An AND hit filter that refuses a collider whose GameObject holds a component of type T.
+ */
+using UnityEngine;
+
+public class Test2_HitAND_IgnoreContainClass<T> : Test2_HitAND where T : Component
+{
+	public override bool AND(Collider2D collider)
+	{
+		T component = collider.GetComponent<T>();
+		return component == null;
+	}
+}
