@@ -30,7 +30,7 @@ namespace UnityEngine
 		}
 
 		// As Unity's serializer does for a new component: null serialized fields of a [Serializable] class get an
-		// instance, null arrays and List<T> of serializable elements get empty ones (nested up to 7 levels).
+		// instance, null strings are empty, null arrays and List<T> of serializable elements get empty ones (nested up to 7 levels).
 		internal static void FillDefaults(object target, int depth = 0)
 		{
 			if (depth >= 7) return;
@@ -44,7 +44,8 @@ namespace UnityEngine
 					object v = f.GetValue(target);
 					if (v == null)
 					{
-						if (ft.IsArray && ft.GetArrayRank() == 1 && Element(ft.GetElementType())) v = Array.CreateInstance(ft.GetElementType(), 0);
+						if (ft == typeof(string)) v = "";
+						else if (ft.IsArray && ft.GetArrayRank() == 1 && Element(ft.GetElementType())) v = Array.CreateInstance(ft.GetElementType(), 0);
 						else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Element(ft.GetGenericArguments()[0])) v = Activator.CreateInstance(ft);
 						else if (SerializableClass(ft)) v = New(ft);
 						if (v != null) f.SetValue(target, v);
