@@ -267,6 +267,7 @@ namespace UnityEngine
 			Application.levelIndex = int.TryParse(level, out int index) ? index : -1;
 			Host.LoadedLevels.Add(level);
 			Host.SceneLoader?.Invoke(level);
+			RunDestroyQueue(); // as in Unity, what the new scene's Awakes destroy is gone before its first frame
 		}
 
 		static void Render()
