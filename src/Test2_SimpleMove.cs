@@ -195,7 +195,7 @@ public class Test2_SimpleMove : MonoBehaviour
     {
         float moveAllTime = (this.moveTime + waitTimeA + moveTime * 2 + waitTimeB + moveTime);
         
-        float zahyo = Time.time - ((int)(timeSum / moveAllTime))  * moveAllTime;
+        float zahyo = Mathf.Max(0, timeSum - startWait) - ((int)(timeSum / moveAllTime))  * moveAllTime;
         
         
         if (zahyo < moveTime)
