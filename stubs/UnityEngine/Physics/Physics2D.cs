@@ -120,8 +120,10 @@ namespace UnityEngine
 			return amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y;
 		}
 
+		// Each body moves on its own: dynamic bodies below this one keep their world place, as in Unity.
 		static void Move(Rigidbody2D body, float dt)
 		{
+			var held = body.GetComponentsInChildren<Rigidbody2D>().Where(b => b != body && !b.isKinematic).Select(b => (b, b.position)).ToArray();
 			if (body.hasMove) body.position = body.movePosition;
 			if (body.hasTurn) body.rotation = body.moveRotation;
 			body.hasMove = body.hasTurn = false;
@@ -132,6 +134,7 @@ namespace UnityEngine
 				if (body.angularVelocity != 0f) body.rotation += body.angularVelocity * dt;
 			}
 			body.force = Vector2.zero;
+			foreach ((Rigidbody2D b, Vector2 p) in held) b.position = p;
 		}
 
 		static void Report(Pair p, bool trigger, string phase)
