@@ -49,6 +49,7 @@ public class InputListener : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		SetPlayerControlEvents ();
+		SetPuniconUpdateEvents ();
 	}
 	
 	private void SetPunicon(FlickParserArgs e){

@@ -188,8 +188,12 @@ public class InputTests
 			Host.Mouse(Screen(-4, 3));
 			Host.Frames(10);
 			Assert.Equal(-5f, body.velocity.x, 2);
+			var line = p.plane.GetComponent<LineRenderer>();
+			Assert.True(line.enabled);
+			Assert.Equal(4f, line.GetPosition(0).x - line.GetPosition(1).x, 2);
 			Release();
 			Assert.False(p.player.HasWire);
+			Assert.False(line.enabled);
 		}
 		if (kind == "shake") {
 			// At rest (1 g) nothing happens; a shake jumps.
