@@ -292,7 +292,7 @@ public class Test2_TimeAttackControl : MonoBehaviour
 			SetStaticSetting();
 
 		if (timeReset) {
-						memo_sceneName = string.Empty;
+						memo_sceneName = Application.loadedLevelName;
 		}
 		if (!timeReset && memo_sceneName == string.Empty) {
 						memo_sceneName = Application.loadedLevelName;

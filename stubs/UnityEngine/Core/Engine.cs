@@ -267,6 +267,7 @@ namespace UnityEngine
 			Application.levelIndex = int.TryParse(level, out int index) ? index : -1;
 			Host.LoadedLevels.Add(level);
 			Host.SceneLoader?.Invoke(level);
+			RunDestroyQueue();	// as Unity ends a load: what the new scene's Awakes destroyed never gets Start or Update
 		}
 
 		static void Render()
