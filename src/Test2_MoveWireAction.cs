@@ -45,7 +45,7 @@ public class Test2_MoveWireAction : MonoBehaviour {
 	}
 
 	public void AddForce( Vector2 par){
-		par = new Vector2(Mathf.Min(1.0f, par.x * this.inputScaling), Mathf.Min(1.0f, par.y * this.inputScaling));
+		par = new Vector2(Mathf.Max(-1.0f, Mathf.Min(1.0f, par.x * this.inputScaling)), Mathf.Max(-1.0f, Mathf.Min(1.0f, par.y * this.inputScaling)));
 		this.myRigidbody2D.AddForce(par * this.forcePower * Time.deltaTime);
 		this.myRigidbody2D.AddForce(Vector2.up * this.regravityPower * Time.deltaTime);
 	}
