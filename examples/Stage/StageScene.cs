@@ -70,7 +70,7 @@ public static class StageScene {
 
 		Transform pt = p.transform;
 		Test2_HitManager footCollider = Obj("FootCollider", pt, 0, -0.4f, "ActorFoot").AddComponent<Test2_HitCollider>();
-		footCollider.gameObject.AddComponent<CircleCollider2D>().radius = 0.3f;
+		footCollider.gameObject.AddComponent<CircleCollider2D>().radius = 0.25f;
 		footCollider.gameObject.AddComponent<Test2_HitOR_Ground>();
 		Test2_SlopeGetter slope = footCollider.gameObject.AddComponent<Test2_SlopeGetter>();
 		Test2_HitManager footTrigger = Sensor<Test2_HitTrigger, Test2_HitOR_Ground>("FootTrigger", pt, 0, -0.75f, 0.5f, 0.2f);

@@ -188,6 +188,7 @@ public class PlayerTests
 	public void J13_Jump()
 	{
 		Stage s = Settled();
+		float floor = s.player.transform.position.y;
 		Press(KeyCode.Space, 3);
 		Assert.True(Played("jump"));
 		Assert.True(Body(s).velocity.y > 4);
@@ -195,10 +196,10 @@ public class PlayerTests
 		Assert.True(s.player.IsAir());
 		float top = 0;
 		for (int i = 0; i < 120 && s.player.IsAir(); i++) { Host.Frame(); top = Mathf.Max(top, s.player.transform.position.y); }
-		Assert.InRange(top, 2.2f, 2.8f);		// 1.8 above the floor
+		Assert.InRange(top - floor, 1.5f, 2.1f);
 		Assert.False(s.player.IsAir());
 		Host.Frames(10);
-		Assert.Equal(0.7f, s.player.transform.position.y, 1);
+		Assert.Equal(floor, s.player.transform.position.y, 2);
 	}
 
 	[Fact]
@@ -217,13 +218,11 @@ public class PlayerTests
 		Assert.Single(Host.Played, c => c.name == "jump");
 	}
 
-	// A wall of the ground layer from the floor up to height h, its left face at x 2.5. The builder's foot
-	// circle is as wide as the body and would stand on the wall's face, so it is narrowed before the first frame.
+	// A wall of the ground layer from the floor up to height h, its left face at x 2.5.
 	static Stage WithWall(float h)
 	{
 		Stage s = Build();
 		Obj("Wall", 3, h / 2, 1, h, false, "Ground").SetActive(true);
-		s.player.footCollider.GetComponent<CircleCollider2D>().radius = 0.25f;
 		Host.Frames(90);
 		return s;
 	}
