@@ -66,7 +66,7 @@ public class Test2_HookMove : MonoBehaviour {
 		//friction
 		rigidbody2D.AddForce(
 			-rigidbody2D.velocity * friction * rigidbody2D.mass * Time.deltaTime,
-			ForceMode2D.Impulse
+			ForceMode2D.Force
 		);
 
 		//sound
