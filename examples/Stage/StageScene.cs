@@ -109,7 +109,7 @@ public static class StageScene {
 		// The hook prefab (out of the scene until the player throws it).
 		GameObject h = s.hookPrefab = Host.Prefab("Hook");
 		h.layer = LayerMask.NameToLayer("Hook");
-		h.AddComponent<Rigidbody2D>();
+		h.AddComponent<Rigidbody2D>().gravityScale = 0;
 		h.AddComponent<CircleCollider2D>().radius = 0.2f;
 		h.AddComponent<Test2_HitCollider>();
 		h.AddComponent<DistanceJoint2D>();
