@@ -70,7 +70,7 @@ public class FlowPartsTests
 	}
 
 	[Fact]
-	public void J23_ClearMotionStartsAtTheClear()
+	public void ClearMotion_StartsAtTheClear()
 	{
 		Stage s = Play();
 		GameObject go = Area("ClearMotion", 65, 2, 10, 4);
@@ -130,7 +130,7 @@ public class FlowPartsTests
 	}
 
 	[Fact]
-	public void J30_EndingScroll()
+	public void EndingScroll_SkipsSpeedsUpAndLeaves()
 	{
 		GameObject root = Host.Object("Ending");
 		Test2_BGMManager bgm = Obj("BGMManager", root.transform).AddComponent<Test2_BGMManager>();
