@@ -1,7 +1,8 @@
 /*
  * The player's controller read as a phone's would be: GetAnalogpad gives a pad from where the mouse
- * is on screen against slopeGetter.mouseCenter (the screen's edge gives 1), and GetShakeData gives
- * the jump input ("shake") from the space bar: held, how many presses, and when the latest began.
+ * is on screen against slopeGetter.mouseCenter (half the screen away on an axis gives 1 there; it
+ * is cut at -1 and 1), and GetShakeData gives the jump input ("shake") from the space bar: held,
+ * how many presses, and when the latest began.
  */
 using UnityEngine;
 
@@ -11,14 +12,6 @@ public class SmartPhoneAcceleration : MonoBehaviour {
 	public class SlopeGetter {
 		// Screen point (0 to 1 on each axis) that counts as the pad's centre.
 		public Vector2 mouseCenter = new Vector2(0.5f, 0.5f);
-
-		public Vector2 GetSlope() {
-			Vector2 mouse = new Vector2(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height);
-			Vector2 slope = (mouse - mouseCenter) * 2;
-			slope.x = Mathf.Clamp(slope.x, -1, 1);
-			slope.y = Mathf.Clamp(slope.y, -1, 1);
-			return slope;
-		}
 	}
 
 	public class ShakeData {
@@ -39,7 +32,11 @@ public class SmartPhoneAcceleration : MonoBehaviour {
 	}
 
 	public Vector2 GetAnalogpad() {
-		return slopeGetter.GetSlope();
+		Vector2 mouse = new Vector2(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height);
+		Vector2 slope = (mouse - slopeGetter.mouseCenter) * 2;
+		slope.x = Mathf.Clamp(slope.x, -1, 1);
+		slope.y = Mathf.Clamp(slope.y, -1, 1);
+		return slope;
 	}
 
 	public ShakeData GetShakeData() {

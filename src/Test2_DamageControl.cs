@@ -1,6 +1,7 @@
 /*
  * Takes damage for the player: a damage of 1 (a full one) kills the player through its
- * Test2_KillBarListener, the way a kill bar does; Test2_RespawnChecker then handles the death.
+ * Test2_KillBarListener, the way a kill bar does, and less does nothing; Test2_RespawnChecker then
+ * handles the death.
  */
 using UnityEngine;
 

@@ -4,10 +4,8 @@
  */
 using UnityEngine;
 
-public class Test2_HitAND : MonoBehaviour
-{
-	public virtual bool AND(Collider2D collider)
-	{
+public class Test2_HitAND : MonoBehaviour {
+	public virtual bool AND(Collider2D collider) {
 		return true;
 	}
 }

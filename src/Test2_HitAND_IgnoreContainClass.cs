@@ -3,11 +3,8 @@
  */
 using UnityEngine;
 
-public class Test2_HitAND_IgnoreContainClass<T> : Test2_HitAND where T : Component
-{
-	public override bool AND(Collider2D collider)
-	{
-		T component = collider.GetComponent<T>();
-		return component == null;
+public class Test2_HitAND_IgnoreContainClass<T> : Test2_HitAND where T : Component {
+	public override bool AND(Collider2D collider) {
+		return collider.GetComponent<T>() == null;
 	}
 }

@@ -4,12 +4,10 @@
  */
 using UnityEngine;
 
-public class Test2_HitCollider : Test2_HitManager
-{
+public class Test2_HitCollider : Test2_HitManager {
 	protected override bool CountsTrigger { get { return false; } }
 
-	public Collision2D HitCollision
-	{
+	public Collision2D HitCollision {
 		get { return hitCollision; }
 	}
 }

@@ -1,18 +1,16 @@
 /*
  * Keeps the colliders that touch this object's colliders, as the trigger and collision messages report
  * them: Enter and Stay add (or refresh) a collider, Exit removes it, and a destroyed, disabled or inactive
- * collider drops out. A collider counts when the filters on this GameObject pass it: at least one
- * Test2_HitOR accepts it (with none, every collider passes) and every Test2_HitAND accepts it.
- * For each collider the hit position is kept: the contact point of a collision, or for a trigger the
- * point of the other collider nearest this object.
+ * collider drops out; going inactive forgets them all. A collider counts when the filters on this
+ * GameObject pass it: at least one Test2_HitOR accepts it (with none, every collider passes) and every
+ * Test2_HitAND accepts it. For each collider the hit position is kept: the contact point of a collision,
+ * or for a trigger the point of the other collider's bounds nearest this object's position.
  */
 using UnityEngine;
 using System.Collections.Generic;
 
-public class Test2_HitManager : MonoBehaviour
-{
-	public class Data
-	{
+public class Test2_HitManager : MonoBehaviour {
+	public class Data {
 		public Collider2D collider;
 		public Vector2 hitPosition;
 	}
@@ -26,65 +24,39 @@ public class Test2_HitManager : MonoBehaviour
 	protected virtual bool CountsTrigger { get { return true; } }
 	protected virtual bool CountsCollision { get { return true; } }
 
-	public bool IsHit
-	{
+	public bool IsHit {
 		get { return CollisionData.Count > 0; }
 	}
 
-	public Collider2D HitCollider
-	{
-		get
-		{
+	public Collider2D HitCollider {
+		get {
 			List<Data> data = CollisionData;
 			return data.Count > 0 ? data[0].collider : null;
 		}
 	}
 
-	public List<Collider2D> HitColliders
-	{
-		get
-		{
-			List<Collider2D> colliders = new List<Collider2D>();
-			foreach (Data data in CollisionData)
-			{
-				colliders.Add(data.collider);
-			}
-			return colliders;
-		}
+	public List<Collider2D> HitColliders {
+		get { return CollisionData.ConvertAll(d => d.collider); }
 	}
 
-	public List<Data> CollisionData
-	{
-		get
-		{
+	public List<Data> CollisionData {
+		get {
 			contacts.RemoveAll(d => d.collider == null || !d.collider.enabled || !d.collider.gameObject.activeInHierarchy);
-
-			List<Data> counted = new List<Data>();
-			foreach (Data data in contacts)
-			{
-				if (IsCounted(data.collider))
-				{
-					counted.Add(data);
-				}
-			}
-			return counted;
+			return contacts.FindAll(d => IsCounted(d.collider));
 		}
 	}
 
 	// With no OR every collider passes, otherwise one OR must accept it; every AND must accept it.
-	private bool IsCounted(Collider2D collider)
-	{
+	private bool IsCounted(Collider2D collider) {
 		Test2_HitOR[] ors = GetComponents<Test2_HitOR>();
 		bool b = ors.Length == 0;
-		foreach (Test2_HitOR hitOR in ors)
-		{
+		foreach (Test2_HitOR hitOR in ors) {
 			b |= hitOR.OR(collider);
 		}
 		if (!b)
 			return false;
 
-		foreach (Test2_HitAND hitAND in GetComponents<Test2_HitAND>())
-		{
+		foreach (Test2_HitAND hitAND in GetComponents<Test2_HitAND>()) {
 			if (!hitAND.AND(collider))
 				return false;
 		}
@@ -92,61 +64,50 @@ public class Test2_HitManager : MonoBehaviour
 	}
 
 	// Ignored when there are ORs and every IgnoreOR refuses it, or when an AND refuses it.
-	public bool IsIgnore(Collider2D collider)
-	{
+	public bool IsIgnore(Collider2D collider) {
 		Test2_HitOR[] ors = GetComponents<Test2_HitOR>();
 		bool ignore = ors.Length > 0;
-		foreach (Test2_HitOR hitOR in ors)
-		{
+		foreach (Test2_HitOR hitOR in ors) {
 			ignore &= !hitOR.IgnoreOR(collider);
 		}
-		foreach (Test2_HitAND hitAND in GetComponents<Test2_HitAND>())
-		{
+		foreach (Test2_HitAND hitAND in GetComponents<Test2_HitAND>()) {
 			ignore |= !hitAND.AND(collider);
 		}
 		return ignore;
 	}
 
-	protected void OnTriggerEnter2D(Collider2D collider)
-	{
+	protected void OnTriggerEnter2D(Collider2D collider) {
 		AddTrigger(collider);
 	}
 
-	protected void OnTriggerStay2D(Collider2D collider)
-	{
+	protected void OnTriggerStay2D(Collider2D collider) {
 		AddTrigger(collider);
 	}
 
-	protected void OnTriggerExit2D(Collider2D collider)
-	{
+	protected void OnTriggerExit2D(Collider2D collider) {
 		if (CountsTrigger)
 			Remove(collider);
 	}
 
-	protected void OnCollisionEnter2D(Collision2D collision)
-	{
+	protected void OnCollisionEnter2D(Collision2D collision) {
 		AddCollision(collision);
 	}
 
-	protected void OnCollisionStay2D(Collision2D collision)
-	{
+	protected void OnCollisionStay2D(Collision2D collision) {
 		AddCollision(collision);
 	}
 
-	protected void OnCollisionExit2D(Collision2D collision)
-	{
+	protected void OnCollisionExit2D(Collision2D collision) {
 		if (CountsCollision)
 			Remove(collision.collider);
 	}
 
 	// Contacts end when this goes inactive; once active again they count anew from Enter.
-	void OnDisable()
-	{
+	void OnDisable() {
 		contacts.Clear();
 	}
 
-	private void AddTrigger(Collider2D collider)
-	{
+	private void AddTrigger(Collider2D collider) {
 		if (!CountsTrigger)
 			return;
 
@@ -159,33 +120,26 @@ public class Test2_HitManager : MonoBehaviour
 		Add(collider, nearest);
 	}
 
-	private void AddCollision(Collision2D collision)
-	{
+	private void AddCollision(Collision2D collision) {
 		if (!CountsCollision)
 			return;
 
 		Add(collision.collider, collision.contacts[0].point);
-		if (IsCounted(collision.collider))
-		{
+		if (IsCounted(collision.collider)) {
 			hitCollision = collision;
 		}
 	}
 
-	private void Add(Collider2D collider, Vector2 hitPosition)
-	{
-		foreach (Data data in contacts)
-		{
-			if (data.collider == collider)
-			{
-				data.hitPosition = hitPosition;
-				return;
-			}
+	private void Add(Collider2D collider, Vector2 hitPosition) {
+		Data data = contacts.Find(d => d.collider == collider);
+		if (data == null) {
+			data = new Data { collider = collider };
+			contacts.Add(data);
 		}
-		contacts.Add(new Data { collider = collider, hitPosition = hitPosition });
+		data.hitPosition = hitPosition;
 	}
 
-	private void Remove(Collider2D collider)
-	{
+	private void Remove(Collider2D collider) {
 		contacts.RemoveAll(d => d.collider == collider);
 	}
 }

@@ -3,7 +3,6 @@
  */
 using UnityEngine;
 
-public class Test2_HitTrigger : Test2_HitManager
-{
+public class Test2_HitTrigger : Test2_HitManager {
 	protected override bool CountsCollision { get { return false; } }
 }

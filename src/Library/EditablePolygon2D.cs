@@ -1,5 +1,5 @@
 /*
- * Pieces for polygons drawn from points. LineDrawer keeps a line's points, set the way a
+ * Holds LineDrawer, a line drawn from points. LineDrawer keeps the line's points, set the way a
  * LineRenderer's are, and on each change builds from them a band mesh `width` wide into the
  * MeshFilter on its object (a new mesh when the filter has none); the texture runs along the line.
  */
