@@ -7,8 +7,10 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections;
 
-public class Test2_TwitterWindow : MonoBehaviour {
+public class Test2_TwitterWindow : MonoBehaviour
+{
 	// The text to post
 	public static string tweetString = string.Empty;
 
@@ -25,9 +27,10 @@ public class Test2_TwitterWindow : MonoBehaviour {
 	Twitter.AccessTokenResponse accessToken;
 
 	// The saved account, or null when none is saved
-	public static Twitter.AccessTokenResponse MakeAccsesTakenResponce() {
+	public static Twitter.AccessTokenResponse MakeAccsesTakenResponce()
+	{
 		string token = Test2_SaveControl.GetStr("TwitterToken");
-		if (token == string.Empty)
+		if(token == string.Empty)
 			return null;
 
 		var res = new Twitter.AccessTokenResponse();
@@ -38,17 +41,20 @@ public class Test2_TwitterWindow : MonoBehaviour {
 	}
 
 	// Forgets the saved account
-	public static void ResetAccessTaken() {
+	public static void ResetAccessTaken()
+	{
 		SaveAccessTaken(string.Empty, string.Empty, string.Empty);
 	}
 
-	static void SaveAccessTaken(string token, string tokenSecret, string screenName) {
+	static void SaveAccessTaken(string token, string tokenSecret, string screenName)
+	{
 		Test2_SaveControl.SetStr("TwitterToken", token);
 		Test2_SaveControl.SetStr("TwitterTokenSecret", tokenSecret);
 		Test2_SaveControl.SetStr("TwitterScreenName", screenName);
 	}
 
-	public void OpenWindow_WithCapture() {
+	public void OpenWindow_WithCapture()
+	{
 		capture = Test2_CaptureScreenShot.GetScreenShot();
 		captureImage.texture = capture;
 		tweetText.text = tweetString;
@@ -61,56 +67,86 @@ public class Test2_TwitterWindow : MonoBehaviour {
 		pinParent.SetActive(accessToken == null);
 		postParent.SetActive(accessToken != null);
 
-		if (accessToken == null)
-			StartCoroutine(TwitterService.GetRequestToken(OnRequestToken));
+		if(accessToken == null)
+			StartCoroutine(GetRequestToken(OnRequestToken));
 	}
 
-	void OnRequestToken(bool success, string token, string tokenSecret) {
+	void OnRequestToken(bool success, Twitter.RequestTokenResponse response)
+	{
 		errorMessage.SetActive(!success);
-		if (!success)
+		if(!success)
 			return;
 
-		requestToken = new Twitter.RequestTokenResponse { Token = token, TokenSecret = tokenSecret };
-		TwitterService.OpenAuthorizationPage(token);
+		requestToken = response;
+		TwitterService.OpenAuthorizationPage(response.Token);
 	}
 
 	// The PIN field's end of editing
-	public void InputPin(string pin) {
+	public void InputPin(string pin)
+	{
 		errorMessage.SetActive(false);
-		StartCoroutine(TwitterService.GetAccessToken(requestToken.Token, requestToken.TokenSecret, pin, OnAccessToken));
+		StartCoroutine(GetAccessToken(requestToken, pin, OnAccessToken));
 	}
 
-	void OnAccessToken(bool success, string token, string tokenSecret, string screenName) {
+	void OnAccessToken(bool success, Twitter.AccessTokenResponse response)
+	{
 		errorMessage.SetActive(!success);
-		if (!success)
+		if(!success)
 			return;
 
-		accessToken = new Twitter.AccessTokenResponse { Token = token, TokenSecret = tokenSecret, ScreenName = screenName };
-		SaveAccessTaken(token, tokenSecret, screenName);
+		accessToken = response;
+		SaveAccessTaken(response.Token, response.TokenSecret, response.ScreenName);
 		pinParent.SetActive(false);
 		postParent.SetActive(true);
 	}
 
 	// The Tweet button
-	public void Post() {
+	public void Post()
+	{
 		errorMessage.SetActive(false);
-		StartCoroutine(TwitterService.PostMedia(accessToken.Token, accessToken.TokenSecret, capture.EncodeToPNG(), OnPostMedia));
+		StartCoroutine(PostMedia(accessToken, capture.EncodeToPNG(), OnPostMedia));
 	}
 
-	void OnPostMedia(bool success, string media_id) {
+	void OnPostMedia(bool success, string media_id)
+	{
 		errorMessage.SetActive(!success);
-		if (success)
-			StartCoroutine(TwitterService.PostTweet(accessToken.Token, accessToken.TokenSecret, tweetString, media_id, OnPostTweet));
+		if(success)
+			StartCoroutine(PostTweet(accessToken, tweetString, media_id, OnPostTweet));
 	}
 
-	void OnPostTweet(bool success) {
+	void OnPostTweet(bool success)
+	{
 		errorMessage.SetActive(!success);
-		if (success)
+		if(success)
 			Close();
 	}
 
 	// The close button
-	public void Close() {
+	public void Close()
+	{
 		gameObject.SetActive(false);
+	}
+
+	// The Twitter service's answers, handed on as the Twitter callbacks carry them.
+	IEnumerator GetRequestToken(Twitter.RequestTokenCallback callback)
+	{
+		return TwitterService.GetRequestToken((success, token, tokenSecret) =>
+			callback(success, success ? new Twitter.RequestTokenResponse { Token = token, TokenSecret = tokenSecret } : null));
+	}
+
+	IEnumerator GetAccessToken(Twitter.RequestTokenResponse request, string pin, Twitter.AccessTokenCallback callback)
+	{
+		return TwitterService.GetAccessToken(request.Token, request.TokenSecret, pin, (success, token, tokenSecret, screenName) =>
+			callback(success, success ? new Twitter.AccessTokenResponse { Token = token, TokenSecret = tokenSecret, ScreenName = screenName } : null));
+	}
+
+	IEnumerator PostMedia(Twitter.AccessTokenResponse account, byte[] image, Twitter.PostMediaCollBack callback)
+	{
+		return TwitterService.PostMedia(account.Token, account.TokenSecret, image, (success, media_id) => callback(success, media_id));
+	}
+
+	IEnumerator PostTweet(Twitter.AccessTokenResponse account, string text, string media_id, Twitter.PostTweetCallback callback)
+	{
+		return TwitterService.PostTweet(account.Token, account.TokenSecret, text, media_id, success => callback(success));
 	}
 }
