@@ -1,7 +1,6 @@
 // Stand-in host side for media: what was played and drawn, GUI clicks, animator states, and the engine's media hooks.
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 public static partial class Host
 {
@@ -32,7 +31,6 @@ public static partial class Host
 		Cursor.lockState = CursorLockMode.None;
 		Cursor.visible = true;
 		RenderTexture.active = null;
-		EventSystem.current = null;
 	}
 
 	// Animators run on game time (dt x speed); audio plays in real time, whatever Time.timeScale is.

@@ -8,7 +8,6 @@ public static partial class Host
 	public static bool Verbose { get; set; }
 	public static Action<string> SceneLoader { get; set; }
 	public static List<string> LoadedLevels { get; } = new List<string>();
-	public static bool QuitRequested { get { return Application.quit; } }
 
 	// A new run: no objects (prefabs too), time 0, input released, PlayerPrefs empty, no level loaded.
 	public static void Reset()
@@ -51,5 +50,4 @@ public static partial class Host
 	public static void Axis(string name, float value) { Input.SetAxis(name, value); }
 	public static void Touches(params Touch[] touches) { Input.touchList = (Touch[])touches.Clone(); }
 	public static void Acceleration(Vector3 value) { Input.accel = value; }
-	public static void Seed(int seed) { UnityEngine.Random.Seed(seed); }
 }

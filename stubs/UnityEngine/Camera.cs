@@ -8,8 +8,6 @@ namespace UnityEngine
 		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 5f;
 		public RenderTexture targetTexture { get; set; }
-		public Color backgroundColor { get; set; }
-		public int cullingMask { get; set; } = -1;
 		public float depth { get; set; }
 
 		public float aspect

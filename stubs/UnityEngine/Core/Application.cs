@@ -13,10 +13,8 @@ namespace UnityEngine
 		static string data;
 
 		public static void LoadLevel(string name) { pendingLevel = name; }
-		public static void LoadLevel(int index) { pendingLevel = index.ToString(); }
 
 		public static string loadedLevelName { get { return levelName; } }
-		public static int loadedLevel { get { return levelIndex; } }
 
 		public static void Quit() { quit = true; }
 

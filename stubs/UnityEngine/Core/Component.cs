@@ -20,8 +20,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-
-		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 	}
 
 	public class Behaviour : Component
@@ -61,23 +59,10 @@ namespace UnityEngine
 			return co;
 		}
 
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine is not null) routine.done = true;
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine co in Engine.coroutines)
-				if (ReferenceEquals(co.owner, this) && co.routine == routine) co.done = true;
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine co in Engine.coroutines)
 				if (ReferenceEquals(co.owner, this)) co.done = true;
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

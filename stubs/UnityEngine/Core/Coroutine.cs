@@ -1,4 +1,4 @@
-// Stand-in for Unity's yield instructions: Coroutine, YieldInstruction, WaitForSeconds, WaitForEndOfFrame.
+// Stand-in for Unity's yield instructions: Coroutine, YieldInstruction, WaitForSeconds.
 using System.Collections;
 
 namespace UnityEngine
@@ -11,8 +11,6 @@ namespace UnityEngine
 
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{

@@ -172,7 +172,6 @@ namespace UnityEngine
 			if (!co.routine.MoveNext()) { co.done = true; return; }
 			object y = co.routine.Current;
 			if (y is WaitForSeconds w) co.resumeAt = Time.now + w.seconds;
-			else if (y is WaitForEndOfFrame) co.endOfFrame = true;
 			else if (y is Coroutine c) co.waitFor = c;
 		}
 

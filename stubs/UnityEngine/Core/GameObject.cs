@@ -87,17 +87,6 @@ namespace UnityEngine
 				if (includeInactive || child.go.active) Collect(child.go, list, includeInactive);
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = tr; t is not null; t = t.parentT)
-			{
-				if (!t.go.activeChain) continue;
-				T found = t.go.GetComponent<T>();
-				if (found != null) return found;
-			}
-			return default(T);
-		}
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component AddComponent(Type componentType)

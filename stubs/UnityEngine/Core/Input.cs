@@ -38,11 +38,9 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && lastKeys.Contains(key); }
 
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
 		public static Vector3 mousePosition { get { return mouse; } }
 
@@ -50,7 +48,6 @@ namespace UnityEngine
 
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
-		public static Touch GetTouch(int index) { return touchList[index]; }
 
 		public static Vector3 acceleration { get { return accel; } }
 	}
@@ -64,5 +61,5 @@ namespace UnityEngine
 		public TouchPhase phase { get; set; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began = 0, Ended = 3, Canceled = 4 }
 }

@@ -1,15 +1,9 @@
-// Stand-in for Unity's LayerMask: a bit mask, and the layer names of the run (Unity's built-ins, others from 8 on).
+// Stand-in for Unity's LayerMask: the layer names of the run (Unity's built-ins, others from 8 on).
 namespace UnityEngine
 {
 	public struct LayerMask
 	{
 		static string[] names = Defaults();
-		int mask;
-
-		public int value { get { return mask; } set { mask = value; } }
-
-		public static implicit operator int(LayerMask m) { return m.mask; }
-		public static implicit operator LayerMask(int i) { return new LayerMask { mask = i }; }
 
 		static string[] Defaults()
 		{
@@ -28,19 +22,6 @@ namespace UnityEngine
 			for (i = 8; i < 32; i++)
 				if (names[i] == null) { names[i] = layerName; return i; }
 			return -1;
-		}
-
-		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 && names[layer] != null ? names[layer] : ""; }
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int m = 0;
-			foreach (string n in layerNames)
-			{
-				int layer = NameToLayer(n);
-				if (layer >= 0) m |= 1 << layer;
-			}
-			return m;
 		}
 	}
 }

@@ -17,8 +17,6 @@ namespace UnityEngine
 			set { if (this is Component c && c.go is not null) c.go.name = value; else objName = value; }
 		}
 
-		public int GetInstanceID() { return id; }
-
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		static bool IsNull(Object o) { return o is null || o.destroyed; }

@@ -18,9 +18,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
 	}
 }

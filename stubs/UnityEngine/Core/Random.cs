@@ -1,4 +1,4 @@
-// Stand-in for Unity's Random: repeatable numbers from a seed the host sets.
+// Stand-in for Unity's Random: repeatable numbers, reseeded by Host.Reset.
 namespace UnityEngine
 {
 	public static class Random
@@ -12,14 +12,5 @@ namespace UnityEngine
 		public static float Range(float min, float max) { return min + (max - min) * value; }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float RandomRange(float min, float max) { return Range(min, max); }
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				float angle = value * 2f * Mathf.PI, radius = Mathf.Sqrt(value);
-				return new Vector2(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius);
-			}
-		}
 	}
 }

@@ -38,7 +38,6 @@ namespace UnityEngine
 	{
 		Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
 		Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-		Dictionary<string, int> m_Ints = new Dictionary<string, int>();
 		internal string m_State;
 		internal float m_NormalizedTime;
 
@@ -49,18 +48,6 @@ namespace UnityEngine
 		public bool GetBool(string name) { bool v; return m_Bools.TryGetValue(name, out v) && v; }
 		public void SetFloat(string name, float value) { m_Floats[name] = value; }
 		public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0f; }
-		public void SetInteger(string name, int value) { m_Ints[name] = value; }
-		public int GetInteger(string name) { int v; return m_Ints.TryGetValue(name, out v) ? v : 0; }
-		public void SetTrigger(string name) { m_Bools[name] = true; }
-		public void ResetTrigger(string name) { m_Bools[name] = false; }
-
-		public void Play(string stateName) { Play(stateName, -1, 0f); }
-		public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-		public void Play(string stateName, int layer, float normalizedTime)
-		{
-			m_State = stateName;
-			m_NormalizedTime = normalizedTime;
-		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(m_State, m_NormalizedTime); }
 

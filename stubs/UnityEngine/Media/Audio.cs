@@ -21,12 +21,10 @@ namespace UnityEngine
 	{
 		float m_Time;
 		bool m_Playing;
-		bool m_Paused;
 		List<float> m_OneShots = new List<float>();
 
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 
@@ -42,32 +40,16 @@ namespace UnityEngine
 		public void Play()
 		{
 			if (clip == null || !enabled || !gameObject.activeInHierarchy) return;
-			if (m_Playing || m_Paused) m_Time = 0f;
+			if (m_Playing) m_Time = 0f;
 			m_Playing = true;
-			m_Paused = false;
 			Host.Played.Add(clip);
 		}
 
 		public void Stop()
 		{
 			m_Playing = false;
-			m_Paused = false;
 			m_Time = 0f;
 			m_OneShots.Clear();
-		}
-
-		public void Pause()
-		{
-			if (!m_Playing) return;
-			m_Playing = false;
-			m_Paused = true;
-		}
-
-		public void UnPause()
-		{
-			if (!m_Paused) return;
-			m_Playing = true;
-			m_Paused = false;
 		}
 
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }

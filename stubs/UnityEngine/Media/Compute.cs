@@ -29,17 +29,11 @@ namespace UnityEngine
 
 		public void SetData(Array data) { m_Data = (Array)data.Clone(); }
 
-		public void GetData(Array data)
-		{
-			if (m_Data != null) Array.Copy(m_Data, data, Math.Min(m_Data.Length, data.Length));
-		}
-
 		public void Release() { m_Data = null; }
 	}
 
 	public sealed class Graphics
 	{
 		public static void DrawProcedural(MeshTopology topology, int vertexCount) { }
-		public static void DrawProcedural(MeshTopology topology, int vertexCount, int instanceCount) { }
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for Unity's Cursor: lock mode and visibility are kept.
 namespace UnityEngine
 {
-	public enum CursorLockMode { None = 0, Locked = 1, Confined = 2 }
+	public enum CursorLockMode { None = 0, Confined = 2 }
 
 	public class Cursor
 	{

@@ -1,11 +1,8 @@
 // Stand-in for Unity's IMGUI (GUI, GUISkin, ScriptableObject): records what OnGUI draws and answers the host's clicks.
-using System;
-
 namespace UnityEngine
 {
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return Activator.CreateInstance<T>(); }
 	}
 
 	public sealed class GUISkin : ScriptableObject

@@ -1,38 +1,22 @@
-// Stand-in for Unity's Mesh: keeps vertices, uv, normals, colors and per-submesh triangles; bounds and normals are computed.
+// Stand-in for Unity's Mesh: keeps vertices, uv, normals and per-submesh triangles; bounds and normals are computed.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3, LineStrip = 4, Points = 5 }
+	public enum MeshTopology { Points = 5 }
 
 	public sealed class Mesh : Object
 	{
 		Vector3[] m_Vertices = new Vector3[0];
 		Vector2[] m_Uv = new Vector2[0];
 		Vector3[] m_Normals = new Vector3[0];
-		Color[] m_Colors = new Color[0];
 		List<int[]> m_SubMeshes = new List<int[]> { new int[0] };
 
 		public Mesh() { }
 
-		internal Mesh(Mesh source)
-		{
-			name = source.name;
-			m_Vertices = source.vertices;
-			m_Uv = source.uv;
-			m_Normals = source.normals;
-			m_Colors = source.colors;
-			m_SubMeshes = new List<int[]>();
-			foreach (int[] t in source.m_SubMeshes) m_SubMeshes.Add((int[])t.Clone());
-			bounds = source.bounds;
-		}
-
 		public Bounds bounds { get; set; }
-		public int vertexCount { get { return m_Vertices.Length; } }
 		public Vector3[] vertices { get { return (Vector3[])m_Vertices.Clone(); } set { m_Vertices = (Vector3[])value.Clone(); } }
 		public Vector2[] uv { get { return (Vector2[])m_Uv.Clone(); } set { m_Uv = (Vector2[])value.Clone(); } }
-		public Vector3[] normals { get { return (Vector3[])m_Normals.Clone(); } set { m_Normals = (Vector3[])value.Clone(); } }
-		public Color[] colors { get { return (Color[])m_Colors.Clone(); } set { m_Colors = (Color[])value.Clone(); } }
 
 		public int subMeshCount
 		{
@@ -65,14 +49,11 @@ namespace UnityEngine
 			m_SubMeshes[submesh] = (int[])triangles.Clone();
 		}
 
-		public int[] GetTriangles(int submesh) { return (int[])m_SubMeshes[submesh].Clone(); }
-
 		public void Clear()
 		{
 			m_Vertices = new Vector3[0];
 			m_Uv = new Vector2[0];
 			m_Normals = new Vector3[0];
-			m_Colors = new Color[0];
 			m_SubMeshes = new List<int[]> { new int[0] };
 			bounds = new Bounds();
 		}

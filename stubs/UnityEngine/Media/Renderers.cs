@@ -47,10 +47,7 @@ namespace UnityEngine
 
 	public sealed class SpriteRenderer : Renderer
 	{
-		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
 
 	public sealed class MeshRenderer : Renderer
@@ -61,44 +58,19 @@ namespace UnityEngine
 	{
 		Vector3[] m_Positions = new Vector3[2];
 
-		public bool useWorldSpace { get; set; } = true;
-		public int numPositions { get { return m_Positions.Length; } set { SetVertexCount(value); } }
-		public float startWidth { get; set; } = 1f;
-		public float endWidth { get; set; } = 1f;
-		public Color startColor { get; set; } = Color.white;
-		public Color endColor { get; set; } = Color.white;
-
 		public void SetVertexCount(int count) { System.Array.Resize(ref m_Positions, count); }
 		public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
 		public Vector3 GetPosition(int index) { return m_Positions[index]; }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
 	}
 
 	public sealed class MeshFilter : Component
 	{
 		public Mesh sharedMesh { get; set; }
-
-		// As in Unity, reading mesh gives this filter its own copy of the shared mesh (or a new empty one), made once.
-		public Mesh mesh
-		{
-			get
-			{
-				if (m_Owned != null && m_Owned == sharedMesh) return m_Owned;
-				m_Owned = sharedMesh != null ? new Mesh(sharedMesh) : new Mesh();
-				sharedMesh = m_Owned;
-				return m_Owned;
-			}
-			set { sharedMesh = value; m_Owned = value; }
-		}
-		Mesh m_Owned;
 	}
 
 	public sealed class TextMesh : Component
 	{
 		public string text { get; set; }
-		public Color color { get; set; } = Color.white;
-		public int fontSize { get; set; }
 	}
 
 	public sealed class Projector : Behaviour

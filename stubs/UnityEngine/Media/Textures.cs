@@ -6,7 +6,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
+	public enum TextureFormat { RGB24 = 3 }
 
 	public class Texture : Object
 	{
@@ -18,7 +18,6 @@ namespace UnityEngine
 
 	public sealed class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
@@ -29,8 +28,6 @@ namespace UnityEngine
 		public TextureFormat format { get; private set; }
 
 		public void ReadPixels(Rect source, int destX, int destY) { }
-		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
 
 		// A blank (black, opaque) RGB image of this size, as PNG bytes.
 		public byte[] EncodeToPNG()
@@ -87,19 +84,13 @@ namespace UnityEngine
 
 		public static RenderTexture active { get; set; }
 		public int depth { get; set; }
-
-		public bool Create() { return true; }
-		public void Release() { }
 	}
 
 	public sealed class MovieTexture : Texture
 	{
 		public bool isPlaying { get; private set; }
-		public bool loop { get; set; }
 
 		public void Play() { isPlaying = true; }
-		public void Pause() { isPlaying = false; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public sealed class Sprite : Object
@@ -112,6 +103,5 @@ namespace UnityEngine
 		public TextAsset(string text) { this.text = text; }
 
 		public string text { get; private set; }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
 	}
 }

@@ -4,7 +4,6 @@ namespace UnityEngine
 	public class Joint2D : Behaviour
 	{
 		public Rigidbody2D connectedBody { get; set; }
-		public bool enableCollision { get; set; }
 	}
 
 	public class AnchoredJoint2D : Joint2D
@@ -16,7 +15,6 @@ namespace UnityEngine
 	public class DistanceJoint2D : AnchoredJoint2D
 	{
 		public float distance { get; set; } = 1f;
-		public bool maxDistanceOnly { get; set; }
 	}
 
 	public class HingeJoint2D : AnchoredJoint2D

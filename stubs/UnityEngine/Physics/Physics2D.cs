@@ -35,16 +35,9 @@ namespace UnityEngine
 			else ignored.Remove(new Pair(a, b));
 		}
 
-		public static bool GetIgnoreCollision(Collider2D a, Collider2D b) { return ignored.Contains(new Pair(a, b)); }
-
 		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction)
 		{
 			return RaycastAll(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance)
-		{
-			return RaycastAll(origin, direction, distance, DefaultRaycastLayers);
 		}
 
 		// A zero direction finds the colliders overlapping the origin.

@@ -1,9 +1,8 @@
-// Stand-in for Unity's PhysicsMaterial2D: keeps friction and bounciness.
+// Stand-in for Unity's PhysicsMaterial2D: keeps friction.
 namespace UnityEngine
 {
 	public class PhysicsMaterial2D : Object
 	{
 		public float friction { get; set; } = 0.4f;
-		public float bounciness { get; set; }
 	}
 }

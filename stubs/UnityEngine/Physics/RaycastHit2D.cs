@@ -7,9 +7,5 @@ namespace UnityEngine
 		public Vector2 point { get; set; }
 		public Vector2 normal { get; set; }
 		public float distance { get; set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-
-		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 }

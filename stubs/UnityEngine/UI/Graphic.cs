@@ -25,15 +25,6 @@ namespace UnityEngine.UI
 		{
 			get { return transform as RectTransform ?? (RectTransform)gameObject.AddComponent(typeof(RectTransform)); }
 		}
-
-		public CanvasRenderer canvasRenderer
-		{
-			get
-			{
-				CanvasRenderer r = GetComponent<CanvasRenderer>();
-				return r != null ? r : gameObject.AddComponent<CanvasRenderer>();
-			}
-		}
 	}
 
 	public abstract class MaskableGraphic : Graphic
@@ -52,7 +43,6 @@ namespace UnityEngine.UI
 	{
 		string m_Text = "";
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class RawImage : MaskableGraphic

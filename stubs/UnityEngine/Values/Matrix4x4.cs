@@ -43,16 +43,10 @@ namespace UnityEngine
 		}
 
 		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
-		public static Matrix4x4 identity { get { return new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f }; } }
 
-		public bool isIdentity { get { return this == identity; } }
-		public Matrix4x4 transpose { get { return Transpose(this); } }
 		public Matrix4x4 inverse { get { return Inverse(this); } }
 
 		public Vector4 GetColumn(int i) { return new Vector4(this[0, i], this[1, i], this[2, i], this[3, i]); }
-		public Vector4 GetRow(int i) { return new Vector4(this[i, 0], this[i, 1], this[i, 2], this[i, 3]); }
-		public void SetColumn(int i, Vector4 v) { this[0, i] = v.x; this[1, i] = v.y; this[2, i] = v.z; this[3, i] = v.w; }
-		public void SetRow(int i, Vector4 v) { this[i, 0] = v.x; this[i, 1] = v.y; this[i, 2] = v.z; this[i, 3] = v.w; }
 
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
@@ -64,11 +58,6 @@ namespace UnityEngine
 			m.m33 = 1f;
 			return m;
 		}
-
-		public void SetTRS(Vector3 pos, Quaternion q, Vector3 s) { this = TRS(pos, q, s); }
-
-		public static Matrix4x4 Scale(Vector3 v) { return new Matrix4x4 { m00 = v.x, m11 = v.y, m22 = v.z, m33 = 1f }; }
-		public static Matrix4x4 Translate(Vector3 v) { Matrix4x4 m = identity; m.m03 = v.x; m.m13 = v.y; m.m23 = v.z; return m; }
 
 		public static Matrix4x4 Rotate(Quaternion q)
 		{
@@ -82,24 +71,6 @@ namespace UnityEngine
 			m.m20 = xz - wy; m.m21 = yz + wx; m.m22 = 1f - (xx + yy);
 			m.m33 = 1f;
 			return m;
-		}
-
-		public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
-		{
-			Matrix4x4 m = identity;
-			m.m00 = 2f / (right - left); m.m03 = -(right + left) / (right - left);
-			m.m11 = 2f / (top - bottom); m.m13 = -(top + bottom) / (top - bottom);
-			m.m22 = -2f / (zFar - zNear); m.m23 = -(zFar + zNear) / (zFar - zNear);
-			return m;
-		}
-
-		public static Matrix4x4 Transpose(Matrix4x4 m)
-		{
-			Matrix4x4 t = new Matrix4x4();
-			for (int r = 0; r < 4; r++)
-				for (int c = 0; c < 4; c++)
-					t[r, c] = m[c, r];
-			return t;
 		}
 
 		// General inverse by Gauss-Jordan elimination; a singular matrix gives zero, as Unity does.
@@ -132,30 +103,6 @@ namespace UnityEngine
 				for (int c = 0; c < 4; c++)
 					inv[r, c] = (float)a[r, 4 + c];
 			return inv;
-		}
-
-		public Vector3 MultiplyPoint(Vector3 v)
-		{
-			Vector3 r = MultiplyPoint3x4(v);
-			float w = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-			w = 1f / w;
-			return new Vector3(r.x * w, r.y * w, r.z * w);
-		}
-
-		public Vector3 MultiplyPoint3x4(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z + m03,
-				m10 * v.x + m11 * v.y + m12 * v.z + m13,
-				m20 * v.x + m21 * v.y + m22 * v.z + m23);
-		}
-
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z,
-				m10 * v.x + m11 * v.y + m12 * v.z,
-				m20 * v.x + m21 * v.y + m22 * v.z);
 		}
 
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)

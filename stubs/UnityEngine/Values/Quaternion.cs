@@ -1,6 +1,4 @@
 // Stand-in for Unity's Quaternion: rotations with Unity's conventions (Euler in degrees, applied Z, then X, then Y).
-using System;
-
 namespace UnityEngine
 {
 	public struct Quaternion
@@ -12,26 +10,6 @@ namespace UnityEngine
 
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-		public float this[int index]
-		{
-			get
-			{
-				switch (index) { case 0: return x; case 1: return y; case 2: return z; case 3: return w; }
-				throw new IndexOutOfRangeException("Invalid Quaternion index!");
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					case 2: z = value; break;
-					case 3: w = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-				}
-			}
-		}
-
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
 		public Vector3 eulerAngles
@@ -39,8 +17,6 @@ namespace UnityEngine
 			get { return ToEuler(this); }
 			set { this = Euler(value); }
 		}
-
-		public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
 
 		public static Quaternion Euler(float x, float y, float z)
 		{
@@ -56,14 +32,6 @@ namespace UnityEngine
 			return new Quaternion(n.x * s, n.y * s, n.z * s, Mathf.Cos(half));
 		}
 
-		public void ToAngleAxis(out float angle, out Vector3 axis)
-		{
-			Quaternion q = Normalize(this);
-			angle = 2f * Mathf.Acos(Mathf.Clamp(q.w, -1f, 1f)) * Mathf.Rad2Deg;
-			float s = Mathf.Sqrt(1f - q.w * q.w);
-			axis = s > 1E-06f ? new Vector3(q.x / s, q.y / s, q.z / s) : Vector3.right;
-		}
-
 		public static Quaternion Inverse(Quaternion q)
 		{
 			float n = Dot(q, q);
@@ -72,12 +40,6 @@ namespace UnityEngine
 		}
 
 		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float d = Mathf.Min(Mathf.Abs(Dot(a, b)), 1f);
-			return d > 0.999999f ? 0f : Mathf.Acos(d) * 2f * Mathf.Rad2Deg;
-		}
 
 		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
 		{
@@ -91,43 +53,6 @@ namespace UnityEngine
 			}
 			Vector3 c = Vector3.Cross(f, t);
 			return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
-		}
-
-		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-		{
-			Vector3 f = forward.normalized;
-			if (f.sqrMagnitude == 0f) return identity;
-			Vector3 r = Vector3.Cross(upwards, f).normalized;
-			if (r.sqrMagnitude == 0f) return FromToRotation(Vector3.forward, f);
-			Vector3 u = Vector3.Cross(f, r);
-			return FromMatrix(r.x, u.x, f.x, r.y, u.y, f.y, r.z, u.z, f.z);
-		}
-
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-		public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
-		{
-			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-		}
-
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-		public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-		{
-			float d = Dot(a, b);
-			if (d < 0f) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); d = -d; }
-			if (d > 0.9995f) return LerpUnclamped(a, b, t);
-			float theta = Mathf.Acos(d);
-			float sa = Mathf.Sin((1f - t) * theta) / Mathf.Sin(theta);
-			float sb = Mathf.Sin(t * theta) / Mathf.Sin(theta);
-			return new Quaternion(a.x * sa + b.x * sb, a.y * sa + b.y * sb, a.z * sa + b.z * sb, a.w * sa + b.w * sb);
-		}
-
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0f) return to;
-			return SlerpUnclamped(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
 		}
 
 		public static Quaternion operator *(Quaternion l, Quaternion r)
@@ -151,40 +76,10 @@ namespace UnityEngine
 				(xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
 		}
 
-		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
 		static Quaternion Normalize(Quaternion q)
 		{
 			float m = Mathf.Sqrt(Dot(q, q));
 			return m < Mathf.Epsilon ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
-		}
-
-		internal static Quaternion FromMatrix(float m00, float m01, float m02, float m10, float m11, float m12, float m20, float m21, float m22)
-		{
-			float trace = m00 + m11 + m22;
-			Quaternion q;
-			if (trace > 0f)
-			{
-				float s = Mathf.Sqrt(trace + 1f) * 2f;
-				q = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
-			}
-			else if (m00 > m11 && m00 > m22)
-			{
-				float s = Mathf.Sqrt(1f + m00 - m11 - m22) * 2f;
-				q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
-			}
-			else if (m11 > m22)
-			{
-				float s = Mathf.Sqrt(1f + m11 - m00 - m22) * 2f;
-				q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
-			}
-			else
-			{
-				float s = Mathf.Sqrt(1f + m22 - m00 - m11) * 2f;
-				q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
-			}
-			return Normalize(q);
 		}
 
 		// Rotation matrix R = Ry * Rx * Rz; read x, y, z back from it.
