@@ -16,7 +16,7 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator routine;
-		internal bool done, endOfFrame;
+		internal bool done;
 		internal int frame;
 		internal double resumeAt;
 		internal Coroutine waitFor;

@@ -166,7 +166,6 @@ namespace UnityEngine
 		internal static void Step(Coroutine co)
 		{
 			co.waitFor = null;
-			co.endOfFrame = false;
 			co.resumeAt = 0;
 			co.frame = Time.frameCount;
 			if (!co.routine.MoveNext()) { co.done = true; return; }
@@ -175,12 +174,11 @@ namespace UnityEngine
 			else if (y is Coroutine c) co.waitFor = c;
 		}
 
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
 			foreach (Coroutine co in coroutines.ToArray())
 			{
-				if (co.done || co.endOfFrame != endOfFrame) continue;
-				if (!endOfFrame && (co.frame >= Time.frameCount || Time.now < co.resumeAt || (co.waitFor != null && !co.waitFor.done))) continue;
+				if (co.done || co.frame >= Time.frameCount || Time.now < co.resumeAt || (co.waitFor != null && !co.waitFor.done)) continue;
 				Step(co);
 			}
 			coroutines.RemoveAll(co => co.done);
@@ -300,14 +298,13 @@ namespace UnityEngine
 			}
 			RunStarts();
 			Each("Update", true);
-			RunCoroutines(false);
+			RunCoroutines();
 			Each("LateUpdate", true);
 			Host.MediaTick(Time.deltaTime);
 			Render();
 			Host.BeginGUI();
 			Each("OnGUI", false);
 			Host.EndGUI();
-			RunCoroutines(true);
 			RunDestroyQueue();
 			RunLoadLevel();
 			Input.EndFrame();
