@@ -2,39 +2,13 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 // Parts of the stage flow, scene moves and ending that the job tests do not reach: the screen
 // transitions, the clear motion, the hold-to-load areas and keys, the ending scroll.
 public class FlowPartsTests
 {
 	public FlowPartsTests() { Host.Reset(); }
-
-	static GameObject Obj(string name, Transform parent = null)
-	{
-		GameObject go = Host.Object(name, parent);
-		go.SetActive(true);
-		return go;
-	}
-
-	// A trigger area that reports the player, as the stage's areas are built.
-	static GameObject Area(string name, float x, float y, float w, float h)
-	{
-		GameObject go = Host.Object(name);
-		go.transform.position = new Vector3(x, y, 0);
-		go.layer = LayerMask.NameToLayer("Ignore Raycast");
-		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-		box.size = new Vector2(w, h);
-		box.isTrigger = true;
-		go.AddComponent<Test2_HitOR_Player>();
-		return go;
-	}
-
-	static Stage Play()
-	{
-		Stage s = StageScene.Build();
-		Host.Mouse(new Vector3(Screen.width / 2, Screen.height / 2, 0));
-		return s;
-	}
 
 	[Theory]
 	[InlineData("Close", 60)]
@@ -62,7 +36,7 @@ public class FlowPartsTests
 	[Fact]
 	public void Transitions_StageOpensThenGivesControl()
 	{
-		Stage s = Play();
+		Stage s = Play(0);
 		Host.Frames(55);
 		Assert.False(s.player.canControl);
 		Host.Frames(7);
@@ -72,7 +46,7 @@ public class FlowPartsTests
 	[Fact]
 	public void ClearMotion_StartsAtTheClear()
 	{
-		Stage s = Play();
+		Stage s = Play(0);
 		GameObject go = Area("ClearMotion", 65, 2, 10, 4);
 		Animator animator = go.AddComponent<Animator>();
 		Test2_StageClearMotion motion = go.AddComponent<Test2_StageClearMotion>();
@@ -98,7 +72,7 @@ public class FlowPartsTests
 	[Fact]
 	public void Rules_OnlyAnUnbrokenHoldLoads()
 	{
-		Stage s = Play();
+		Stage s = Play(0);
 		GameObject go = Area("SceneLoadPrace", 14, 1, 2, 2);
 		go.AddComponent<Test2_HitTrigger>();
 		Test2_SceneLoadPrace place = go.AddComponent<Test2_SceneLoadPrace>();
@@ -118,9 +92,7 @@ public class FlowPartsTests
 
 		Host.Reset();										// the title key: Escape held over escTime
 		Obj("Keys").AddComponent<Test2_EscapeTitleMove>().titleName = "newTitle";
-		Host.Key(KeyCode.Escape, true);
-		Host.Frames(45);
-		Host.Key(KeyCode.Escape, false);
+		Press(KeyCode.Escape, 45);
 		Host.Frame();
 		Host.Key(KeyCode.Escape, true);
 		Host.Frames(45);
@@ -145,9 +117,7 @@ public class FlowPartsTests
 		Host.Frames(60);
 		Assert.True(Test2_SaveControl.IsStageClear("5"));
 
-		Host.Key(KeyCode.L, true);							// L skips 10 s of both, once a press
-		Host.Frames(5);
-		Host.Key(KeyCode.L, false);
+		Press(KeyCode.L, 5);								// L skips 10 s of both, once a press
 		Assert.Equal(11.1, animator.GetTime(), 1);
 		Assert.Equal(11.1f, bgm.GetBGMSource().time, 1);
 		Host.MouseButton(0, true);							// past fastScrollStart a held button speeds it up

@@ -2,54 +2,18 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 // Player jobs: hook, aim cursor, water and breath, death and respawn, checkpoints, coaster.
 public class HookAndLifeTests
 {
 	// The mouse starts at the screen's centre: the pad's rest (the player stands still).
-	public HookAndLifeTests() { Host.Reset(); Test2_PlayerLogManager.DeleteAll(); Host.Mouse(new Vector3(400, 300, 0)); }
-
-	// The stage with its opening transition over (the player has control).
-	static Stage Play()
-	{
-		Stage s = StageScene.Build();
-		Host.Frames(70);
-		return s;
-	}
-
-	static void Put(Stage s, float x, float y)
-	{
-		s.player.transform.position = new Vector3(x, y, 0);
-		s.player.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-	}
-
-	static void Aim(Stage s, float x, float y) { Host.Mouse(s.camera.WorldToScreenPoint(new Vector3(x, y, 0))); }
-
-	// A scene object with a box collider, active once its components are added.
-	static GameObject Obj(string name, float x, float y, float w, float h, bool trigger, string layer = "Default")
-	{
-		GameObject go = Host.Object(name);
-		go.transform.position = new Vector3(x, y, 0);
-		go.layer = LayerMask.NameToLayer(layer);
-		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-		box.size = new Vector2(w, h);
-		box.isTrigger = trigger;
-		return go;
-	}
-
-	static bool Played(string name) { return Host.Played.Any(c => c != null && c.name == name); }
-
-	static int Until(System.Func<bool> done, int max = 300)
-	{
-		int n = 0;
-		while (!done() && n < max) { Host.Frame(); n++; }
-		return n;
-	}
+	public HookAndLifeTests() { Host.Reset(); Test2_PlayerLogManager.DeleteAll(); Host.Mouse(Centre); }
 
 	[Fact]
 	public void J16_Hook()
 	{
-		Stage s = Play();
+		Stage s = Play(70);
 		var hook = s.player.GetComponent<Test2_SendHookAction>();
 		Aim(s, 8, 1.2f);				// the block's side
 		Host.MouseButton(0, true);
@@ -72,7 +36,7 @@ public class HookAndLifeTests
 	[Fact]
 	public void J19_DeathRespawnLives()
 	{
-		Stage s = Play();
+		Stage s = Play(70);
 		var respawn = s.player.GetComponent<Test2_RespawnChecker>();
 		Put(s, 20, 0.7f);				// at the checkpoint
 		Host.Frames(5);
@@ -107,8 +71,7 @@ public class HookAndLifeTests
 	public void J20_Checkpoints()
 	{
 		Stage s = StageScene.Build();
-		GameObject fin = Obj("FinalCheckPoint", 24, 1, 1, 2, true, "Ignore Raycast");
-		fin.AddComponent<Test2_HitOR_Player>();
+		GameObject fin = Area("FinalCheckPoint", 24, 1, 1, 2);
 		fin.AddComponent<Test2_HitManager>();
 		fin.AddComponent<AudioSource>();
 		fin.AddComponent<Test2_FinalCheckPoint>().se = new AudioClip("finalSe", 1);
@@ -210,8 +173,7 @@ public class HookAndLifeTests
 
 	static GameObject Child(string name, Transform parent, float x, float y, string layer)
 	{
-		GameObject go = Host.Object(name, parent);
-		go.transform.localPosition = new Vector3(x, y, 0);
+		GameObject go = Obj(name, x, y, parent);
 		go.layer = LayerMask.NameToLayer(layer);
 		return go;
 	}
@@ -309,7 +271,7 @@ public class HookAndLifeTests
 	[Fact]
 	public void Hook_WheelAndRemoveArea()
 	{
-		Stage s = Play();
+		Stage s = Play(70);
 		var hook = s.player.GetComponent<Test2_SendHookAction>();
 		Aim(s, 8, 1.2f);
 		Host.MouseButton(0, true);
@@ -326,8 +288,7 @@ public class HookAndLifeTests
 		Host.Axis("Mouse ScrollWheel", 0);
 
 		Assert.True(hook.IsHookSending());
-		GameObject area = Obj("HookRemoveArea", s.player.transform.position.x, 1, 1, 2, true, "Ignore Raycast");
-		area.AddComponent<Test2_HitOR_Player>();
+		GameObject area = Area("HookRemoveArea", s.player.transform.position.x, 1, 1, 2);
 		area.AddComponent<Test2_HitManager>();
 		area.AddComponent<Test2_HookRemoveBody>();
 		area.SetActive(true);

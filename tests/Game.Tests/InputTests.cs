@@ -3,21 +3,12 @@ using Library;
 using PlayerSpace;
 using UnityEngine;
 using Xunit;
+using static TestScene;
 
 // Input jobs: gestures, the touch prototype player, its control menu, the touch receiver, the pad and jump key.
 public class InputTests
 {
 	public InputTests() { Host.Reset(); }
-
-	static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
-
-	static BoxCollider2D Box(GameObject go, float w, float h, bool trigger = false)
-	{
-		var c = go.AddComponent<BoxCollider2D>();
-		c.size = new Vector2(w, h);
-		c.isTrigger = trigger;
-		return c;
-	}
 
 	static Camera MakeCamera(Vector3 at)
 	{

@@ -2,22 +2,13 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 // Menu jobs: title, home, practice menu, name entry, ending, ranking board.
 public class MenuTests
 {
 	// A new run: the engine reset and the play log read back from the (empty) save, as the first Start does.
 	public MenuTests() { Host.Reset(); Test2_PlayerLogManager.Load(); }
-
-	// A child of an inactive root: active itself, woken when the root is.
-	static GameObject Obj(string name, Transform parent)
-	{
-		GameObject go = Host.Object(name, parent);
-		go.SetActive(true);
-		return go;
-	}
-
-	static T Add<T>(string name, Transform parent) where T : Component { return Obj(name, parent).AddComponent<T>(); }
 
 	static Test2_FregeTitleControl BuildTitle()
 	{

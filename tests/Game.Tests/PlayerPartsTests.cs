@@ -1,46 +1,31 @@
 using UnityEngine;
 using Xunit;
+using static TestScene;
 
 // Player parts no job test reaches: the right-button hook, hook locaters and power cancellers, air pockets in water.
 public class PlayerPartsTests
 {
-	public PlayerPartsTests() { Host.Reset(); Test2_PlayerLogManager.DeleteAll(); Host.Mouse(new Vector3(400, 300, 0)); }
-
-	static void Aim(Stage s, float x, float y) { Host.Mouse(s.camera.WorldToScreenPoint(new Vector3(x, y, 0))); }
-
-	static GameObject Obj(string name, float x, float y, float w, float h, bool trigger, string layer = "Default")
-	{
-		GameObject go = Host.Object(name);
-		go.transform.position = new Vector3(x, y, 0);
-		go.layer = LayerMask.NameToLayer(layer);
-		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-		box.size = new Vector2(w, h);
-		box.isTrigger = trigger;
-		return go;
-	}
+	public PlayerPartsTests() { Host.Reset(); Test2_PlayerLogManager.DeleteAll(); Host.Mouse(Centre); }
 
 	// The right button (finger -2) throws the second hook, in the air only; it is held and let go apart from the left one.
 	[Fact]
 	public void Hook_RightButtonThrowsTheSecondHookInTheAirOnly()
 	{
-		Stage s = StageScene.Build();
-		Host.Frames(70);
+		Stage s = Play(70);
 		var hook = s.player.GetComponent<Test2_SendHookAction>();
 		Aim(s, 8, 1.2f);
 		Host.MouseButton(1, true);
 		Host.Frames(3);
 		Assert.False(hook.IsHookSending(), "not from the ground");
 		Host.MouseButton(1, false);
-		Host.Key(KeyCode.Space, true);
-		Host.Frames(10);
-		Host.Key(KeyCode.Space, false);
+		Press(KeyCode.Space, 10);
 		Assert.True(s.player.IsAir());
 
 		Aim(s, 8, 1.2f);
 		Host.MouseButton(1, true);
 		Host.Frame();
 		Assert.True(hook.CanRemoveHookRight() && !hook.CanRemoveHookLeft());
-		for (int i = 0; i < 40 && !hook.HasWireOpponentRight(); i++) Host.Frame();
+		Until(() => hook.HasWireOpponentRight(), 40);
 		Assert.True(s.player.IsWireMode());
 		Assert.InRange(hook.GetRightHook().transform.position.x, 7.8f, 8.3f);
 		Host.MouseButton(0, true);
@@ -71,7 +56,7 @@ public class PlayerPartsTests
 		var hook = s.player.GetComponent<Test2_SendHookAction>();
 		Aim(s, 5, 4);
 		Host.MouseButton(0, true);
-		for (int i = 0; i < 40 && !hook.IsHookHitting(); i++) Host.Frame();
+		Until(() => hook.IsHookHitting(), 40);
 		Assert.True(hook.IsHookHitting());
 		Vector3 centre = hook.GetLeftHook().GetComponent<Test2_HookMain>().hookCenter.position;
 		Assert.Equal(5f, centre.x, 1);

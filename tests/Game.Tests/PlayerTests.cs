@@ -1,6 +1,6 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestScene;
 
 // Player jobs: hit detection, walk, jump, wall slide/kick/climb, air and wire control.
 public class PlayerTests
@@ -12,24 +12,8 @@ public class PlayerTests
 	static Stage Build()
 	{
 		Test2_PlayerLogManager.DeleteAll();
-		Stage s = StageScene.Build();
-		Host.Mouse(PadNone);
-		return s;
+		return Play(0);
 	}
-
-	// A new inactive object with a box collider (switch it on once its components are added).
-	static GameObject Obj(string name, float x, float y, float w, float h, bool trigger, string layer = "Default", Transform parent = null)
-	{
-		GameObject go = Host.Object(name, parent);
-		go.transform.localPosition = new Vector3(x, y, 0);
-		go.layer = LayerMask.NameToLayer(layer);
-		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-		box.size = new Vector2(w, h);
-		box.isTrigger = trigger;
-		return go;
-	}
-
-	static bool Played(string clip) { return Host.Played.Any(c => c.name == clip); }
 
 	// The stage after its opening transition, when the player has control.
 	static Stage Settled()
@@ -37,13 +21,6 @@ public class PlayerTests
 		Stage s = Build();
 		Host.Frames(90);
 		return s;
-	}
-
-	static void Press(KeyCode key, int frames)
-	{
-		Host.Key(key, true);
-		Host.Frames(frames);
-		Host.Key(key, false);
 	}
 
 	static Rigidbody2D Body(Stage s) { return s.player.GetComponent<Rigidbody2D>(); }
@@ -178,7 +155,7 @@ public class PlayerTests
 		Host.Frames(10);
 		Assert.False(s.player.canControl);
 		Assert.True(Body(s).velocity.x > 0, "walked without input");
-		for (int i = 0; i < 120 && s.player.transform.position.x < 2; i++) Host.Frame();
+		Until(() => s.player.transform.position.x >= 2, 120);
 		Host.Frames(5);
 		Assert.True(s.player.canControl);
 		Assert.Equal(Vector2.zero, s.player.controledAnalogpad);
@@ -231,7 +208,7 @@ public class PlayerTests
 	static void JumpAtWall(Stage s)
 	{
 		Host.Mouse(PadRight);
-		for (int i = 0; i < 120 && s.player.transform.position.x < 2.1f; i++) Host.Frame();
+		Until(() => s.player.transform.position.x >= 2.1f, 120);
 		Press(KeyCode.Space, 3);
 	}
 
@@ -312,9 +289,9 @@ public class PlayerTests
 		Obj("Anchor", 3, 6, 4, 1, false, "Ground").SetActive(true);
 		s.player.GetComponent<Test2_MoveWireAction>().forcePower = 300;	// as the prefab's inspector sets it
 		Host.Frames(90);
-		Host.Mouse(s.camera.WorldToScreenPoint(new Vector3(3, 5.6f, 0)));
+		Aim(s, 3, 5.6f);
 		Host.MouseButton(0, true);
-		for (int i = 0; i < 60 && !s.player.IsWireMode(); i++) Host.Frame();
+		Until(() => s.player.IsWireMode(), 60);
 		Assert.True(s.player.IsWireMode());
 		Host.Mouse(pad);
 		Host.Frames(30);

@@ -1,20 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 // Sharing: a stage clear posted through the Twitter window, and the linked account on the home screen.
 public class ShareTests
 {
 	public ShareTests() { Host.Reset(); Test2_PlayerLogManager.Load(); }
-
-	static GameObject Obj(string name, Transform parent)
-	{
-		GameObject go = Host.Object(name, parent);
-		go.SetActive(true);
-		return go;
-	}
-
-	static T Add<T>(string name, Transform parent) where T : Component { return Obj(name, parent).AddComponent<T>(); }
 
 	// A stage as the time attack needs it: the system, a player held still (its fields only), the
 	// time-attack control and UI with the share window, the share image, the capture camera, the music and a goal.

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
+using static TestScene;
 using Mode = Test2_TimeAttackUI.Mode;
 using Limits = Test2_TimeAttackCSVLoader.Data;
 
@@ -11,42 +12,17 @@ public class StageFlowTests
 {
 	public StageFlowTests() { Host.Reset(); }
 
-	// A stage whose player stands still (the mouse on the screen's centre) and whose opening transition is over.
-	static Stage Play(Limits limits = null)
-	{
-		Stage s = StageScene.Build();
-		if (limits != null) s.timeAttackControl.timeLimitSetting = limits;
-		Host.Mouse(new Vector3(Screen.width / 2, Screen.height / 2, 0));
-		Host.Frames(61);
-		return s;
-	}
-
-	// A trigger area that reports the player, as the stage's checkpoint and clear area are built.
-	static GameObject Area(string name, float x, float y, float w, float h)
-	{
-		GameObject go = Host.Object(name);
-		go.transform.position = new Vector3(x, y, 0);
-		go.layer = LayerMask.NameToLayer("Ignore Raycast");
-		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-		box.size = new Vector2(w, h);
-		box.isTrigger = true;
-		go.AddComponent<Test2_HitOR_Player>();
-		go.AddComponent<Test2_HitManager>();
-		return go;
-	}
-
-	static void Put(Stage s, float x, float y = 0.7f) { s.player.transform.position = new Vector3(x, y, 0); }
-
 	[Fact]
 	public void J22_TimeLimit()
 	{
 		Stage s = StageScene.Build();
 		s.timeAttackControl.timeLimitSetting = new Limits(20, 15, 10, 5);
 		GameObject stop = Area("TimeStopArea", 14, 1, 2, 2);
+		stop.AddComponent<Test2_HitManager>();
 		stop.AddComponent<Test2_TimeStopArea>();
 		stop.SetActive(true);
 		Test2_TimeAttackUI ui = s.timeAttackUI;
-		Host.Mouse(new Vector3(Screen.width / 2, Screen.height / 2, 0));
+		Host.Mouse(Centre);
 		Host.Frames(60);
 		Assert.Equal("00:20", ui.RestTime.text);		// the opening transition holds the count
 		Host.Frames(90);
@@ -80,7 +56,7 @@ public class StageFlowTests
 	public void J23_StageClearAndResults()
 	{
 		Test2_PlayerLogManager.DeleteAll();
-		Stage s = Play();
+		Stage s = Play(61);
 		Host.Frames(90);
 		Put(s, 68);
 		Host.Frames(3);
@@ -112,7 +88,7 @@ public class StageFlowTests
 	[Fact]
 	public void J24_Pause()
 	{
-		Stage s = Play();
+		Stage s = Play(61);
 		Test2_PauseOpen open = s.player.gameObject.AddComponent<Test2_PauseOpen>();
 		Test2_PauseUIControl pauseUI = s.timeAttackUI.PauseParent.AddComponent<Test2_PauseUIControl>();
 		pauseUI.par0 = Ui<Image>("Par0", pauseUI.transform).rectTransform;
@@ -123,9 +99,7 @@ public class StageFlowTests
 		Put(s, 17);										// a quarter of the way
 		Host.Frames(5);
 
-		Host.Key(KeyCode.Escape, true);
-		Host.Frames(2);
-		Host.Key(KeyCode.Escape, false);
+		Press(KeyCode.Escape, 2);
 		Test2_TimeAttackUI ui = s.timeAttackUI;
 		Assert.Equal(Mode.PAUSE, ui.GetMode());
 		Assert.True(ui.PauseParent.activeSelf);
@@ -169,8 +143,9 @@ public class StageFlowTests
 			start.AddComponent<Test2_SceneStartPoint>().loadKey = "B";
 			start.SetActive(true);
 		};
-		Stage s = Play();
+		Stage s = Play(61);
 		GameObject move = Area("SceneMoveArea", 14, 1, 2, 2);
+		move.AddComponent<Test2_HitManager>();
 		Test2_SceneMoveArea area = move.AddComponent<Test2_SceneMoveArea>();
 		area.hitManager = move.GetComponent<Test2_HitManager>();
 		area.sceneName = "Stage2";
@@ -194,12 +169,13 @@ public class StageFlowTests
 		Test2_CameraSizeChanger sizer = s.camera.gameObject.AddComponent<Test2_CameraSizeChanger>();
 		s.camera.gameObject.AddComponent<Test2_CameraToPlayerParam>();
 		GameObject zone = Area("ZoomOutArea", 20, 3, 6, 8);
+		zone.AddComponent<Test2_HitManager>();
 		Test2_ZoomOutArea zoom = zone.AddComponent<Test2_ZoomOutArea>();
 		zoom.hitManager = zone.GetComponent<Test2_HitManager>();
 		zoom.zoomScale = 2;
 		zoom.sizeChangeSpeedScale = 50;
 		zone.SetActive(true);
-		Host.Mouse(new Vector3(Screen.width / 2, Screen.height / 2, 0));
+		Host.Mouse(Centre);
 		Host.Frames(61);
 		float size = s.camera.orthographicSize;
 		Assert.InRange(size, 5.5f, 6f);
@@ -225,6 +201,7 @@ public class StageFlowTests
 	{
 		Stage s = StageScene.Build();
 		GameObject wind = Area("WindTimerArea", 14, 3, 4, 8);
+		wind.AddComponent<Test2_HitManager>();
 		wind.AddComponent<AudioSource>().clip = new AudioClip("wind", 1);
 		Test2_WindTimerArea timer = wind.AddComponent<Test2_WindTimerArea>();
 		timer.power = new Vector2(0, 3000);
@@ -232,7 +209,7 @@ public class StageFlowTests
 		timer.onTime = 2;
 		timer.airMode = true;
 		wind.SetActive(true);
-		Host.Mouse(new Vector3(Screen.width / 2, Screen.height / 2, 0));
+		Host.Mouse(Centre);
 		Host.Frames(61);
 		Put(s, 14);
 		Host.Frames(20);
@@ -310,7 +287,7 @@ public class StageFlowTests
 		number.image = new[] { Ui<Image>("StageNumberImage", logo.transform) };
 		number.numSprite = new[] { new Sprite(), new Sprite() };
 		number.transParent = new Sprite();
-		Host.Mouse(new Vector3(Screen.width / 2, Screen.height / 2, 0));
+		Host.Mouse(Centre);
 		Host.Frames(30);
 		CanvasRenderer shown = logo.GetComponent<CanvasRenderer>();
 		Assert.Equal(0f, shown.GetAlpha());				// the logo waits, fades in, stays, fades out
@@ -340,8 +317,9 @@ public class StageFlowTests
 	public void Rules_RankFromTheTimeLimits(int frames, string rank)
 	{
 		Test2_PlayerLogManager.DeleteAll();
-		Stage s = Play(new Limits(120, 3, 2, 1));
-		Host.Frames(frames);
+		Stage s = Play(0);
+		s.timeAttackControl.timeLimitSetting = new Limits(120, 3, 2, 1);
+		Host.Frames(61 + frames);
 		Put(s, 68);
 		Host.Frames(3);
 		Test2_TimeAttackUI ui = s.timeAttackUI;
@@ -357,8 +335,9 @@ public class StageFlowTests
 	public void Rules_PracticeShowsElapsedTime_TimeUpWithoutDeathWaits()
 	{
 		Test2_SaveControl.SetPracticeMode(true);		// as the practice menu starts a stage
-		Stage s = Play(new Limits(3, 3, 2, 1));
-		Host.Frames(60 * 5);
+		Stage s = Play(0);
+		s.timeAttackControl.timeLimitSetting = new Limits(3, 3, 2, 1);
+		Host.Frames(61 + 60 * 5);
 		Assert.Equal("00:05", s.timeAttackUI.RestTime.text);	// counts up; the limit is off
 		Assert.Equal(Mode.ACTION, s.timeAttackUI.GetMode());
 
@@ -382,7 +361,7 @@ public class StageFlowTests
 		Host.SceneLoader = name => s = StageScene.Build();
 		Application.LoadLevel("Stage1");
 		Host.Frames(1);
-		Host.Mouse(new Vector3(Screen.width / 2, Screen.height / 2, 0));
+		Host.Mouse(Centre);
 		Host.Frames(61 + 30);
 		Put(s, 68);
 		Host.Frames(3);

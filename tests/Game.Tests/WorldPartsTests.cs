@@ -1,25 +1,11 @@
 using UnityEngine;
 using Xunit;
+using static TestScene;
 
 // Moving terrain parts: the hook-pulled block, the one-way floor, a platform reset on respawn.
 public class WorldPartsTests
 {
 	public WorldPartsTests() { Host.Reset(); }
-
-	static GameObject Obj(string name, float x, float y)
-	{
-		GameObject g = Host.Object(name);
-		g.transform.position = new Vector3(x, y, 0);
-		return g;
-	}
-
-	static BoxCollider2D Box(GameObject g, float w, float h, bool trigger = false)
-	{
-		BoxCollider2D box = g.AddComponent<BoxCollider2D>();
-		box.size = new Vector2(w, h);
-		box.isTrigger = trigger;
-		return box;
-	}
 
 	static void Load(params GameObject[] all) { foreach (GameObject g in all) g.SetActive(true); }
 

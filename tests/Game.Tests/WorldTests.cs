@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestScene;
 
 // World jobs: moving terrain, creatures, break the targets, dressing.
 public class WorldTests
@@ -18,23 +19,13 @@ public class WorldTests
 		return g;
 	}
 
-	static BoxCollider2D Box(GameObject g, float w, float h, bool trigger = false)
-	{
-		BoxCollider2D box = g.AddComponent<BoxCollider2D>();
-		box.size = new Vector2(w, h);
-		box.isTrigger = trigger;
-		return box;
-	}
-
-	static T With<T>(GameObject g) where T : Component { return g.AddComponent<T>(); }
-
 	// A plain player body: its PlayerMain is off, so only the hit filters see it.
 	GameObject Player(float x, float y, float gravity = 0)
 	{
 		GameObject p = Obj("Player", x, y);
-		With<Rigidbody2D>(p).gravityScale = gravity;
+		Add<Rigidbody2D>(p).gravityScale = gravity;
 		Box(p, 1, 1);
-		With<Test2_PlayerMain>(p).enabled = false;
+		Add<Test2_PlayerMain>(p).enabled = false;
 		return p;
 	}
 
@@ -45,8 +36,6 @@ public class WorldTests
 		made.Clear();
 	}
 
-	static bool PlayedClip(string name) { return Host.Played.Any(c => c != null && c.name == name); }
-
 	// ---------------- J34 Moving terrain ----------------
 
 	[Fact]
@@ -54,16 +43,16 @@ public class WorldTests
 	{
 		GameObject lift = Obj("Lift", 0, 0);
 		Box(lift, 4, 1);
-		var move = With<Test2_SimpleMove>(lift);
+		var move = Add<Test2_SimpleMove>(lift);
 		move.speed = new Vector2(1, 0);
 		move.moveTime = 2; move.waitTimeA = 1; move.waitTimeB = 1;
-		move.audioSourceStop = With<AudioSource>(lift);
+		move.audioSourceStop = Add<AudioSource>(lift);
 		move.stopClip = new AudioClip("liftStop", 0.5f);
 
 		GameObject player = Player(0, 1, 1);
 		GameObject foot = Obj("Foot", 0, 0.5f, player);
 		Box(foot, 0.8f, 0.2f, true);
-		With<Test2_GrabGround>(player).footCollider = With<Test2_HitManager>(foot);
+		Add<Test2_GrabGround>(player).footCollider = Add<Test2_HitManager>(foot);
 		Load();
 
 		Host.Frames(60);
@@ -72,7 +61,7 @@ public class WorldTests
 		Host.Frames(90);
 		Assert.Equal(2f, lift.transform.position.x, 1);
 		Assert.Equal(2f, player.transform.position.x, 1);
-		Assert.True(PlayedClip("liftStop"));
+		Assert.True(Played("liftStop"));
 		Host.Frames(120);
 		Assert.Equal(0.5f, lift.transform.position.x, 1);
 		Assert.Equal(0.5f, player.transform.position.x, 1);
@@ -83,11 +72,11 @@ public class WorldTests
 	public void Seesaw_TiltsUnderWeightAndLevelsAgain()
 	{
 		GameObject seesaw = Obj("Seesaw", 0, 0);
-		var saw = With<Test2_Seesaw>(seesaw);
+		var saw = Add<Test2_Seesaw>(seesaw);
 		GameObject left = Obj("Left", -2, 0, seesaw), right = Obj("Right", 2, 0, seesaw);
 		Box(left, 1, 1, true); Box(right, 1, 1, true);
-		saw.leftHitManager = With<Test2_HitManager>(left);
-		saw.rightHitManager = With<Test2_HitManager>(right);
+		saw.leftHitManager = Add<Test2_HitManager>(left);
+		saw.rightHitManager = Add<Test2_HitManager>(right);
 		GameObject rider = Player(2, -0.5f);
 		Load();
 
@@ -102,14 +91,14 @@ public class WorldTests
 	public void OpenBridge_OpensForThePlayerOnly()
 	{
 		GameObject bridge = Obj("Bridge", 0, 0);
-		var open = With<Test2_OpenBridge>(bridge);
+		var open = Add<Test2_OpenBridge>(bridge);
 		open.openSpeed = 10; open.closeSpeed = 10;
 		GameObject sensor = Obj("Sensor", 0, 0, bridge);
 		Box(sensor, 2, 2, true);
-		open.playerCheckTrigger = With<Test2_HitTrigger>(sensor);
+		open.playerCheckTrigger = Add<Test2_HitTrigger>(sensor);
 		open.bridgeBody = Obj("Body", 3, 0, bridge);
 		GameObject crate = Obj("Crate", 0, 0);
-		With<Rigidbody2D>(crate).gravityScale = 0;
+		Add<Rigidbody2D>(crate).gravityScale = 0;
 		Box(crate, 1, 1);
 		GameObject player = Player(10, 0);
 		Load();
@@ -130,18 +119,18 @@ public class WorldTests
 	public void BeltConveyor_CarriesThePlayerAlongItsEdgeUpToTheEnd()
 	{
 		GameObject belt = Obj("Belt", 0, 0);
-		With<EdgeCollider2D>(belt).points = new[] { new Vector2(-3, 0), new Vector2(3, 0) };
-		With<Test2_HitManager>(belt);
-		With<MeshRenderer>(belt);
-		var filter = With<MeshFilter>(belt);
-		With<Library.EditablePolygon2D.LineDrawer>(belt);
-		With<Test2_BeltConveyor>(belt).speed = 0.02f; // per fixed step: 1 unit a second
+		Add<EdgeCollider2D>(belt).points = new[] { new Vector2(-3, 0), new Vector2(3, 0) };
+		Add<Test2_HitManager>(belt);
+		Add<MeshRenderer>(belt);
+		var filter = Add<MeshFilter>(belt);
+		Add<Library.EditablePolygon2D.LineDrawer>(belt);
+		Add<Test2_BeltConveyor>(belt).speed = 0.02f; // per fixed step: 1 unit a second
 
 		GameObject player = Player(0, 0.5f);
 		GameObject foot = Obj("Foot", 0, 0, player);
 		Box(foot, 0.8f, 0.2f, true);
-		With<Test2_ParentTracker>(foot).parent = player;
-		With<Test2_GrabGround>(player).footCollider = With<Test2_HitManager>(foot);
+		Add<Test2_ParentTracker>(foot).parent = player;
+		Add<Test2_GrabGround>(player).footCollider = Add<Test2_HitManager>(foot);
 		Load();
 
 		Host.Frames(60);
@@ -167,7 +156,7 @@ public class WorldTests
 		{
 			sea.layer = LayerMask.NameToLayer("AreaDetecter");
 			Box(sea, 10, 4, true);
-			var area = With<Test2_KurageArea>(sea);
+			var area = Add<Test2_KurageArea>(sea);
 			area.kuragePrefab = kurage;
 			area.kurageNum = 5;
 			area.randomSeed = 7;
@@ -196,19 +185,19 @@ public class WorldTests
 	{
 		Host.Frames(600); // the stage is loaded ten seconds into the game
 		GameObject box = Obj("Dengeki", 0, 0);
-		var move = With<Test2_SimpleMove>(box);
+		var move = Add<Test2_SimpleMove>(box);
 		move.moveTime = 1; move.waitTimeA = 1; move.waitTimeB = 1;
-		var dengeki = With<Test2_DengekiBox>(box);
-		dengeki.audioSource = With<AudioSource>(box);
+		var dengeki = Add<Test2_DengekiBox>(box);
+		dengeki.audioSource = Add<AudioSource>(box);
 		dengeki.audioSource.clip = new AudioClip("buzz", 1);
 		dengeki.stopSound = new AudioClip("clunk", 0.2f);
 		Load();
 
 		Host.Frames(30);
 		Assert.True(dengeki.audioSource.isPlaying);
-		Assert.True(PlayedClip("buzz"));
+		Assert.True(Played("buzz"));
 		Host.Frames(60);
-		Assert.True(PlayedClip("clunk"));
+		Assert.True(Played("clunk"));
 	}
 
 	[Fact]
@@ -218,9 +207,9 @@ public class WorldTests
 		shot.AddComponent<Test2_MoyaBullet>();
 		GameObject moya = Obj("Moya", 0, 0);
 		Box(moya, 6, 6, true);
-		With<Test2_HitOR_Player>(moya);
-		var main = With<Test2_MoyaMain>(moya);
-		main.playerDetecter = With<Test2_HitManager>(moya);
+		Add<Test2_HitOR_Player>(moya);
+		var main = Add<Test2_MoyaMain>(moya);
+		main.playerDetecter = Add<Test2_HitManager>(moya);
 		main.moyaBulletPrefab = shot;
 		GameObject player = Player(2, 0);
 		Load();
@@ -240,29 +229,29 @@ public class WorldTests
 	{
 		GameObject star = Obj("Star", x, 0);
 		Box(star, 1, 1, true);
-		var target = With<Test2_TargetStar>(star);
-		target.bodyHitTrigger = With<Test2_HitTrigger>(star);
-		With<Test2_TargetObject>(star);
+		var target = Add<Test2_TargetStar>(star);
+		target.bodyHitTrigger = Add<Test2_HitTrigger>(star);
+		Add<Test2_TargetObject>(star);
 		GameObject core = Obj("Core", x, 0, star);
 		Box(core, 0.5f, 0.5f);
-		target.hookHitCollider = With<Test2_HitCollider>(core);
+		target.hookHitCollider = Add<Test2_HitCollider>(core);
 		return star;
 	}
 
 	GameObject Hook(float x)
 	{
 		GameObject hook = Obj("Hook", x, 0);
-		With<Rigidbody2D>(hook).isKinematic = true;
+		Add<Rigidbody2D>(hook).isKinematic = true;
 		Box(hook, 0.3f, 0.3f);
-		With<Test2_HookMain>(hook).enabled = false;
+		Add<Test2_HookMain>(hook).enabled = false;
 		return hook;
 	}
 
 	Test2_BreakTargetRuleControl Rule(float timeLimit, params GameObject[] stars)
 	{
 		GameObject rule = Obj("Rule", 0, 0);
-		With<Test2_BreakTargeetInformation>(rule);
-		var control = With<Test2_BreakTargetRuleControl>(rule);
+		Add<Test2_BreakTargeetInformation>(rule);
+		var control = Add<Test2_BreakTargetRuleControl>(rule);
 		control.targets = stars.Select(s => s.GetComponent<Test2_TargetObject>()).ToArray();
 		control.timeLimit = timeLimit;
 		return control;
@@ -313,9 +302,9 @@ public class WorldTests
 	{
 		GameObject taru = Obj("Taru", 0, 0);
 		Box(taru, 1, 1, true);
-		var main = With<Test2_TaruMain>(taru);
-		main.trigger = With<Test2_HitTrigger>(taru);
-		var splatter = With<Test2_PrefabSplatter>(taru);
+		var main = Add<Test2_TaruMain>(taru);
+		main.trigger = Add<Test2_HitTrigger>(taru);
+		var splatter = Add<Test2_PrefabSplatter>(taru);
 		splatter.splatPrefab = Host.Prefab("Piece");
 		splatter.splatCount = 4;
 		GameObject hook = Hook(5);
@@ -340,23 +329,23 @@ public class WorldTests
 	{
 		GameObject area = Obj("SecretArea", 0, 0);
 		Box(area, 4, 4, true);
-		With<Test2_HitOR_Player>(area);
-		var visible = With<Test2_ObjectVisibleArea>(area);
-		visible.hitManager = With<Test2_HitManager>(area);
+		Add<Test2_HitOR_Player>(area);
+		var visible = Add<Test2_ObjectVisibleArea>(area);
+		visible.hitManager = Add<Test2_HitManager>(area);
 		visible.fadeInSpeed = 2; visible.fadeOutSpeed = -2;
-		var wall = With<SpriteRenderer>(Obj("SecretWall", 0, 0));
+		var wall = Add<SpriteRenderer>(Obj("SecretWall", 0, 0));
 		GameObject coin = Obj("Coin", 1, 0);
 		visible.sprite = new[] { wall };
 		visible.transparentMesh = new MeshRenderer[0];
 		visible.enableObject = new[] { coin };
 
 		GameObject sign = Obj("Sign", 5, 0);
-		var signSprite = With<SpriteRenderer>(sign);
-		With<Test2_SpriteOff>(sign);
-		var rock = With<MeshRenderer>(Obj("Rock", 6, 0));
-		With<Test2_MeshRendererOff>(rock.gameObject);
+		var signSprite = Add<SpriteRenderer>(sign);
+		Add<Test2_SpriteOff>(sign);
+		var rock = Add<MeshRenderer>(Obj("Rock", 6, 0));
+		Add<Test2_MeshRendererOff>(rock.gameObject);
 		GameObject lamp = Host.Object("Lamp");
-		With<Test2_ObjectOn>(Obj("LampSwitch", 7, 0)).gameObject = lamp;
+		Add<Test2_ObjectOn>(Obj("LampSwitch", 7, 0)).gameObject = lamp;
 		GameObject player = Player(-10, 0);
 		Load();
 
@@ -381,7 +370,7 @@ public class WorldTests
 	public void ItemRepeater_LaysOutAGridAndRebuildsOnChange()
 	{
 		GameObject row = Obj("Grass", 0, 0);
-		var repeater = With<Test2_ItemRepeater>(row);
+		var repeater = Add<Test2_ItemRepeater>(row);
 		repeater.prefab = Host.Prefab("Tuft");
 		repeater.width = 3; repeater.height = 2; repeater.distance = new Vector2(1, 2);
 		Load();
@@ -402,7 +391,7 @@ public class WorldTests
 	{
 		GameObject cart = Obj("Cart", 0, 0);
 		GameObject flag = Obj("Flag", 1, 1, cart);
-		With<Test2_PositionSave>(flag);
+		Add<Test2_PositionSave>(flag);
 		Load();
 
 		Host.Frame();
@@ -417,8 +406,8 @@ public class WorldTests
 	public void AnimationSound_PlaysOnceEachTimeTheFlagRises()
 	{
 		GameObject bell = Obj("Bell", 0, 0);
-		With<AudioSource>(bell).clip = new AudioClip("ding", 0.1f);
-		var sound = With<Test2_AnimationSound>(bell);
+		Add<AudioSource>(bell).clip = new AudioClip("ding", 0.1f);
+		var sound = Add<Test2_AnimationSound>(bell);
 		Load();
 
 		sound.playFlag = true;
