@@ -83,7 +83,7 @@ public class Test2I_EdgeColliderGetter
 		}
 
 		float s = GetLengthSum(mini);
-		float lengthFromEdge = (pointRelated - lines[mini]).magnitude;
+		float lengthFromEdge = Vector2.Dot(pointRelated - lines[mini], (lines[mini + 1] - lines[mini]).normalized);
 		return s + lengthFromEdge;
 	}
 

@@ -46,9 +46,8 @@ public class StageFlowTests
 		Host.Frames(120);
 		Assert.Equal(Mode.TIME_UP, ui.GetMode());
 		Assert.True(ui.TimeUpParent.activeSelf);
-		float progress = s.system.GetShinchoku();		// the furthest along the stage's progress line
-		Assert.InRange(progress, 0.5f, 0.6f);
-		Assert.Equal((int)(progress * 100 + 0.5f) + "%", ui.timeUpParText.text);
+		Assert.Equal(0.5f, s.system.GetShinchoku(), 2);	// how far along the progress line, not the fall's depth
+		Assert.Equal("50%", ui.timeUpParText.text);
 		Assert.Contains(ui.timeUpClip, Host.Played);
 	}
 
