@@ -8,6 +8,8 @@ public static partial class Host
 	public static bool Verbose { get; set; }
 	public static Action<string> SceneLoader { get; set; }
 	public static List<string> LoadedLevels { get; } = new List<string>();
+	// Whether the game runs in the editor (Application.isEditor); false again after Reset.
+	public static bool Editor { get { return Application.editor; } set { Application.editor = value; } }
 
 	// A new run: no objects (prefabs too), time 0, input released, PlayerPrefs empty, no level loaded.
 	public static void Reset()

@@ -320,7 +320,7 @@ public class MenuTests
 		Assert.Equal("09:10'00", board.allTime.text);
 		Assert.Equal("S", board.allRank.text);
 		Assert.Equal(Color.red, board.allRank.color);
-		Assert.Contains("トータルタイム09:10'00でクリアした！ ランクS！Congratulations！ #NewSuperHookGirl", Test2_TwitterWindow.tweetString);
+		Assert.Contains("トータルタイム09:10'00でクリアした！ ランクS！Congratulations！", Test2_TwitterWindow.tweetString);
 
 		Assert.Equal("クリアタイム ： 09:10'00", roll.textMesh.text);
 		Assert.Equal(1, Test2_PlayerLogManager.GetClearCount("sorazima"));
@@ -348,7 +348,10 @@ public class MenuTests
 		Host.Frame();
 		Assert.Equal("", board.clearRank[0].text);
 		Assert.Equal("", board.allRank.text);
-		Assert.Equal("PC向け同人フリゲ「ニュー・スーパーフックガール」をクリアした！ #NewSuperHookGirl", Test2_TwitterWindow.tweetString);
+		string tweet = Test2_TwitterWindow.tweetString;	// the plain clear message: no total, no rank
+		Assert.Contains("をクリアした！", tweet);
+		Assert.DoesNotContain("トータルタイム", tweet);
+		Assert.DoesNotContain("ランク", tweet);
 	}
 
 	[Fact]

@@ -161,6 +161,49 @@ public class StageFlowTests
 		Assert.Equal(60f, next.player.transform.position.x, 1);	// placed at the start point of its key
 	}
 
+	// The editor's debug keys, held past their time (1 s): clear the stage, take the move area, load a scene.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void J25_SceneMoves_EditorKeys(bool editor)
+	{
+		Host.Editor = editor;
+		Host.SceneLoader = name => { if (name == "Stage3") MoveKey(Obj("DebugKeys", 0, 0)).gameObject.SetActive(true); };
+		Stage s = Play(61);
+		GameObject keys = Obj("DebugKeys", 0, 0);
+		MoveKey(keys);
+		keys.AddComponent<Test2_KeyStageClear>().keycode = KeyCode.RightControl;
+		Test2_KeyStageClear load = keys.AddComponent<Test2_KeyStageClear>();
+		load.keycode = KeyCode.LeftControl;
+		load.mode = Test2_KeyStageClear.Mode.Load;
+		GameObject move = Area("SceneMoveArea", 50, 30, 2, 2);		// out of the player's reach
+		Test2_SceneMoveArea area = move.AddComponent<Test2_SceneMoveArea>();
+		area.hitManager = move.AddComponent<Test2_HitManager>();
+		area.sceneName = "Stage3";
+		move.SetActive(true);
+		keys.SetActive(true);
+		Host.Frames(2);
+
+		Press(KeyCode.L, 50);								// let go before its time
+		Host.Frames(120);
+		Assert.Empty(Host.LoadedLevels);
+		Press(KeyCode.RightControl, 70);
+		Assert.Equal(editor ? Mode.CLEAR_RESULT : Mode.ACTION, s.timeAttackUI.GetMode());
+		Press(KeyCode.LeftControl, 70);
+		Host.Frames(60);
+		Press(KeyCode.L, 300);								// in the next scene, held on
+		Host.Frames(60);
+		Assert.Equal(editor ? new[] { "Stage3", "Stage2" } : new string[0], Host.LoadedLevels);
+	}
+
+	static Test2_MoveScene MoveKey(GameObject go)
+	{
+		Test2_MoveScene key = go.AddComponent<Test2_MoveScene>();
+		key.keycode = KeyCode.L;
+		key.sceneName = "Stage2";
+		return key;
+	}
+
 	[Fact]
 	public void J33_Camera()
 	{

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Application: LoadLevel (done at the end of the frame), the loaded level, Quit request, a writable dataPath.
+// Stand-in for Unity's Application: LoadLevel (done at the end of the frame), the loaded level, Quit request, a writable dataPath, isEditor as the host sets it.
 using System;
 using System.IO;
 
@@ -10,6 +10,7 @@ namespace UnityEngine
 		internal static string levelName = "";
 		internal static int levelIndex = -1;
 		internal static bool quit;
+		internal static bool editor;
 		static string data;
 
 		public static void LoadLevel(string name) { pendingLevel = name; }
@@ -18,7 +19,7 @@ namespace UnityEngine
 
 		public static void Quit() { quit = true; }
 
-		public static bool isEditor { get { return false; } }
+		public static bool isEditor { get { return editor; } }
 		public static bool isPlaying { get { return true; } }
 
 		public static string dataPath
@@ -40,6 +41,7 @@ namespace UnityEngine
 			levelName = "";
 			levelIndex = -1;
 			quit = false;
+			editor = false;
 			if (data != null && Directory.Exists(data)) Directory.Delete(data, true);
 			data = null;
 		}
