@@ -1,10 +1,11 @@
 /*
  * Keeps the colliders that touch this object's colliders, as the trigger and collision messages report
- * them: Enter and Stay add (or refresh) a collider, Exit removes it, and a destroyed, disabled or inactive
- * collider drops out; going inactive forgets them all. A collider counts when the filters on this
- * GameObject pass it: at least one Test2_HitOR accepts it (with none, every collider passes) and every
- * Test2_HitAND accepts it. For each collider the hit position is kept: the contact point of a collision,
- * or for a trigger the point of the other collider's bounds nearest this object's position.
+ * them: Enter adds a collider, Stay refreshes one that Enter added, Exit removes it, and a destroyed or
+ * inactive collider drops out (a disabled one stays, as Unity 5 sends no Exit for it: a stuck hook);
+ * going inactive forgets them all. A collider counts when the filters on this GameObject pass it: at
+ * least one Test2_HitOR accepts it (with none, every collider passes) and every Test2_HitAND accepts it.
+ * For each collider the hit position is kept: the contact point of a collision, or for a trigger the point
+ * of the other collider's bounds nearest this object's position.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -41,7 +42,7 @@ public class Test2_HitManager : MonoBehaviour {
 
 	public List<Data> CollisionData {
 		get {
-			contacts.RemoveAll(d => d.collider == null || !d.collider.enabled || !d.collider.gameObject.activeInHierarchy);
+			contacts.RemoveAll(d => d.collider == null || !d.collider.gameObject.activeInHierarchy);
 			return contacts.FindAll(d => IsCounted(d.collider));
 		}
 	}
@@ -77,11 +78,11 @@ public class Test2_HitManager : MonoBehaviour {
 	}
 
 	protected void OnTriggerEnter2D(Collider2D collider) {
-		AddTrigger(collider);
+		AddTrigger(collider, true);
 	}
 
 	protected void OnTriggerStay2D(Collider2D collider) {
-		AddTrigger(collider);
+		AddTrigger(collider, false);
 	}
 
 	protected void OnTriggerExit2D(Collider2D collider) {
@@ -90,11 +91,11 @@ public class Test2_HitManager : MonoBehaviour {
 	}
 
 	protected void OnCollisionEnter2D(Collision2D collision) {
-		AddCollision(collision);
+		AddCollision(collision, true);
 	}
 
 	protected void OnCollisionStay2D(Collision2D collision) {
-		AddCollision(collision);
+		AddCollision(collision, false);
 	}
 
 	protected void OnCollisionExit2D(Collision2D collision) {
@@ -107,7 +108,7 @@ public class Test2_HitManager : MonoBehaviour {
 		contacts.Clear();
 	}
 
-	private void AddTrigger(Collider2D collider) {
+	private void AddTrigger(Collider2D collider, bool enter) {
 		if (!CountsTrigger)
 			return;
 
@@ -117,26 +118,29 @@ public class Test2_HitManager : MonoBehaviour {
 		Vector2 nearest = new Vector2(
 			Mathf.Clamp(position.x, bounds.min.x, bounds.max.x),
 			Mathf.Clamp(position.y, bounds.min.y, bounds.max.y));
-		Add(collider, nearest);
+		Add(collider, nearest, enter);
 	}
 
-	private void AddCollision(Collision2D collision) {
+	private void AddCollision(Collision2D collision, bool enter) {
 		if (!CountsCollision)
 			return;
 
-		Add(collision.collider, collision.contacts[0].point);
-		if (IsCounted(collision.collider)) {
+		if (Add(collision.collider, collision.contacts[0].point, enter) && IsCounted(collision.collider)) {
 			hitCollision = collision;
 		}
 	}
 
-	private void Add(Collider2D collider, Vector2 hitPosition) {
+	// Enter adds the contact; Stay only refreshes one that Enter added. False when there is none.
+	private bool Add(Collider2D collider, Vector2 hitPosition, bool enter) {
 		Data data = contacts.Find(d => d.collider == collider);
 		if (data == null) {
+			if (!enter)
+				return false;
 			data = new Data { collider = collider };
 			contacts.Add(data);
 		}
 		data.hitPosition = hitPosition;
+		return true;
 	}
 
 	private void Remove(Collider2D collider) {

@@ -71,9 +71,10 @@ public static class StageScene {
 		Transform pt = p.transform;
 		Test2_HitManager footCollider = Obj("FootCollider", pt, 0, -0.4f, "ActorFoot").AddComponent<Test2_HitCollider>();
 		footCollider.gameObject.AddComponent<CircleCollider2D>().radius = 0.25f;
+		footCollider.gameObject.AddComponent<Test2_ParentTracker>().parent = p;
 		footCollider.gameObject.AddComponent<Test2_HitOR_Ground>();
 		Test2_SlopeGetter slope = footCollider.gameObject.AddComponent<Test2_SlopeGetter>();
-		Test2_HitManager footTrigger = Sensor<Test2_HitTrigger, Test2_HitOR_Ground>("FootTrigger", pt, 0, -0.75f, 0.5f, 0.2f);
+		Test2_HitManager footTrigger = Sensor<Test2_HitTrigger, Test2_HitOR_Ground>("FootTrigger", pt, 0, -0.65f, 0.5f, 0.2f);
 		footTrigger.gameObject.layer = LayerMask.NameToLayer("ActorFoot");
 		Test2_HitTrigger kabeFront = Sensor<Test2_HitTrigger, Test2_HitOR_Ground>("KabeFront", pt, 0.4f, 0.1f, 0.2f, 0.6f);
 		Test2_HitTrigger kabeBack = Sensor<Test2_HitTrigger, Test2_HitOR_Ground>("KabeBack", pt, -0.4f, 0.1f, 0.2f, 0.6f);
@@ -99,7 +100,11 @@ public static class StageScene {
 		inWater.waterEffectPrefab.AddComponent<Test2_MizusibukiWater>();
 		inWater.airJumpAudio = Clip("airJump");
 		inWater.waterInAudio = Clip("waterIn");
-		Box(Obj("HookSendPlane", pt, 0, 0), 200, 200, true).gameObject.AddComponent<SmartPhoneTouchReciever>();
+		// The touch plane sits on a layer of its own that touches no other, as the project's physics settings keep it.
+		GameObject plane = Obj("HookSendPlane", pt, 0, 0, "HookSendPlane");
+		Box(plane, 200, 200, true).gameObject.AddComponent<SmartPhoneTouchReciever>();
+		for (int i = 0; i < 32; i++)
+			if (i != plane.layer) Physics2D.IgnoreLayerCollision(plane.layer, i);
 		main.shadowProjector = Obj("Shadow", pt, 0, 0).AddComponent<Projector>();
 		main.deathSound = Clip("death");
 		jump.jumpSound = Clip("jump");
@@ -116,6 +121,10 @@ public static class StageScene {
 		h.AddComponent<AudioSource>();
 		Test2_HookMain hookMain = h.AddComponent<Test2_HookMain>();
 		hookMain.hookCenter = Obj("HookCenter", h.transform, 0, 0.1f).transform;
+		CircleCollider2D hookTrigger = Obj("HookTrigger", h.transform, 0, 0).AddComponent<CircleCollider2D>();
+		hookTrigger.radius = 0.2f;
+		hookTrigger.isTrigger = true;
+		hookTrigger.gameObject.AddComponent<Test2_ParentTracker>().parent = h;
 		GameObject wire = Obj("HookWire", h.transform, 0, 0);
 		wire.AddComponent<LineRenderer>();
 		wire.AddComponent<AudioSource>();
@@ -282,10 +291,11 @@ public static class StageScene {
 		sound.hookSound = Clip(name + "Hook");
 	}
 
-	// A trigger sensor child of the player: a box with a hit filter F and a hit manager T.
+	// A trigger sensor child of the player: a box with a hit filter F and a hit manager T, tracked to the player.
 	static T Sensor<T, F>(string name, Transform parent, float x, float y, float w, float h) where T : Test2_HitManager where F : Test2_HitOR {
 		GameObject go = Obj(name, parent, x, y);
 		Box(go, w, h, true);
+		go.AddComponent<Test2_ParentTracker>().parent = parent.gameObject;
 		go.AddComponent<F>();
 		return go.AddComponent<T>();
 	}

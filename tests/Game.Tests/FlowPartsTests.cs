@@ -73,7 +73,7 @@ public class FlowPartsTests
 	public void Rules_OnlyAnUnbrokenHoldLoads()
 	{
 		Stage s = Play(0);
-		GameObject go = Area("SceneLoadPrace", 14, 1, 2, 2);
+		GameObject go = Obj("SceneLoadPrace", 14, 1, 2, 2, true, "Ignore Raycast");	// unfiltered: it walks up to the player itself
 		go.AddComponent<Test2_HitTrigger>();
 		Test2_SceneLoadPrace place = go.AddComponent<Test2_SceneLoadPrace>();
 		place.sceneName = "Next";

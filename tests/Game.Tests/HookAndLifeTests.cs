@@ -243,6 +243,9 @@ public class HookAndLifeTests
 		Assert.Equal(Test2_PlayerMain.PlayerMode.Default, s.player.playerMode);
 		Assert.True(s.player.transform.position.y > coaster.GetActorOnPosition().y);
 		Assert.True(coaster.hookPraceObject.activeSelf);
+		Host.Key(KeyCode.Space, false);
+		Until(() => !s.player.IsAir() && s.player.transform.position.x > 60, 120);	// lands on the rail's line past the slope (y 2), not on its box (y 3)
+		Assert.Equal(2.65f, s.player.transform.position.y, 1);
 	}
 
 	// A hook that meets a canceller or nothing drops with no pull and is taken back by itself.

@@ -21,7 +21,7 @@ public class PlayerPartsTests
 		Press(KeyCode.Space, 10);
 		Assert.True(s.player.IsAir());
 
-		Aim(s, 8, 1.2f);
+		Aim(s, 8, 0.8f);
 		Host.MouseButton(1, true);
 		Host.Frame();
 		Assert.True(hook.CanRemoveHookRight() && !hook.CanRemoveHookLeft());

@@ -33,26 +33,32 @@ public class PlayerTests
 		go.AddComponent<Test2_HitOR_Player>();
 		Test2_HitManager area = go.AddComponent<Test2_HitTrigger>();
 		go.SetActive(true);
+		GameObject gate = Obj("Gate", 4, 1, 1, 2, true);			// counts the player through its trackers alone
+		Test2_PlayerHitTrigger gateHits = gate.AddComponent<Test2_PlayerHitTrigger>();
+		gate.SetActive(true);
+		GameObject crate = Obj("Crate", 4, 1.5f, 0.5f, 0.5f, true);	// inside the gate from the start
+		crate.AddComponent<Rigidbody2D>().isKinematic = true;
+		crate.SetActive(true);
 		Collider2D body = s.player.GetComponent<BoxCollider2D>();
 
-		Host.Frame();
-		Assert.False(area.IsHit);
+		Host.Frames(2);
+		Assert.False(area.IsHit || gateHits.IsHit);
 		Host.Mouse(PadRight);
-		bool entered = false;
+		bool entered = false, bodyIn = false;
 		for (int i = 0; i < 300 && s.player.transform.position.x < 6; i++)
 		{
 			Host.Frame();
-			if (area.IsHit)
-			{
-				Assert.Equal(new[] { body }, area.HitColliders);
-				Assert.Same(body, area.HitCollider);
-				entered = true;
-			}
+			bodyIn |= area.HitColliders.Contains(body);
+			Assert.All(area.HitColliders, c => Assert.Same(s.player, Test2_ParentTracker.Track<Test2_PlayerMain>(c.gameObject)));
+			Assert.All(gateHits.HitColliders, c => Assert.Same(s.player, c.GetComponent<Test2_ParentTracker>().parent.GetComponent<Test2_PlayerMain>()));
+			entered |= gateHits.IsHit;
 		}
-		Assert.True(entered);
+		Assert.True(entered && bodyIn);
 		Assert.True(s.player.transform.position.x >= 6);
 		Assert.False(area.IsHit);
 		Assert.Null(area.HitCollider);
+		Assert.False(gateHits.IsHit);
+		Assert.Null(gateHits.GetPlayerMain());
 	}
 
 	[Fact]
@@ -73,12 +79,14 @@ public class PlayerTests
 			go.AddComponent<Rigidbody2D>().isKinematic = true;
 			go.SetActive(true);
 		}
-		Collider2D body = s.player.GetComponent<BoxCollider2D>();
+		Collider2D body = s.player.GetComponent<BoxCollider2D>(), foot = s.player.footCollider.GetComponent<Collider2D>();
 		Host.Frames(90);
 
-		// Ground passes one OR, the living player the other; the ground trigger fails the AND, the UI box every OR.
-		Assert.Equal(2, hits.HitColliders.Count);
+		// Ground passes one OR, the living player's solid colliders (the foot tracked to it) the other;
+		// the ground trigger and the player's sensors fail the AND, the UI box every OR.
+		Assert.Equal(3, hits.HitColliders.Count);
 		Assert.Contains(body, hits.HitColliders);
+		Assert.Contains(foot, hits.HitColliders);
 		Assert.Contains(rock.GetComponent<Collider2D>(), hits.HitColliders);
 		Assert.False(hits.IsIgnore(body));
 		Assert.True(hits.IsIgnore(mist.GetComponent<Collider2D>()));
@@ -91,7 +99,10 @@ public class PlayerTests
 		Assert.DoesNotContain(body, hits.HitColliders);
 		Assert.False(hits.IsIgnore(body));
 
-		// A destroyed collider drops out.
+		// A disabled collider stays, as Unity 5 sends no Exit for it; a destroyed one drops out.
+		rock.GetComponent<Collider2D>().enabled = false;
+		Host.Frame();
+		Assert.True(hits.IsHit);
 		Object.Destroy(rock);
 		Host.Frame();
 		Assert.False(hits.IsHit);
@@ -140,6 +151,28 @@ public class PlayerTests
 		Host.Frames(20);
 		Assert.True(Body(s).velocity.x < -1, "walks left");
 		Assert.True(s.player.transform.localScale.x < 0, "faces left");
+	}
+
+	// An edge touches and holds the player by its segment: up a ramp rising 1 in 2, the foot (radius 0.25,
+	// 0.4 below the player) rides on the line, and the foot trigger meets it.
+	[Fact]
+	public void Walk_UpASlantedEdgeRampAlongItsSurface()
+	{
+		Stage s = Settled();
+		GameObject ramp = Obj("Ramp", 20, 0);
+		ramp.layer = LayerMask.NameToLayer("Ground");
+		ramp.AddComponent<EdgeCollider2D>().points = new[] { Vector2.zero, new Vector2(6, 3), new Vector2(10, 3) };
+		ramp.SetActive(true);
+		Put(s, 25);											// under the slope, inside its bounds: no touch
+		Host.Frames(5);
+		Assert.DoesNotContain(ramp.GetComponent<Collider2D>(), s.player.footCollider.HitColliders);
+		Put(s, 16);
+		Host.Mouse(PadRight);
+		Until(() => s.player.transform.position.x > 23, 120);
+		Vector3 at = s.player.transform.position;
+		float onLine = (at.x - 20) / 2 + 0.4f + 0.25f * Mathf.Sqrt(1.25f);
+		Assert.InRange(at.y, onLine - 0.03f, onLine + 0.03f);
+		Assert.False(s.player.IsAir());
 	}
 
 	[Fact]

@@ -246,7 +246,7 @@ public class StageFlowTests
 		wind.AddComponent<Test2_HitManager>();
 		wind.AddComponent<AudioSource>().clip = new AudioClip("wind", 1);
 		Test2_WindTimerArea timer = wind.AddComponent<Test2_WindTimerArea>();
-		timer.power = new Vector2(0, 3000);
+		timer.power = new Vector2(0, 300);				// on each of the player's colliders in the wind
 		timer.startTime = 1.5f;
 		timer.onTime = 2;
 		timer.airMode = true;

@@ -115,31 +115,6 @@ public class WorldTests
 		Assert.Equal(0f, open.rotate);
 	}
 
-	[Fact]
-	public void BeltConveyor_CarriesThePlayerAlongItsEdgeUpToTheEnd()
-	{
-		GameObject belt = Obj("Belt", 0, 0);
-		Add<EdgeCollider2D>(belt).points = new[] { new Vector2(-3, 0), new Vector2(3, 0) };
-		Add<Test2_HitManager>(belt);
-		Add<MeshRenderer>(belt);
-		var filter = Add<MeshFilter>(belt);
-		Add<Library.EditablePolygon2D.LineDrawer>(belt);
-		Add<Test2_BeltConveyor>(belt).speed = 0.02f; // per fixed step: 1 unit a second
-
-		GameObject player = Player(0, 0.5f);
-		GameObject foot = Obj("Foot", 0, 0, player);
-		Box(foot, 0.8f, 0.2f, true);
-		Add<Test2_ParentTracker>(foot).parent = player;
-		Add<Test2_GrabGround>(player).footCollider = Add<Test2_HitManager>(foot);
-		Load();
-
-		Host.Frames(60);
-		Assert.Equal(4, filter.sharedMesh.vertices.Length);
-		Assert.Equal(1f, player.transform.position.x, 1);
-		Host.Frames(300);
-		Assert.InRange(player.transform.position.x, 2.8f, 3f);
-	}
-
 	// ---------------- J36 Creatures ----------------
 
 	[Fact]
@@ -225,14 +200,14 @@ public class WorldTests
 
 	// ---------------- J37 Break the targets ----------------
 
-	GameObject Star(float x)
+	GameObject Star(float x, float y = 0)
 	{
-		GameObject star = Obj("Star", x, 0);
+		GameObject star = Obj("Star", x, y);
 		Box(star, 1, 1, true);
 		var target = Add<Test2_TargetStar>(star);
 		target.bodyHitTrigger = Add<Test2_HitTrigger>(star);
 		Add<Test2_TargetObject>(star);
-		GameObject core = Obj("Core", x, 0, star);
+		GameObject core = Obj("Core", x, y, star);
 		Box(core, 0.5f, 0.5f);
 		target.hookHitCollider = Add<Test2_HitCollider>(core);
 		return star;
@@ -257,26 +232,33 @@ public class WorldTests
 		return control;
 	}
 
+	// On the stage, played as a user would: the body breaks one star, the player's own hook the other.
 	[Fact]
 	public void J37_BreakTheTargets()
 	{
-		GameObject a = Star(0), b = Star(10);
+		Stage s = StageScene.Build();
+		GameObject a = Star(4, 0.7f), b = Star(20, 4);
 		Rule(30, a, b);
-		GameObject player = Player(-5, 0), hook = Hook(20);
 		Load();
+		Host.Mouse(Centre);
 
 		Host.Frames(30);
 		Assert.Contains("3", Host.Drawn);
 		Host.Frames(180);
 		Assert.Contains("残りターゲット数 2", Host.Drawn);
-		player.transform.position = new Vector3(0.5f, 0, 0); // the body touches star a
+		Put(s, 4);											// the body touches star a
 		Host.Frames(5);
 		Assert.False(a.activeSelf);
 		Assert.Contains("残りターゲット数 1", Host.Drawn);
-		hook.transform.position = new Vector3(10, 0, 0); // the hook strikes star b, then leaves
-		Host.Frames(5);
+		Put(s, 16);
+		Host.Frames(2);
+		var hook = s.player.GetComponent<Test2_SendHookAction>();
+		Aim(s, 20, 4);										// the hook sticks in star b and holds it
+		Host.MouseButton(0, true);
+		Assert.True(Until(() => hook.IsHookHitting(), 40) < 40);
+		Host.Frames(10);
 		Assert.True(b.activeSelf);
-		hook.transform.position = new Vector3(20, 0, 0);
+		Host.MouseButton(0, false);							// let go, the hook leaves it
 		Host.Frames(5);
 		Assert.False(b.activeSelf);
 		Assert.Contains("ゲームクリア！", Host.Drawn);

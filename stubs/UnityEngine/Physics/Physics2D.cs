@@ -1,4 +1,4 @@
-// Stand-in for Unity's Physics2D: gravity, ignored pairs, ray casts, and the plain fixed step (move bodies, contact messages, push-out).
+// Stand-in for Unity's Physics2D: gravity, ignored pairs and layers, ray casts, and the plain fixed step (move bodies, contact messages, push-out).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +14,7 @@ namespace UnityEngine
 		public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
 		static readonly HashSet<Pair> ignored = new HashSet<Pair>();
+		static readonly HashSet<int> ignoredLayers = new HashSet<int>(); // layer1 * 32 + layer2, both ways
 		static Dictionary<Pair, bool> touching = new Dictionary<Pair, bool>(); // value: a trigger pair
 
 		struct Pair : IEquatable<Pair>
@@ -33,6 +34,19 @@ namespace UnityEngine
 		{
 			if (ignore) ignored.Add(new Pair(a, b));
 			else ignored.Remove(new Pair(a, b));
+		}
+
+		// The layer collision matrix: pairs on ignored layers get no messages and no push.
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			foreach (int key in new[] { layer1 * 32 + layer2, layer2 * 32 + layer1 })
+				if (ignore) ignoredLayers.Add(key);
+				else ignoredLayers.Remove(key);
+		}
+
+		static bool Ignored(Collider2D a, Collider2D b)
+		{
+			return ignored.Contains(new Pair(a, b)) || ignoredLayers.Contains(a.gameObject.layer * 32 + b.gameObject.layer);
 		}
 
 		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction)
@@ -59,6 +73,7 @@ namespace UnityEngine
 		{
 			gravity = new Vector2(0f, -9.81f);
 			ignored.Clear();
+			ignoredLayers.Clear();
 			touching.Clear();
 			Screen.Reset();
 		}
@@ -81,13 +96,14 @@ namespace UnityEngine
 				{
 					if (ReferenceEquals(bodies[i], bodies[j])) continue; // both body-less, or one body
 					Pair p = new Pair(all[i], all[j]);
-					if (ignored.Contains(p) || !Overlap(min[i], max[i], min[j], max[j])) continue;
+					if (Ignored(all[i], all[j]) || !Overlap(min[i], max[i], min[j], max[j]) || !EdgeTouches(all[i], all[j])) continue;
 					now[p] = all[i].isTrigger || all[j].isTrigger;
 				}
 
+			// As in Unity 5 before 5.6, a pair ended by disabling one of its colliders sends no Exit.
 			bool trigger;
 			foreach (KeyValuePair<Pair, bool> kv in touching)
-				if (!now.TryGetValue(kv.Key, out trigger) || trigger != kv.Value) Report(kv.Key, kv.Value, "Exit");
+				if ((!now.TryGetValue(kv.Key, out trigger) || trigger != kv.Value) && !Disabled(kv.Key.a) && !Disabled(kv.Key.b)) Report(kv.Key, kv.Value, "Exit");
 			foreach (KeyValuePair<Pair, bool> kv in now)
 			{
 				bool stay = touching.TryGetValue(kv.Key, out trigger) && trigger == kv.Value;
@@ -106,6 +122,11 @@ namespace UnityEngine
 		static bool Live(Collider2D c)
 		{
 			return c != null && c.enabled && c.gameObject.activeInHierarchy;
+		}
+
+		static bool Disabled(Collider2D c)
+		{
+			return c != null && !c.enabled;
 		}
 
 		static bool Overlap(Vector2 amin, Vector2 amax, Vector2 bmin, Vector2 bmax)
@@ -148,7 +169,8 @@ namespace UnityEngine
 			if (body != null && body.gameObject != go) Engine.Send(body.gameObject, message, arg);
 		}
 
-		// The collision as self sees it: one contact at the centre of the overlap, its normal pointing out of other.
+		// The collision as self sees it: one contact at the centre of the overlap (with an edge, the edge's point
+		// nearest the other's centre), its normal pointing out of other.
 		static Collision2D Hit(Collider2D self, Collider2D other, bool exit)
 		{
 			Collision2D c = new Collision2D { collider = other, contacts = new ContactPoint2D[0] };
@@ -164,9 +186,30 @@ namespace UnityEngine
 			Vector2 normal = hi.x - lo.x < hi.y - lo.y
 				? new Vector2(ca.x >= cb.x ? 1f : -1f, 0f)
 				: new Vector2(0f, ca.y >= cb.y ? 1f : -1f);
-			c.contacts = new[] { new ContactPoint2D { point = (lo + hi) / 2f, normal = normal, collider = other, otherCollider = self } };
+			Vector2 point = (lo + hi) / 2f;
+			EdgeCollider2D edge = other as EdgeCollider2D ?? self as EdgeCollider2D;
+			if (edge != null && !(self is EdgeCollider2D && other is EdgeCollider2D))
+			{
+				point = Nearest(edge.WorldPoints(), edge == other ? ca : cb);
+				Vector2 away = edge == other ? ca - point : point - cb;
+				if (away.sqrMagnitude > 0f) normal = away.normalized;
+			}
+			c.contacts = new[] { new ContactPoint2D { point = point, normal = normal, collider = other, otherCollider = self } };
 			c.relativeVelocity = Velocity(other) - Velocity(self);
 			return c;
+		}
+
+		static Vector2 Nearest(Vector2[] w, Vector2 c)
+		{
+			Vector2 best = w[0];
+			for (int i = 0; i + 1 < w.Length; i++)
+			{
+				Vector2 seg = w[i + 1] - w[i];
+				float k = seg.sqrMagnitude > 0f ? Mathf.Clamp01(Vector2.Dot(c - w[i], seg) / seg.sqrMagnitude) : 0f;
+				Vector2 at = w[i] + seg * k;
+				if ((c - at).sqrMagnitude < (c - best).sqrMagnitude) best = at;
+			}
+			return best;
 		}
 
 		static Vector2 Velocity(Collider2D c)
@@ -187,7 +230,7 @@ namespace UnityEngine
 				List<KeyValuePair<Collider2D, float>> solids = new List<KeyValuePair<Collider2D, float>>();
 				foreach (Collider2D b in all)
 				{
-					if (b == a || !Live(b) || b.isTrigger || ignored.Contains(new Pair(a, b))) continue;
+					if (b == a || !Live(b) || b.isTrigger || Ignored(a, b)) continue;
 					Rigidbody2D other = b.attachedRigidbody;
 					if (other != null && !other.isKinematic) continue;
 					b.Aabb(out bmin, out bmax);
@@ -215,24 +258,67 @@ namespace UnityEngine
 			if (push.magnitude > Slop) Push(body, push.normalized, push.magnitude);
 		}
 
-		// Each segment pushes along its normal, the side facing up (or, for an upright segment, facing the collider).
+		// Each segment that the collider reaches pushes it out.
 		static void PushFromEdge(Collider2D a, Rigidbody2D body, EdgeCollider2D e)
 		{
 			Vector2[] w = e.WorldPoints();
+			Vector2 n;
+			float depth;
 			for (int i = 0; i + 1 < w.Length; i++)
+				if (SegmentDepth(a, w[i], w[i + 1], out n, out depth) && depth > Slop) Push(body, n, depth);
+		}
+
+		// A pair with an edge touches where a segment meets the other collider (two edges: by their bounds).
+		static bool EdgeTouches(Collider2D a, Collider2D b)
+		{
+			EdgeCollider2D e = a as EdgeCollider2D ?? b as EdgeCollider2D;
+			Collider2D o = e == a ? b : a;
+			if (e == null || o is EdgeCollider2D) return true;
+			Vector2[] w = e.WorldPoints();
+			Vector2 n;
+			float depth;
+			for (int i = 0; i + 1 < w.Length; i++)
+				if (SegmentDepth(o, w[i], w[i + 1], out n, out depth)) return true;
+			return false;
+		}
+
+		// How far a box (its bounds) or a circle reaches into the segment p-q, and the way out: the segment's
+		// normal on the side facing up (for an upright one, facing the collider), or for a circle past an end,
+		// away from that end. False when they do not touch.
+		static bool SegmentDepth(Collider2D a, Vector2 p, Vector2 q, out Vector2 n, out float depth)
+		{
+			Vector2 amin, amax;
+			a.Aabb(out amin, out amax);
+			Vector2 c = (amin + amax) / 2f, h = (amax - amin) / 2f, seg = q - p;
+			n = Vector2.zero;
+			depth = 0f;
+			float len = seg.magnitude;
+			if (len < Slop) return false;
+			Vector2 t = seg / len;
+			n = new Vector2(-t.y, t.x);
+			if (n.y < 0f || n.y == 0f && Vector2.Dot(n, c - p) < 0f) n = -n;
+			float s = Vector2.Dot(c - p, t), d = Vector2.Dot(c - p, n), r;
+			if (a is CircleCollider2D)
 			{
-				Vector2 amin, amax;
-				a.Aabb(out amin, out amax);
-				Vector2 c = (amin + amax) / 2f, h = (amax - amin) / 2f, seg = w[i + 1] - w[i];
-				float len = seg.magnitude;
-				if (len < Slop) continue;
-				Vector2 t = seg / len, n = new Vector2(-t.y, t.x);
-				if (n.y < 0f || n.y == 0f && Vector2.Dot(n, c - w[i]) < 0f) n = -n;
-				float s = Vector2.Dot(c - w[i], t), rt = Math.Abs(t.x) * h.x + Math.Abs(t.y) * h.y;
-				float d = Vector2.Dot(c - w[i], n), r = Math.Abs(n.x) * h.x + Math.Abs(n.y) * h.y;
-				if (s + rt <= 0f || s - rt >= len || d <= -r || r - d <= Slop) continue;
-				Push(body, n, r - d);
+				r = h.x;
+				if (s < 0f || s > len)
+				{
+					Vector2 off = c - (s < 0f ? p : q);
+					float dist = off.magnitude;
+					if (dist > r || dist < Slop) return false;
+					n = off / dist;
+					depth = r - dist;
+					return true;
+				}
 			}
+			else
+			{
+				r = Math.Abs(n.x) * h.x + Math.Abs(n.y) * h.y;
+				if (!Overlap(amin, amax, new Vector2(Math.Min(p.x, q.x), Math.Min(p.y, q.y)), new Vector2(Math.Max(p.x, q.x), Math.Max(p.y, q.y)))) return false;
+			}
+			if (d < -r || d > r) return false;
+			depth = r - d;
+			return true;
 		}
 
 		// Moves the body by depth along n and stops its motion into the surface.
