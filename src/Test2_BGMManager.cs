@@ -59,7 +59,7 @@ public class Test2_BGMManager : SingletonMonoBehaviour<Test2_BGMManager> {
 	// 現在の再生先
 	private int current;
 	// 現在の再生先と逆
-	private int next;
+	private int next = 1;
 	
 	// 一度でも更新したか
 	private bool onceUpdated = false;

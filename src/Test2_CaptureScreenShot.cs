@@ -37,6 +37,7 @@ public class Test2_CaptureScreenShot : MonoBehaviour {
 		camera.Render ();
 		Texture2D tex = new Texture2D (renderTexture.width, renderTexture.height, TextureFormat.RGB24, false);
 		tex.ReadPixels (new Rect(0, 0, tex.width, tex.height), 0, 0);
+		tex.Apply ();
 		camera.targetTexture = null;
 		RenderTexture.active = null;
 		camera.enabled = false;

@@ -1,5 +1,5 @@
 /*
- * Turns a checkpoint on when something first touches it. It moves the player's respawn point to
+ * Turns a checkpoint on when the player first touches it. It moves the player's respawn point to
  * respawnPosition, sets the animator's checked flag and plays the AudioSource clip. Start falls
  * back to this object's own components and transform for any unset reference.
  */
@@ -35,8 +35,12 @@ public class Test2_CheckPointMain : MonoBehaviour {
 		// onceHitted limits this to the first touch, so later touches neither move the respawn
 		// point nor replay the effects.
 		if (!onceHitted && hitManager.IsHit) {
-			onceHitted = true;
 			var playerMain = Test2_ParentTracker.Track<Test2_PlayerMain>(hitManager.HitCollider.gameObject);
+			// Something other than the player touched it: it waits for the player.
+			if (playerMain == null) {
+				return;
+			}
+			onceHitted = true;
 			playerMain.gameObject.GetComponent<Test2_RespawnPositionReset>().SetRespawnPosition(respawnPosition.position);
 			if (animator != null) {
 				animator.SetBool ("checked", true);

@@ -98,7 +98,7 @@ public class Test2_DolphinJump : MonoBehaviour {
 					dolphinAcceler.x = Mathf.Max(0, dolphinAcceler.x);
 					dolphinAcceler.y = Mathf.Max(0, dolphinAcceler.y);
 					dolphinAcceler.x *= playerAnimator.IsRightDir() ? 1 : -1;
-					Vector2 force = dolphinAcceler / rigidbody2D.mass;
+					Vector2 force = dolphinAcceler * rigidbody2D.mass;
 					rigidbody2D.AddForce(
 						force,
 						ForceMode2D.Impulse);

@@ -10,6 +10,11 @@ public class Test2_EscapeTitleMove : MonoBehaviour {
 	public float escTime = 1.0f;
 	public string titleName = string.Empty;
 
+	// A key already held when the scene starts counts from here.
+	void Start () {
+		escStartTime = Time.time;
+	}
+
 	// Update is called once per frame
 	void Update () {
 		bool esc = Input.GetKey (KeyCode.Escape);

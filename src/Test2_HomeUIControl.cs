@@ -151,6 +151,7 @@ public class Test2_HomeUIControl : MonoBehaviour {
         practiceUI.SetActive(false);
         configUI.SetActive(false);
         dataUI.SetActive(false);
+        selectUI.SetActive(false);
     }
 
     public void ChangeHookChanMode()

@@ -78,6 +78,7 @@ public class Test2_HookSecondMain : MonoBehaviour {
 
 	public void RemoveHook() {
 		hitted = false;
+		Destroy(this.gameObject);
 	}
 
 	public void SetValues(GameObject sender, GameObject senderHand, Vector2 position, Vector2 velocity) {

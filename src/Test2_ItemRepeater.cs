@@ -66,7 +66,7 @@ public class Test2_ItemRepeater : MonoBehaviour {
 					return true;
 				}
 			} else if(script.repeatMode == RepeatMode.Sprite) {
-				return false;
+				return script.prefab == null;
 			} else {
 				return false;
 			}

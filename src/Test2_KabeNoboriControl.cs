@@ -52,7 +52,11 @@ public class Test2_KabeNoboriControl : MonoBehaviour {
 				this.rigidbody2D.velocity = new Vector2(this.rigidbody2D.velocity.x, jumpSpeed);
 
 				// 鉤爪を格納する
-				this.sendHookAction.RemoveHookLeft();
+				if (this.sendHookAction.CanRemoveHookLeft()) {
+					this.sendHookAction.RemoveHookLeft();
+				} else {
+					this.sendHookAction.RemoveHookRight();
+				}
 
 				// 壁のぼり開始
 				this.isKabeCliming = true;

@@ -56,8 +56,11 @@ public class Test2_OneWayTrigger : MonoBehaviour {
 		for (int i = 0; i < ignoreList.Count; i++) {
 			ignoreList [i].Update ();
 			if (ignoreList [i].IsDead ()) {
-				Physics2D.IgnoreCollision (myCollider, ignoreList [i].collider, false);
-				Physics2D.IgnoreCollision (collider, ignoreList [i].collider, false);
+				// A destroyed collider has no pair left to restore.
+				if (!ignoreList [i].IsError ()) {
+					Physics2D.IgnoreCollision (myCollider, ignoreList [i].collider, false);
+					Physics2D.IgnoreCollision (collider, ignoreList [i].collider, false);
+				}
 				ignoreList.RemoveAt (i);
 				i--;
 			}

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.IO;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 
 /// <summary>
@@ -96,8 +97,8 @@ public class Test2_PlayerLogManager : SingletonMonoBehaviour<Test2_PlayerLogMana
                 return new ClearData(
 				    strs[0],
 				    strs[1],
-				    float.Parse(strs[2]),
-				    float.Parse(strs[3]),
+				    float.Parse(strs[2], CultureInfo.InvariantCulture),
+				    float.Parse(strs[3], CultureInfo.InvariantCulture),
 				    strs[4],
 				    strs[5],
                     new Vector2(-INF, -INF));
@@ -106,11 +107,11 @@ public class Test2_PlayerLogManager : SingletonMonoBehaviour<Test2_PlayerLogMana
                 return new ClearData(
 				    strs[0],
 				    strs[1],
-				    float.Parse(strs[2]),
-				    float.Parse(strs[3]),
+				    float.Parse(strs[2], CultureInfo.InvariantCulture),
+				    float.Parse(strs[3], CultureInfo.InvariantCulture),
 				    strs[4],
 				    strs[5],
-                    new Vector2(float.Parse(strs[6]), float.Parse(strs[7])));
+                    new Vector2(float.Parse(strs[6], CultureInfo.InvariantCulture), float.Parse(strs[7], CultureInfo.InvariantCulture)));
             }
 
             return null;
@@ -123,12 +124,12 @@ public class Test2_PlayerLogManager : SingletonMonoBehaviour<Test2_PlayerLogMana
 		public string GetString() {
 			return playerName + "," +
 				stageCode + "," +
-				shinchoku + "," +
-				time + "," +
+				shinchoku.ToString(CultureInfo.InvariantCulture) + "," +
+				time.ToString(CultureInfo.InvariantCulture) + "," +
 				day + "," +
 				minute + "," +
-				lastHitGround.x + "," + 
-				lastHitGround.y;
+				lastHitGround.x.ToString(CultureInfo.InvariantCulture) + "," + 
+				lastHitGround.y.ToString(CultureInfo.InvariantCulture);
 		}
 	}
 
@@ -365,7 +366,11 @@ public class Test2_PlayerLogManager : SingletonMonoBehaviour<Test2_PlayerLogMana
                     j++;
                 }
                 if (key == ClearData.Key) {
-                    clearData.Add(ClearData.Load(str[j + 1]));
+                    ClearData data = ClearData.Load(str[j + 1]);
+                    // 項目数の合わない記録は飛ばす
+                    if (data != null) {
+                        clearData.Add(data);
+                    }
                     j++;
                 }
                 if(key == PlayerData.Key) {

@@ -7,7 +7,8 @@ public class Test2_PlayerPositionSetter : MonoBehaviour {
 	// Use this for initialization
 	void Start() {
 		if(Application.isEditor) {
-            actionGameSystem = GameObject.Find("ActionGameSystem").GetComponent<Test2_ActionGameSystem>();
+            GameObject systemObject = GameObject.Find("ActionGameSystem");
+            actionGameSystem = systemObject != null ? systemObject.GetComponent<Test2_ActionGameSystem>() : null;
 			
 			if(actionGameSystem == null) {
 				return;

@@ -11,7 +11,6 @@ public class Test2_PracticeList : MonoBehaviour
 	public Test2_PracticeStage practiceSetting;
 	public string sceneName = string.Empty;
 
-	[ContextMenu("StageSetting")]
 	public Sprite transparent;
 	
 	public int stageNum;
@@ -69,6 +68,7 @@ public class Test2_PracticeList : MonoBehaviour
 		UpdateEditor();
 	}
 
+	[ContextMenu("StageSetting")]
 	private void UpdateEditor()
 	{
 		if( state != prevState ){

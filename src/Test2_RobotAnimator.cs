@@ -12,8 +12,8 @@ public class Test2_RobotAnimator : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		animator.SetBool("hitting", hitManager.IsHit);
-		audioSource.loop = true;
-		if (!audioSource.isPlaying) {
+		if (audioSource != null) audioSource.loop = true;
+		if (audioSource != null && !audioSource.isPlaying) {
 			audioSource.Play();
 		}
 

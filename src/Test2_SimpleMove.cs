@@ -83,7 +83,7 @@ public class Test2_SimpleMove : MonoBehaviour
     {
         float moveAllTime = (this.moveTime + waitTimeA + moveTime * 2 + waitTimeB + moveTime);
         
-        float zahyo = Mathf.Max( new float[]{0, 0, time - startWait }) - ((int)(timeSum / moveAllTime))  * moveAllTime;
+        float zahyo = Mathf.Max( new float[]{0, 0, time - startWait }) % moveAllTime;
         
         if (zahyo < moveTime)
         {
@@ -167,7 +167,7 @@ public class Test2_SimpleMove : MonoBehaviour
     {
         float moveAllTime = (this.moveTime + waitTimeA + moveTime * 2 + waitTimeB + moveTime);
         
-        float zahyo = Mathf.Max( new float[]{0, 0, time - startWait }) - ((int)(timeSum / moveAllTime))  * moveAllTime;
+        float zahyo = Mathf.Max( new float[]{0, 0, time - startWait }) % moveAllTime;
 
 
         if (zahyo < moveTime)
@@ -195,7 +195,7 @@ public class Test2_SimpleMove : MonoBehaviour
     {
         float moveAllTime = (this.moveTime + waitTimeA + moveTime * 2 + waitTimeB + moveTime);
         
-        float zahyo = Mathf.Max(0, timeSum - startWait) - ((int)(timeSum / moveAllTime))  * moveAllTime;
+        float zahyo = Mathf.Max(0, timeSum - startWait) % moveAllTime;
         
         
         if (zahyo < moveTime)

@@ -71,7 +71,7 @@ public class Test2_SlopeGetter : MonoBehaviour
         for (int i = 0; i < angles.Length; i++)
         {
             float direction = angles[i] + -(float)(0.5f * Mathf.PI);
-            Vector2 norm = new Vector2(Mathf.Cos(direction), Mathf.Sign(direction));
+            Vector2 norm = new Vector2(Mathf.Cos(direction), Mathf.Sin(direction));
             RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position, norm, raycastDist, GetGroundMask());
             float minDist = INF;
             RaycastHit2D minHit = new RaycastHit2D();

@@ -38,7 +38,7 @@ public class Test2_SnowMaker : MonoBehaviour {
 	public int Num;
 
 	// 弾幕を消す時の処理
-	private void OnDisable () {
+	private void OnDestroy () {
 		// バッファを解放。
 		bulletsBuffer.Release();
 	}

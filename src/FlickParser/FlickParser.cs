@@ -117,21 +117,21 @@ namespace FlickParser
 
 			/// <summary>
 			/// Returns true when the argument should replace this one: always when this is the
-			/// empty value, else when the argument has a higher listener zIndex, or a higher
-			/// sorting order, or a smaller z position. Each test alone is enough. Example: current
+			/// empty value, else by the listener zIndex (higher wins), then on a tie by the sorting
+			/// order (higher wins), then on a tie by a smaller z position. Example: current
 			/// (zIndex 0, order 1, z 5) against candidate (0, 0, 3): zIndex is equal and order is
-			/// lower, but z 5 &gt; 3, so the candidate wins.
+			/// lower, so the current one stays.
 			/// </summary>
 			public bool ArgIsFront(ZIndex zindex){
 				if (this.isBack) {
 					return true;
 				}
-				if (this.listenerZIndex < zindex.listenerZIndex) {
-					return true;
+				if (this.listenerZIndex != zindex.listenerZIndex) {
+					return this.listenerZIndex < zindex.listenerZIndex;
 				}
 
-				if (this.orderInLayer < zindex.orderInLayer) {
-					return true;
+				if (this.orderInLayer != zindex.orderInLayer) {
+					return this.orderInLayer < zindex.orderInLayer;
 				}
 
 				if (this.objectZPosition > zindex.objectZPosition) {

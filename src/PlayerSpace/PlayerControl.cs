@@ -121,6 +121,10 @@ namespace PlayerSpace
 			if (player.ControlState == Player.CONTROLSTATE.GROUND) {
 				// 0.5235988 rad=30degree
 				float up = Mathf.PI / 6;
+				// A flick left and downward (below -90 degrees) counts past 180 degrees, so it still jumps left.
+				if (rad < -Mathf.PI / 2) {
+					rad += Mathf.PI * 2;
+				}
 
 				// Clamps the angle to between 60 and 120 degrees. Example: a flick to the right (0
 				// rad) becomes 60 degrees, and a flick to the left (pi) becomes 120 degrees.

@@ -80,7 +80,13 @@ public class HookAndLifeTests
 		setter.AddComponent<Test2_PlayerPositionSetter>();	// places the player in the editor only
 		fin.SetActive(true);
 		setter.SetActive(true);
+		// With no filter, a crate that touches the checkpoint first leaves it waiting for the player.
+		Object.Destroy(s.checkPoint.GetComponent<Test2_HitOR_Player>());
+		GameObject crate = Obj("Crate", 20, 1.5f, 0.4f, 0.4f, true);
+		crate.AddComponent<Rigidbody2D>().isKinematic = true;
+		crate.SetActive(true);
 		Host.Frames(70);
+		crate.transform.position = new Vector3(0, 10, 0);
 		Put(s, 16, 0.7f);
 		WalkTo(s, 27);
 		Assert.True(s.player.transform.position.x > 27);
@@ -268,6 +274,25 @@ public class HookAndLifeTests
 		Assert.Equal(canceller, Played("hookCancel"));
 		Host.Frames(20);				// held, yet past its reach
 		Assert.False(hook.IsHookSending());
+	}
+
+	// A second hook thrown into a canceller drops at once, with one cancel sound.
+	[Fact]
+	public void HookSecond_DropsOnACanceller()
+	{
+		Stage s = Play(70);
+		GameObject wall = Obj("NoHookPlate", 4, 2, 1, 1, false, "Ground");
+		wall.AddComponent<Test2_HookCanceller>();
+		wall.SetActive(true);
+		GameObject h = (GameObject)Object.Instantiate(s.hookPrefab);
+		Object.DestroyImmediate(h.GetComponent<Test2_HookMain>());
+		var second = h.AddComponent<Test2_HookSecondMain>();
+		second.hookCenter = h.transform.FindChild("HookCenter");
+		second.hookCancelSound = new AudioClip("secondCancel", 0.2f);
+		second.SetValues(s.player.gameObject, s.player.gameObject, new Vector2(2.5f, 2), new Vector2(20, 0));
+		Until(() => h == null, 30);
+		Assert.True(h == null);
+		Assert.Equal(1, Host.Played.Count(c => c.name == "secondCancel"));
 	}
 
 	// The mouse wheel reels the stuck hook's spring out or in, within its limits; a remove area takes it off.

@@ -172,6 +172,14 @@ public class InputTests
 			Host.Frame();
 			Release();
 			Assert.True(body.velocity.y > 5 && body.velocity.x > 1, "jump " + body.velocity);
+			// Back on the ground, a flick to the left and a little down jumps up and to the left.
+			Host.Frames(120);
+			float vx = body.velocity.x;
+			Press(Screen(0, 3), 2);
+			Host.Mouse(Screen(-4, 2.5f));
+			Host.Frame();
+			Release();
+			Assert.True(body.velocity.y > 5 && body.velocity.x < vx - 1, "jump " + body.velocity);
 		}
 		if (kind == "drag") {
 			// A hold turns into a long touch; dragging then walks the player the drag's way.
@@ -302,6 +310,14 @@ public class InputTests
 		Assert.StartsWith("front start;front update;front update;", Log);
 		Assert.EndsWith("front update;front end (0.0, 0.0);", Log);
 		Assert.DoesNotContain("tap", Log);
+
+		// A later listener with a lower zIndex does not win by a higher sorting order.
+		Log = "";
+		Listener("decal", 1, 0).gameObject.AddComponent<SpriteRenderer>().sortingOrder = 5;
+		Host.Frame();
+		Press(Screen(0, 0), 3);
+		Release();
+		Assert.Equal("front tap (0.0, 0.0);", Log);
 	}
 
 	// The player's hook plane: a touch receiver on a collider, seen by the main camera.

@@ -138,6 +138,9 @@ public class MenuTests
 			h.configUI = config.gameObject;
 			pop = Add<Test2_PopButton>("PopButton", h.transform);
 			pop.popImage = Add<Image>("PopImage", pop.transform);
+			h.practiceUI = Obj("Practice", h.transform);
+			h.dataUI = Obj("Data", h.transform);
+			h.selectUI = Obj("Select", h.transform);
 		});
 		Host.Frame();
 		pop.OnPointerEnter(new PointerEventData(null));
@@ -153,6 +156,11 @@ public class MenuTests
 		config.OnPointerDown(new PointerEventData(null));   // the config flag flips and is saved
 		Assert.True(Test2_SaveControl.GetConfigSetting("Sound"));
 		Assert.Same(config.OnImage, config.GetComponent<Image>().sprite);
+
+		home.OpenSelectUI();                                  // back to the pop-up menu: the select panel closes
+		home.OpenPopUpUI();
+		Assert.False(home.selectUI.activeSelf);
+		Assert.True(home.player.canControl);
 	}
 
 	[Fact]

@@ -265,8 +265,10 @@ public class PlayerTests
 		Assert.True(s.player.transform.position.x < 1.5f);
 	}
 
-	[Fact]
-	public void KabeNobori_ClimbsOverTheLedgeWhenAHookIsOut()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void KabeNobori_ClimbsOverTheLedgeWhenAHookIsOut(bool rightHook)
 	{
 		Stage s = WithWall(2);
 		// A sensor above the front of the head: the climb starts when the wall ends below it.
@@ -283,8 +285,13 @@ public class PlayerTests
 		{
 			if (!sent && s.player.GetComponent<Test2_KabeSuberiControl>().IsKabeConnecting)
 			{
-				Host.Mouse(new Vector3(0, 600));
-				Host.MouseButton(0, true);
+				Vector2 at = s.player.transform.position;
+				if (rightHook)
+					hook.SendHookRight(at, at + new Vector2(-2, 5));	// the right claw alone is out
+				else {
+					Host.Mouse(new Vector3(0, 600));
+					Host.MouseButton(0, true);
+				}
 				sent = true;
 			}
 			Host.Frame();

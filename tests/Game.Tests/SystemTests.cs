@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -101,6 +102,22 @@ public class SystemTests
 		Test2_PlayerLogManager.DeleteAll();
 		Assert.Equal("DeathData,0|ClearData,0|PlayerData,0|", Test2_SaveControl.GetStr("PlayerLogManager"));
 		Assert.Equal(0, Test2_PlayerLogManager.GetNameCount("ben"));
+
+		// Under a locale with a decimal comma the saved clears read back.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		CultureInfo.CurrentCulture = comma;
+		try {
+			Test2_PlayerLogManager.AddClearData("cy", "stage1", 0.5f, 12.5f, new Vector2(1.5f, 2));
+			Test2_PlayerLogManager.Save();
+			Test2_PlayerLogManager.Load();
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
+		var back = Assert.Single(Test2_PlayerLogManager.clearData);
+		Assert.Equal(12.5f, back.time);
+		Assert.Equal(new Vector2(1.5f, 2), back.lastHitGround);
 	}
 
 	[Theory]
@@ -120,9 +137,11 @@ public class SystemTests
 	[Fact]
 	public void PlayLog_OldLinesAndDeathsOnLoad()
 	{
-		Test2_SaveControl.SetStr("PlayerLogManager", "DeathData,1|x,s,1,2|ClearData,1|a,s,1,20,d,m|PlayerData,0|");
+		// A clear line of neither 6 nor 8 fields is skipped.
+		Test2_SaveControl.SetStr("PlayerLogManager", "DeathData,1|x,s,1,2|ClearData,2|a,s,1,20,d,m|b,s,1,10,d,m,0|PlayerData,0|");
 		Test2_PlayerLogManager.Load();
 
+		Assert.Equal(1, Test2_PlayerLogManager.GetClearCount("s"));
 		var clear = Assert.Single(Test2_PlayerLogManager.clearData);
 		Assert.Equal(20f, clear.time);
 		Assert.Equal(new Vector2(-10000f, -10000f), clear.lastHitGround);

@@ -104,6 +104,7 @@ public class WorldPartsTests
 	}
 
 	// A body rising through the trigger under the floor passes it; coming down, it lands on top.
+	// One destroyed inside it leaves no entry behind.
 	[Fact]
 	public void OneWayTrigger_LetsABodyUpThroughAndCatchesItFromAbove()
 	{
@@ -118,8 +119,13 @@ public class WorldPartsTests
 		body.gravityScale = 0;
 		body.velocity = new Vector2(0, 3);
 		Box(ball, 0.5f, 0.5f);
-		Load(floor, under, ball);
+		GameObject pebble = Obj("Pebble", 1.5f, -0.6f);
+		pebble.AddComponent<Rigidbody2D>().gravityScale = 0;
+		Box(pebble, 0.2f, 0.2f);
+		Load(floor, under, ball, pebble);
 
+		Host.Frames(2);
+		Object.Destroy(pebble);
 		Host.Frames(80);
 		Assert.InRange(ball.transform.position.y, 1.5f, 2.5f);
 		body.velocity = new Vector2(0, -3);

@@ -53,6 +53,12 @@ public class WorldTests
 		GameObject foot = Obj("Foot", 0, 0.5f, player);
 		Box(foot, 0.8f, 0.2f, true);
 		Add<Test2_GrabGround>(player).footCollider = Add<Test2_HitManager>(foot);
+		// A lift whose start wait is longer than its move time keeps its course across each cycle's end.
+		GameObject late = Obj("LateLift", 0, -5);
+		var lateMove = Add<Test2_SimpleMove>(late);
+		lateMove.speed = new Vector2(1, 0);
+		lateMove.startWait = 1;
+		lateMove.moveTime = 0.5f; lateMove.waitTimeA = 0.5f; lateMove.waitTimeB = 0.5f;
 		Load();
 
 		Host.Frames(60);
@@ -66,6 +72,7 @@ public class WorldTests
 		Assert.Equal(0.5f, lift.transform.position.x, 1);
 		Assert.Equal(0.5f, player.transform.position.x, 1);
 		Assert.Equal(1f, player.transform.position.y, 1);
+		Assert.Equal(0.5f, late.transform.position.x, 1);
 	}
 
 	[Fact]
@@ -136,8 +143,16 @@ public class WorldTests
 			area.kurageNum = 5;
 			area.randomSeed = 7;
 		}
+		// A robot with no sound source still animates while something touches it.
+		GameObject robot = Obj("Robot", 20, 0);
+		Box(robot, 2, 2, true);
+		var robotAnimator = Add<Test2_RobotAnimator>(robot);
+		robotAnimator.animator = Add<Animator>(robot);
+		robotAnimator.hitManager = Add<Test2_HitManager>(robot);
+		Player(20, 0);
 		Load();
-		Host.Frame();
+		Host.Frames(2);
+		Assert.True(robotAnimator.animator.GetBool("hitting"));
 
 		Transform a = areas[0].transform, b = areas[1].transform;
 		Assert.Equal(5, a.childCount);
@@ -366,6 +381,11 @@ public class WorldTests
 		repeater.distance = new Vector2(0.5f, 1);
 		Host.Frame();
 		Assert.Equal(new Vector3(0.5f, 1, 0), row.transform.GetChild(3).localPosition);
+		// Sprite mode without a prefab makes nothing and leaves the grid as it is.
+		repeater.repeatMode = Test2_ItemRepeater.RepeatMode.Sprite;
+		repeater.prefab = null;
+		Host.Frame();
+		Assert.Equal(4, row.transform.childCount);
 	}
 
 	[Fact]

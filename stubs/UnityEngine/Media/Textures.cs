@@ -29,6 +29,8 @@ namespace UnityEngine
 
 		public void ReadPixels(Rect source, int destX, int destY) { }
 
+		public void Apply() { }
+
 		// A blank (black, opaque) RGB image of this size, as PNG bytes.
 		public byte[] EncodeToPNG()
 		{

@@ -30,8 +30,10 @@ namespace UnityEngine
 
 		public static void IgnoreCollision(Collider2D a, Collider2D b) { IgnoreCollision(a, b, true); }
 
+		// As in Unity, a missing or destroyed collider is refused.
 		public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore)
 		{
+			if (a == null || b == null) throw new ArgumentNullException(a == null ? "collider1" : "collider2");
 			if (ignore) ignored.Add(new Pair(a, b));
 			else ignored.Remove(new Pair(a, b));
 		}
