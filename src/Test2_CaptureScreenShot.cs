@@ -17,6 +17,9 @@ public class Test2_CaptureScreenShot : MonoBehaviour {
 
 	// メモされてるTexture2Dを返す
 	public static Texture2D GetScreenShot() {
+		if (memoTexture != null) {
+			Destroy (memoTexture);
+		}
 		return memoTexture = Instance._GetScreenShot();
 	}
 

@@ -71,7 +71,7 @@ public class Test2_HookMove : MonoBehaviour {
 
 		//sound
 		if (audioSoureceMove != null && moveClip != null) {
-			if ((prevPosition - transform.position).magnitude > 0.01f) {
+			if (prevPositionSetted && (prevPosition - transform.position).magnitude > 0.01f) {
 
 				if (!audioSoureceMove.isPlaying) {
 					audioSoureceMove.loop = true;

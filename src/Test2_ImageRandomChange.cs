@@ -25,7 +25,7 @@ public class Test2_ImageRandomChange : MonoBehaviour {
         setTimeSum += Time.deltaTime;
         if (setTimeSum > changeTime) {
             setTimeSum = 0;
-            current = (current + 1) % sprites.Length;
+            current = GetRandIgnoreCurrent(current);
             image.sprite = sprites[current];
         }
 

@@ -243,8 +243,8 @@ public class Test2_NameInput : SingletonMonoBehaviour<Test2_NameInput> {
 	/// <summary>
 	/// Finds c in the hiragana, then the katakana tables, at layer gyo, row retsu and column num.
 	/// It then steps to the same spot in the following layers, wrapping around and skipping '＊'.
-	/// Example: は becomes ば, ば becomes ぱ, and ぱ wraps back to は. A character found nowhere is
-	/// returned unchanged.
+	/// Example: は becomes ば, ば becomes ぱ, and ぱ wraps back to は. A character found nowhere, and
+	/// '＊' itself, is returned unchanged.
 	/// </summary>
 	char GetHenkan(char c) {
 		string[][][] strings = new string[][][] {
@@ -256,7 +256,7 @@ public class Test2_NameInput : SingletonMonoBehaviour<Test2_NameInput> {
 			for (int gyo = 0; gyo < strings [typeCount].Length; gyo++) {
 				for (int retsu = 0; retsu < strings [typeCount] [gyo].Length; retsu++) {
 					for (int num = 0; num < strings [typeCount] [gyo] [retsu].Length; num++) {
-						if (strings [typeCount] [gyo] [retsu] [num] == c) {
+						if (c != '＊' && strings [typeCount] [gyo] [retsu] [num] == c) {
 							int loopCount = 1;
 							while (true) {
 								char nextChar = strings [typeCount] [(gyo + loopCount) % strings [typeCount].Length] [retsu] [num];

@@ -15,7 +15,7 @@ public class Test2_OpenBridge : MonoBehaviour {
 	private Vector3 startEularAngle;
 
 	void Start () {
-		startEularAngle = transform.localEulerAngles;
+		startEularAngle = bridgeBody.transform.localEulerAngles;
 	}
 
 	void Update () {

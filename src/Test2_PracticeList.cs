@@ -32,7 +32,7 @@ public class Test2_PracticeList : MonoBehaviour
 	{
 		GOLD = 0, NONE, NEW, BRONZE, SILVER
 	}
-	private State prevState;
+	private State prevState = (State)(-1);
 
 	void Start()
 	{

@@ -17,6 +17,7 @@ public class Test2_SceneLoadPrace : MonoBehaviour
 	void Start ()
 	{
 		hitTrigger = GetComponent<Test2_HitTrigger>();
+		detectStartTime = Time.time;
 	}
 	
 	// Update is called once per frame

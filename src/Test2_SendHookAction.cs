@@ -121,6 +121,7 @@ public class Test2_SendHookAction : MonoBehaviour {
 
             startTime = Time.time;
             isSending = true;
+            endCount = 0;
 
             //HookJointの設定
             DistanceJoint2D click = hookInstance.GetComponent<DistanceJoint2D>();

@@ -85,7 +85,7 @@ public class Test2_SimpleMove : MonoBehaviour
         
         float zahyo = Mathf.Max( new float[]{0, 0, time - startWait }) % moveAllTime;
         
-        if (zahyo < moveTime)
+        if (zahyo < moveTime || zahyo >= moveTime + waitTimeA + moveTime * 2 + waitTimeB)
         {
             if (audioSourceMove != null)
             {
