@@ -57,7 +57,7 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour
 		if (instance == null)
 		{
             // 自身を instance にアタッチ
-			instance = (T)(MonoBehaviour)this;
+			instance = (T)this;
             // _instance の初回アクセス時のみ true
 			return true;
         }

@@ -44,7 +44,7 @@ public class Test2_KnockBackBody : MonoBehaviour
 
 				// en:Ramble direction
 				// jp:離れる方向にスピードをかけたものを求める。
-				Vector2 vec2 = (Vector2)(diffPosition.normalized * speed);
+				Vector2 vec2 = diffPosition.normalized * speed;
 
 				// en:Newly set the velocity to rigidbody2D
 				// jp:Rigidbody2Dのvelocityに新しく設定

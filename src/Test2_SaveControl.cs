@@ -184,7 +184,7 @@ public class Test2_SaveControl : MonoBehaviour {
     /// <returns><c>true</c> 助言した
     /// <c>false</c> 助言はしていない</returns>
     public static bool HasAdviceOnce(string key) {
-		return GetBool(string.Empty + key);
+		return GetBool(key);
 	}
 
     /// <summary>
@@ -192,7 +192,7 @@ public class Test2_SaveControl : MonoBehaviour {
     /// </summary>
     /// <param name="key">キー</param>
     public static void SetAdviceOnce(string key) {
-		SetBool(string.Empty + key, true);
+		SetBool(key, true);
 	}
 
     /// <summary>

@@ -70,7 +70,7 @@ public class Test2_SlopeGetter : MonoBehaviour
 
         for (int i = 0; i < angles.Length; i++)
         {
-            float direction = angles[i] + -(float)(0.5f * Mathf.PI);
+            float direction = angles[i] + -(0.5f * Mathf.PI);
             Vector2 norm = new Vector2(Mathf.Cos(direction), Mathf.Sin(direction));
             RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position, norm, raycastDist, GetGroundMask());
             float minDist = INF;
@@ -105,7 +105,7 @@ public class Test2_SlopeGetter : MonoBehaviour
         }
 
         float ave = 0;
-        int average = (int)(pointsHelix.Count / 3);
+        int average = pointsHelix.Count / 3;
         int count = 0;
         pointsHelix.Sort();
 
