@@ -442,15 +442,15 @@ public class Test2_PlayerLogManager : SingletonMonoBehaviour<Test2_PlayerLogMana
 			int length = int.Parse(strs[1]);
 			
 			for(int i=0; i < length; i++) {
-				if(key == "DeathData") {
+				if(key == DeathData.Key) {
 					deathData.Add(DeathData.Load(sr));
 				}
 				
-				if(key == "ClearData") {
+				if(key == ClearData.Key) {
 					clearData.Add(ClearData.Load(sr));
 				}
 				
-				if(key == "PlayerData") {
+				if(key == PlayerData.Key) {
 					PlayerData data = PlayerData.Load(sr.ReadLine());
 
 					AddNameCount(data.playerName);

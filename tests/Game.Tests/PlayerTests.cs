@@ -7,7 +7,7 @@ public class PlayerTests
 {
 	public PlayerTests() { Host.Reset(); }
 
-	static readonly Vector3 PadRight = new Vector3(800, 300), PadLeft = new Vector3(0, 300), PadNone = new Vector3(400, 300);
+	static readonly Vector3 PadRight = new Vector3(800, 300), PadLeft = new Vector3(0, 300), PadNone = Centre;
 
 	static Stage Build()
 	{
