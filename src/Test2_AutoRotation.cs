@@ -140,8 +140,6 @@ public class Test2_AutoRotation : MonoBehaviour
         // 方向を求める
         Vector3 nowdir = nowup - now;
 
-        float res = Mathf.Atan2(nowdir.y, nowdir.x) / (float)Math.PI  * 180;
-
-        return res;
+        return Mathf.Atan2(nowdir.y, nowdir.x) / (float)Math.PI  * 180;
     }
 }//end class

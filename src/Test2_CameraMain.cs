@@ -165,7 +165,6 @@ public class Test2_CameraMain : MonoBehaviour {
         {
             move = Mathf.Min(scalingSpeedMax * Time.deltaTime, dif);
         }
-        float answer = nowSize + move;
-        return answer;
+        return nowSize + move;
     }
 }

@@ -46,8 +46,7 @@ public class Test2_DenchuWireWire : MonoBehaviour {
 
 		transform.localScale = new Vector3(denchuLen / (cellLen / localScale.x) , localScale.y, localScale.z);
 
-		Vector3 position = (topPositionA.transform.position + topPositionB.transform.position) / 2f;
-		transform.position = position;
+		transform.position = (topPositionA.transform.position + topPositionB.transform.position) / 2f;
 
 		float angle = GetDenchuAngle () * 180 / (float)Math.PI;
 		Quaternion rot = transform.rotation;

@@ -43,8 +43,7 @@ public class Test2_EndingScroll : MonoBehaviour {
 		prevHit = keyInput;
 
 		bool isMousePressed = animator.GetTime () > fastScrollStart && Input.GetMouseButton (0);
-		float n = isMousePressed ? fastScrollSpeed : 1;
-		animator.speed = n;
+		animator.speed = isMousePressed ? fastScrollSpeed : 1;
 
 
 		if (Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl)) {

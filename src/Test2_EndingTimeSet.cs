@@ -32,8 +32,7 @@ public class Test2_EndingTimeSet : MonoBehaviour {
 		float allTimeValue = Test2_TimeAttackControl.s_passedTime;
 
 		for (int i = 1; i <= 5; i++) {
-			float t = Test2_SaveControl.GetStageTime (i);
-			stageTime [i - 1].text = GetTimeText (t);
+			stageTime [i - 1].text = GetTimeText (Test2_SaveControl.GetStageTime (i));
 
 			string rankString = Test2_SaveControl.GetStageRank (i);
 			clearRank [i - 1].text = flag ? GetRankText (rankString) : string.Empty;
@@ -78,8 +77,7 @@ public class Test2_EndingTimeSet : MonoBehaviour {
 	}
 
 	string GetTimeText(float val) {
-		var v = new Test2_TimeConverter (val);
-		return v.GetAllText ();
+		return new Test2_TimeConverter (val).GetAllText ();
 	}
 
 	/// <summary>

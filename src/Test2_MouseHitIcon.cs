@@ -93,8 +93,7 @@ public class Test2_MouseHitIcon : MonoBehaviour {
 
     public static bool IsHit(RaycastHit2D hit)
     {
-        bool res = true;
-        return res;
+        return true;
     }
 
     void LateUpdate()

@@ -47,8 +47,7 @@ public class Test2_MouseIcon : MonoBehaviour {
             float autoRemoveChainLength = sendHookAction.autoRemoveDistance;
             float limitChainLength = mode == Mode.PowefulLimit ? autoRemoveChainLength : Mathf.Min(mouseToPlayerVector.magnitude, autoRemoveChainLength);
             Vector3 lengthSetted = mouseToPlayerVector.normalized * limitChainLength;
-            Vector3 moved = mcamera.WorldToScreenPoint(playerPositionGetter.GetPlayerPosition() + lengthSetted);
-            transform.position = moved;
+            transform.position = mcamera.WorldToScreenPoint(playerPositionGetter.GetPlayerPosition() + lengthSetted);
         }
     }
 }

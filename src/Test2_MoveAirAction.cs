@@ -42,8 +42,7 @@ public class Test2_MoveAirAction : MonoBehaviour {
 	}
 
 	private float LimitValue(float value, float limit) {
-		float a = Mathf.Min (limit, Mathf.Max (-limit, value));
-		return a;
+		return Mathf.Min (limit, Mathf.Max (-limit, value));
 	}
 
 	public void AddForce (Vector2 par)

@@ -26,7 +26,6 @@ public class Test2_PlayerHitTrigger : Test2_HitTrigger {
 
         Test2_ParentTracker tracker = collider.GetComponent<Test2_ParentTracker>();
         if (tracker == null) return null;
-        Test2_PlayerMain pmain = tracker.parent.GetComponent<Test2_PlayerMain>();
-        return pmain;
+        return tracker.parent.GetComponent<Test2_PlayerMain>();
     }
 }

@@ -38,12 +38,10 @@ public class Test2_PlayerLogManager : SingletonMonoBehaviour<Test2_PlayerLogMana
         public static DeathData Load(string str) {
 
             string[] strs = str.Split(',');
-			DeathData deathData = new DeathData(
+			return new DeathData(
 				strs[0],
 				strs[1],
 				new Vector2(float.Parse(strs[2]), float.Parse(strs[3])));
-
-			return deathData;
 		}
 
 		/// <summary>

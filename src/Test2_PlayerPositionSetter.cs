@@ -16,8 +16,7 @@ public class Test2_PlayerPositionSetter : MonoBehaviour {
 
 			var player = actionGameSystem.player;
 
-			var obj = player.gameObject;
-			obj.transform.position = this.transform.position;
+			player.gameObject.transform.position = this.transform.position;
             player.gameObject.GetComponent<Test2_RespawnPositionReset>().SetRespawnPosition(this.transform.position);
 		}
 	}

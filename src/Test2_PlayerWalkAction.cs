@@ -57,8 +57,7 @@ public class Test2_PlayerWalkAction : MonoBehaviour {
             Vector2 target2 = new Vector2(targetVelocity.x, 0);
             float dot = Vector2.Dot(velocity, target2.normalized);
             float add = (1 - min) * Mathf.Min(1, Mathf.Max(0, (dot - thresholdMin) / (thresholdMax - thresholdMin)));
-            float answer = min + add;
-            return answer;
+            return min + add;
         }
     }
 
@@ -80,7 +79,6 @@ public class Test2_PlayerWalkAction : MonoBehaviour {
 
         public float GetMovePower(float fliction,float slopeAngle)
         {
-            float walkPower = this.walkPower;
             float slopePower = this.slopePower * Mathf.Max(0, Mathf.Sin(slopeAngle)); //登りをサポートする力
             float flictionMin = fliction / defaultFliction;
 
@@ -91,8 +89,6 @@ public class Test2_PlayerWalkAction : MonoBehaviour {
         public float GetMoveFliction(float fliction,float slopeAngle)
         {
             float slopePar = 1 + Mathf.Sin(Mathf.Min(0, slopeAngle));
-
-            float cushionFliction = this.cushionFliction;
 
             return nofliFliction + cushionFliction * (fliction / defaultFliction) * slopePar;
         }
@@ -228,8 +224,7 @@ public class Test2_PlayerWalkAction : MonoBehaviour {
         float x = Mathf.Cos(slopeAngle) * speedMagnitude;
         float y = Mathf.Sin(slopeAngle) * speedMagnitude;
 
-        Vector2 vec = new Vector2(x, y);
-        return vec;
+        return new Vector2(x, y);
     }
 
 

@@ -69,8 +69,7 @@ public class Test2_PracticeStage : MonoBehaviour
 		string timeText = "--:--'--";
 		if( timeList.Count >= 1 ){
 			var data = timeList[0];
-			Test2_TimeConverter time = new Test2_TimeConverter( data.time );
-			timeText = time.GetAllText();
+			timeText = new Test2_TimeConverter( data.time ).GetAllText();
 		}
 
 		this.timeText.text = timeText;

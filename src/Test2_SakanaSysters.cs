@@ -175,8 +175,7 @@ public class Test2_SakanaSysters : MonoBehaviour {
 		Test2_PlayerMain target = GetHitPlayer();
 		bool hitting = target != null;
 		Vector3 targetPos = hitting ? target.transform.position : startPosition;
-		Vector3 targetDiff = targetPos - transform.position;
-		return targetDiff;
+		return targetPos - transform.position;
 	}
 
 	Test2_PlayerMain GetHitPlayer() {

@@ -44,8 +44,7 @@ public class Test2_SceneLoadPrace : MonoBehaviour
 		
 		GameObject current = hitTrigger.HitCollider.gameObject;
 		while(current != null){
-			Test2_PlayerMain main = current.GetComponent<Test2_PlayerMain>();
-			if(main != null){
+			if(current.GetComponent<Test2_PlayerMain>() != null){
 				return true;
 			}
 			current = (current.transform.parent != null) ? current.transform.parent.gameObject : null;

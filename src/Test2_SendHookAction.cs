@@ -128,8 +128,7 @@ public class Test2_SendHookAction : MonoBehaviour {
             click.distance = autoRemoveDistance;
             click.connectedAnchor = startWorldPosition;
 
-            CircleCollider2D col = hookInstance.GetComponent<CircleCollider2D>();
-            click.anchor = col.offset;
+            click.anchor = hookInstance.GetComponent<CircleCollider2D>().offset;
 
         }
 

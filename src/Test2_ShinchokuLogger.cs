@@ -42,9 +42,8 @@ public class Test2_ShinchokuLogger : MonoBehaviour {
 	public float GetShinchokuPar() {
 		// The ratio is clamped to 0..1 and then mapped linearly. With min 0.2 and max 0.6, halfway
 		// gives 0.5 × 0.4 + 0.2 = 0.4.
-		float value = Mathf.Max (0, Mathf.Min (1, GetShincyokuLength () / GetAllLength ()))
-		              * (shinchokuMax - shinchokuMin) + shinchokuMin;
-		return value;
+		return Mathf.Max (0, Mathf.Min (1, GetShincyokuLength () / GetAllLength ()))
+		       * (shinchokuMax - shinchokuMin) + shinchokuMin;
 	}
 
 	/// <summary>

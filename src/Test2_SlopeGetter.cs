@@ -115,7 +115,6 @@ public class Test2_SlopeGetter : MonoBehaviour
             count++;
         }
 
-        SlopeData answer = new SlopeData(Mathf.Atan2(ave/count, 1));
-        return answer;
+        return new SlopeData(Mathf.Atan2(ave/count, 1));
     }
 }

@@ -281,12 +281,10 @@ public class Test2_TimeAttackUI : MonoBehaviour
     void SetMouseRelease(Mode mode)
     {
         // The cursor is released only on the pause, clear-result and time-up screens.
-        bool flg = 
+        mouseIcon.isReleased =
             mode == Mode.PAUSE ||
             mode == Mode.CLEAR_RESULT ||
             mode == Mode.TIME_UP;
-
-        mouseIcon.isReleased = flg;
     }
 
     // ツイート

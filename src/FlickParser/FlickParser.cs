@@ -262,8 +262,7 @@ namespace FlickParser
 			Vector2 startPoint = Camera.main.ScreenToWorldPoint(touchData.startPoint);
 			Vector2 endPoint = Camera.main.ScreenToWorldPoint(touchData.endPoint);
 
-			FlickParserArgs e = new FlickParserArgs(startPoint, endPoint, touchData.deltaTime, touchData.id);
-			return e;
+			return new FlickParserArgs(startPoint, endPoint, touchData.deltaTime, touchData.id);
 		}
 
 		// wirte by my hand
@@ -308,8 +307,7 @@ namespace FlickParser
 		/// (100,100) to (110,115) is about 18.0 ≤ 21, so it is a tap.
 		/// </summary>
 		private bool IsTap(TouchData touchData){
-			Vector2 vec = touchData.endPoint - touchData.startPoint;
-			bool isTap = vec.magnitude <= setting.flickDistanceSPlit;
+			bool isTap = (touchData.endPoint - touchData.startPoint).magnitude <= setting.flickDistanceSPlit;
 			return isTap;
 		}
 

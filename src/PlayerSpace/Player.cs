@@ -135,8 +135,7 @@ namespace PlayerSpace{
 			// 3 times mass brings x velocity to 5.
 			float d = to_x - velo_x;
 
-			Vector2 v = new Vector2 (d, 0) * rigidbody2d.mass;
-			rigidbody2d.AddForce (v, ForceMode2D.Impulse);
+			rigidbody2d.AddForce (new Vector2 (d, 0) * rigidbody2d.mass, ForceMode2D.Impulse);
 			ChangeDir (isRight);
 		}
 
@@ -146,8 +145,7 @@ namespace PlayerSpace{
 
 			float d = to_x - velo_x;
 
-			Vector2 v = new Vector2 (d, 0) * rigidbody2d.mass;
-			rigidbody2d.AddForce (v, ForceMode2D.Impulse);
+			rigidbody2d.AddForce (new Vector2 (d, 0) * rigidbody2d.mass, ForceMode2D.Impulse);
 			ChangeDir (isRight);
 		}
 
@@ -155,8 +153,7 @@ namespace PlayerSpace{
 		public void MoveWireControl(float angle, float power){
 			// Uses the default ForceMode2D.Force, so this acts as a continuous push that must be
 			// applied again each frame.
-			Vector2 vec = new Vector2 (Mathf.Cos (angle), Mathf.Sin (angle)) * power;
-			rigidbody2d.AddForce(vec);
+			rigidbody2d.AddForce(new Vector2 (Mathf.Cos (angle), Mathf.Sin (angle)) * power);
 			ChangeDir (Mathf.Cos (angle) >= 0);
 		}
 
@@ -174,8 +171,7 @@ namespace PlayerSpace{
 			// times mass.
 			float to_x = rigidbody2d.mass * maxPositoinX / jumpFrameX;
 				
-			Vector2 v = new Vector2 (to_x, to_y);
-			rigidbody2d.AddForce (v, ForceMode2D.Impulse);
+			rigidbody2d.AddForce (new Vector2 (to_x, to_y), ForceMode2D.Impulse);
 			ChangeDir (maxPositoinX >= 0);
 		}
 
@@ -184,8 +180,7 @@ namespace PlayerSpace{
 			// Adds velocity along rad on top of the current velocity; it does not replace it.
 			Vector2 velo = new  Vector2 (Mathf.Cos (rad), Mathf.Sin (rad));
 			velo *= speed;
-			Vector2 v = velo * rigidbody2d.mass;
-			rigidbody2d.AddForce (v, ForceMode2D.Impulse);
+			rigidbody2d.AddForce (velo * rigidbody2d.mass, ForceMode2D.Impulse);
 
 			ChangeDir ( Mathf.Cos(rad) >= 0);
 		}

@@ -162,8 +162,8 @@ public class SystemTests
 
 	static Test2_BGMManager.BGMData Bgm(string key, float length, float start = 0f, float end = 0f)
 	{
-		var a = new Test2_BGMManager.BGMData.AdditionalSetting { isAdditional = end > 0f, startTime = start, endTime = end };
-		return new Test2_BGMManager.BGMData { key = key, clip = new AudioClip(key, length), additional = a,
+		return new Test2_BGMManager.BGMData { key = key, clip = new AudioClip(key, length),
+			additional = new Test2_BGMManager.BGMData.AdditionalSetting { isAdditional = end > 0f, startTime = start, endTime = end },
 			otherSetting = new Test2_BGMManager.BGMData.OtherSetting() };
 	}
 
