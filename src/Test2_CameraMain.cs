@@ -113,10 +113,10 @@ public class Test2_CameraMain : MonoBehaviour {
 
         //カメラが中心にあったらずれない
         //スマホの中心地点に対応したワールド座標に置き換えて、ズレを修正する
-        Vector2 rate = new Vector2(Screen.width * screenCenter.x, Screen.height * screenCenter.y);
-        float distX = playerCameraPosition.z - camCameraPosition.z;
-        Vector3 worldcenter = camera.ScreenToWorldPoint(new Vector3(rate.x, rate.y, distX));
-        Vector3 screencenter = camera.ScreenToWorldPoint(new Vector3(Screen.width/2, Screen.height / 2, distX));
+        Vector2 centerScreenPoint = new Vector2(Screen.width * screenCenter.x, Screen.height * screenCenter.y);
+        float distZ = playerCameraPosition.z - camCameraPosition.z;
+        Vector3 worldcenter = camera.ScreenToWorldPoint(new Vector3(centerScreenPoint.x, centerScreenPoint.y, distZ));
+        Vector3 screencenter = camera.ScreenToWorldPoint(new Vector3(Screen.width/2, Screen.height / 2, distZ));
         Vector3 dif = worldcenter - screencenter;
 
         Vector3 answer = playerCameraPosition + dif;

@@ -161,9 +161,9 @@ public class Test2_CoasterMain : MonoBehaviour {
 					//私の設計上16sec/百mとする
 					const float mePerMin = 5;
 					float maxInitialLimit = mePerMin;
-					float power = AbsMin(velMagni * maxInitialLimit,firstVelocity.magnitude * Mathf.Sign (velMagni));
+					float startSpeed = AbsMin(velMagni * maxInitialLimit,firstVelocity.magnitude * Mathf.Sign (velMagni));
 
-					rigidbody2D.velocity = normal * power;
+					rigidbody2D.velocity = normal * startSpeed;
 				}
 			}
 		}

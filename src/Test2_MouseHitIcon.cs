@@ -79,8 +79,8 @@ public class Test2_MouseHitIcon : MonoBehaviour {
             float innerX = normalized.x * cos - normalized.y * sin; 
             float innerY = normalized.x * sin + normalized.y * cos;
             Vector2 rotedVec = new Vector2(innerX, innerY) * radius;
-            bool ignoreCoaster = !mainPlayer.coasterAction.IsCoasterHitting();
-            RaycastHit2D[] hits = Physics2D.RaycastAll(playerPosition + (Vector3)rotedVec, mouseToPlayerVector, sendHookAction.autoRemoveDistance * 2, GetHookHitMask(ignoreCoaster));
+            bool addCoaster = !mainPlayer.coasterAction.IsCoasterHitting();
+            RaycastHit2D[] hits = Physics2D.RaycastAll(playerPosition + (Vector3)rotedVec, mouseToPlayerVector, sendHookAction.autoRemoveDistance * 2, GetHookHitMask(addCoaster));
             for (int j = 0; j < hits.Length; j++) {
                 if (IsHit(hits[j]) && hits[j].distance < minDistance) {
                     minDistance = hits[j].distance;

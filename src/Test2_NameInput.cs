@@ -52,7 +52,7 @@ public class Test2_NameInput : SingletonMonoBehaviour<Test2_NameInput> {
 	/// </summary>
 	List<string> GetSugest(string now) {
 		List<string> strings = new List<string> ();
-		HashSet<string> special = new HashSet<string> ();
+		HashSet<string> addedNames = new HashSet<string> ();
 		for (int i = Test2_PlayerLogManager.playerData.Count - 1; i >= 0; i--) {
 			string s = Test2_PlayerLogManager.playerData [i].playerName;
 			// Besides excluding exact matches, this length check keeps Substring within s.
@@ -60,9 +60,9 @@ public class Test2_NameInput : SingletonMonoBehaviour<Test2_NameInput> {
 				continue;
 			}
 			if (s.Substring (0, now.Length) == now &&
-				!special.Contains(s)) {
+				!addedNames.Contains(s)) {
 				strings.Add (s);
-				special.Add (s);
+				addedNames.Add (s);
 				if (strings.Count >= sugest.Length) {
 					break;
 				}

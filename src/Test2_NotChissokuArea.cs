@@ -11,9 +11,9 @@ public class Test2_NotChissokuArea : MonoBehaviour {
         bool hit = false;
         if (hitManager.IsHit) {
             foreach (var collider in hitManager.HitColliders) {
-                var main = Test2_ParentTracker.Track<Test2_PlayerInWater>(collider.gameObject);
-                if (main != null) {
-                    main.AddNotChissokuArea(this);
+                var playerInWater = Test2_ParentTracker.Track<Test2_PlayerInWater>(collider.gameObject);
+                if (playerInWater != null) {
+                    playerInWater.AddNotChissokuArea(this);
                     hit = true;
                 }
             }

@@ -98,22 +98,22 @@ public class Test2_PlayerInWater : MonoBehaviour {
 
 	void Update(){
 		bool isHit = false;
-		bool control = false;
+		bool inChissokuArea = false;
 		foreach(var area in this.chissokuAreas) 
 		{
 			// どれかにあたれば水中
-			control |= area.IsHit;
+			inChissokuArea |= area.IsHit;
 			isHit |= area.IsHit;
 		}
 
 		foreach(var notArea in this.notChissokuAreas) 
 		{
 			// どれかにあたればキャンセル
-			control &= !notArea.IsHit;
+			inChissokuArea &= !notArea.IsHit;
 			isHit &= !(notArea.IsHit && !notArea.isWaterMove);
 		}
 
-		if (!control) {
+		if (!inChissokuArea) {
 			// 生命復活
 			this.life = Mathf.Min (this.maxLife, life + this.autoReverse * Time.deltaTime);
 		} else {

@@ -66,7 +66,7 @@ public class Test2_SlopeGetter : MonoBehaviour
             angles[scale * 2 - i] = (deltaAngle / scale) * (scale - i);
         }
 
-        List<Vector2> list = new List<Vector2>();
+        List<Vector2> hitPoints = new List<Vector2>();
 
         for (int i = 0; i < angles.Length; i++)
         {
@@ -87,34 +87,34 @@ public class Test2_SlopeGetter : MonoBehaviour
 
             if (minDist != INF)
             {
-                list.Add(minHit.point);
+                hitPoints.Add(minHit.point);
             }
         }
 
-        List<float> pointsHelix = new List<float>();
+        List<float> slopes = new List<float>();
 
-        for (int i = 0; i < list.Count - 1; i++)
+        for (int i = 0; i < hitPoints.Count - 1; i++)
         {
-            Vector2 dif = list[i + 1] - list[i];
-            pointsHelix.Add(dif.y / dif.x);
+            Vector2 dif = hitPoints[i + 1] - hitPoints[i];
+            slopes.Add(dif.y / dif.x);
         }
 
-        if (list.Count <= angles.Length / 2)
+        if (hitPoints.Count <= angles.Length / 2)
         {
             return new SlopeData();
         }
 
-        float ave = 0;
-        int average = pointsHelix.Count / 3;
+        float slopeSum = 0;
+        int trimCount = slopes.Count / 3;
         int count = 0;
-        pointsHelix.Sort();
+        slopes.Sort();
 
-        for (int i = average; i < pointsHelix.Count - average; i++)
+        for (int i = trimCount; i < slopes.Count - trimCount; i++)
         {
-            ave += pointsHelix[i];
+            slopeSum += slopes[i];
             count++;
         }
 
-        return new SlopeData(Mathf.Atan2(ave/count, 1));
+        return new SlopeData(Mathf.Atan2(slopeSum/count, 1));
     }
 }

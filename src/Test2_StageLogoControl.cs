@@ -11,8 +11,8 @@ public class Test2_StageLogoControl : MonoBehaviour
 	public bool stopping = false;
 	private bool poweredView = false;
 
-	Test2_ActionGameSystem ags;
-	Test2_TimeAttackUI tau;
+	Test2_ActionGameSystem actionGameSystem;
+	Test2_TimeAttackUI timeAttackUI;
 
 	Image			image;
 	CanvasRenderer	canvasRenderer;
@@ -26,8 +26,8 @@ public class Test2_StageLogoControl : MonoBehaviour
 		image 			= this.GetComponent<Image>();
 		canvasRenderer 	= this.GetComponent<CanvasRenderer>();
 
-		ags = GameObject.Find( "ActionGameSystem" ).GetComponent<Test2_ActionGameSystem>();
-		tau = GameObject.Find( "TimeAttackUI"     ).GetComponent<Test2_TimeAttackUI>();
+		actionGameSystem = GameObject.Find( "ActionGameSystem" ).GetComponent<Test2_ActionGameSystem>();
+		timeAttackUI = GameObject.Find( "TimeAttackUI"     ).GetComponent<Test2_TimeAttackUI>();
 
 	}
 	

@@ -179,34 +179,34 @@ public class Test2_TimeAttackControl : MonoBehaviour
 			Test2_TimeConverter tc=new Test2_TimeConverter(GetRestTime());
 			int sec=(int)Mathf.Ceil(tc.Second + tc.MilliSecond_P100/100f);
 
-			return Myconvert(sec,1);
+			return ToDigits(sec,1);
 		}
 
 		public string GetRestTimeText()
 		{
 			Test2_TimeConverter tc=new Test2_TimeConverter(GetRestTime());
-			return Myconvert(tc.Minute,2)+":"+Myconvert(tc.Second,2);
+			return ToDigits(tc.Minute,2)+":"+ToDigits(tc.Second,2);
 		}
 
 		public string GetRestTimeMillisecText()
 		{
 			Test2_TimeConverter tc=new Test2_TimeConverter(GetRestTime());
-			return Myconvert(tc.MilliSecond_P100,2);
+			return ToDigits(tc.MilliSecond_P100,2);
 		}
 
 		public string GetPassedTimeText()
 		{
 			Test2_TimeConverter tc=new Test2_TimeConverter(GetPassedTime());
-			return Myconvert(tc.Minute,2)+":"+Myconvert(tc.Second,2);
+			return ToDigits(tc.Minute,2)+":"+ToDigits(tc.Second,2);
 		}
 
 		public string GetPassedTimeMillisecText()
 		{
 			Test2_TimeConverter tc=new Test2_TimeConverter(GetPassedTime());
-			return Myconvert(tc.MilliSecond_P100,2);
+			return ToDigits(tc.MilliSecond_P100,2);
 		}
 
-		string Myconvert(int value,int digit)
+		string ToDigits(int value,int digit)
 		{
 			string result=string.Empty;
 
@@ -315,20 +315,20 @@ public class Test2_TimeAttackControl : MonoBehaviour
 				}
 	}
 
-	bool t_timeStop;
-	bool t_playerMove;
+	bool memoTimeStop;
+	bool memoCanControl;
 		void MemoTransitionPrev()
 	{
-		t_timeStop=timeStop;
-		t_playerMove=playerMain.canControl;
+		memoTimeStop=timeStop;
+		memoCanControl=playerMain.canControl;
 				timeStop = true;
 				playerMain.canControl = false;
 		}
 
 		void StartTransitionEnd()
 	{
-		playerMain.canControl=t_playerMove;
-		timeStop=t_timeStop;
+		playerMain.canControl=memoCanControl;
+		timeStop=memoTimeStop;
 				}
 
 		void SetStaticSetting()
@@ -469,7 +469,7 @@ public class Test2_TimeAttackControl : MonoBehaviour
 					Test2_ActionGameSystem sys=actionGameSystem;
 					float passedTime=restTimeControl.GetPassedTime();
 					float shinchoku=1f;
-					string value="C";
+					string rank="C";
 					Test2_TimeConverter tc=new Test2_TimeConverter(passedTime);
 					timeAttackUI.ClearTime.text=string.Empty+tc.GetMinuteText()+":"+tc.GetSecondText();
 					timeAttackUI.ClearTimeMilli.text=string.Empty+tc.GetMilliSecondText();
@@ -486,17 +486,17 @@ public class Test2_TimeAttackControl : MonoBehaviour
 					Test2_PlayerLogManager.Save();
 
 					if(timeLimitSetting.bronze > stageTime)
-						value="B";
+						rank="B";
 					if(timeLimitSetting.gold > stageTime)
-						value="A";
+						rank="A";
 					if(timeLimitSetting.platinum > stageTime)
-						value="S";
-					timeAttackUI.clearRankS.SetActive(value == "S");
-					timeAttackUI.clearRankA.SetActive(value == "A");
-					timeAttackUI.clearRankB.SetActive(value == "B");
+						rank="S";
+					timeAttackUI.clearRankS.SetActive(rank == "S");
+					timeAttackUI.clearRankA.SetActive(rank == "A");
+					timeAttackUI.clearRankB.SetActive(rank == "B");
 					timeAttackUI.clearRankC.SetActive(false);
 
-					timeAttackUI.rankExp.SetActive(value!="C");
+					timeAttackUI.rankExp.SetActive(rank!="C");
 
 					string[] rankingText=new string[timeAttackUI.rankingText.Length];
 
@@ -518,7 +518,7 @@ public class Test2_TimeAttackControl : MonoBehaviour
 
 					timeAttackUI.NewRecord.color=color;
 
-					Test2_SaveControl.SetStageTimeRank(actionGameSystem.stageNumber,stageTime,value);
+					Test2_SaveControl.SetStageTimeRank(actionGameSystem.stageNumber,stageTime,rank);
 
 					List<int> validIndex=new List<int>();
 					List<string> validStageTimeText=new List<string>();
@@ -539,10 +539,10 @@ public class Test2_TimeAttackControl : MonoBehaviour
 
 					if(actionGameSystem.IsNormalStage())
 					{
-						Test2_TwitterShareImageUI.SetNormalClear(actionGameSystem.stageName,actionGameSystem.stageNumber,stageTime,value);
+						Test2_TwitterShareImageUI.SetNormalClear(actionGameSystem.stageName,actionGameSystem.stageNumber,stageTime,rank);
 					}
 					else {
-						Test2_TwitterShareImageUI.SetPracticeClear(actionGameSystem.stageName,stageTime,value);
+						Test2_TwitterShareImageUI.SetPracticeClear(actionGameSystem.stageName,stageTime,rank);
 					}
 
 
@@ -554,7 +554,7 @@ public class Test2_TimeAttackControl : MonoBehaviour
 
 					Test2_SaveControl.SetStageClear(stageCode);
 					Test2_SaveControl.SetStageClearTime(stageCode,stageTime);
-					Test2_SaveControl.SetStageClearRank(stageCode,value);
+					Test2_SaveControl.SetStageClearRank(stageCode,rank);
 
 				}//clearDone
 			}

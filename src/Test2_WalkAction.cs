@@ -21,8 +21,8 @@ public class Test2_WalkAction : MonoBehaviour {
     {
         float targetVelocityX = speedScale * walkSpeed;
         float inputVelocityX = rigidbody2D.velocity.x;
-        float velocityMagnitude = targetVelocityX - inputVelocityX;
-        Vector2 power = new Vector2(velocityMagnitude, 0) * rigidbody2D.mass;
+        float velocityDiffX = targetVelocityX - inputVelocityX;
+        Vector2 power = new Vector2(velocityDiffX, 0) * rigidbody2D.mass;
 
         rigidbody2D.AddForce(power, ForceMode2D.Impulse);
     }

@@ -105,9 +105,9 @@ public class Test2_WindTimerArea : MonoBehaviour {
 			return false;
 		if (timeSum < startTime)
 			return false;
-		float timeRate = onTime + offTime;
+		float cycleTime = onTime + offTime;
 		float time = timeSum - startTime;
-		if (time - ((int)(time / timeRate)) * timeRate < onTime)
+		if (time - ((int)(time / cycleTime)) * cycleTime < onTime)
 			return true;
 		return false;
 	}

@@ -175,7 +175,7 @@ public class SystemTests
 		return m;
 	}
 
-	static Test2_ActionGameSystem StageScene(Test2_ActionGameSystem.StageMode mode, string code = "")
+	static Test2_ActionGameSystem StageSystem(Test2_ActionGameSystem.StageMode mode, string code = "")
 	{
 		Test2_ActionGameSystem sys = Host.Object("ActionGameSystem").AddComponent<Test2_ActionGameSystem>();
 		sys._stageCode = code;
@@ -188,7 +188,7 @@ public class SystemTests
 	public void J03_StageModes()
 	{
 		Host.SceneLoader = name => {
-			StageScene(Test2_ActionGameSystem.StageMode.Practice);
+			StageSystem(Test2_ActionGameSystem.StageMode.Practice);
 			MusicObject().gameObject.SetActive(true);
 		};
 		Application.LoadLevel("stage2");
@@ -214,7 +214,7 @@ public class SystemTests
 	{
 		Test2_SaveControl.SetPracticeMode(savedPractice);
 		Test2_SaveControl.SetExtraMode(savedExtra);
-		var sys = StageScene(practiceStage ? Test2_ActionGameSystem.StageMode.Practice : Test2_ActionGameSystem.StageMode.Normal, "stage1");
+		var sys = StageSystem(practiceStage ? Test2_ActionGameSystem.StageMode.Practice : Test2_ActionGameSystem.StageMode.Normal, "stage1");
 
 		Assert.Equal(normal, Test2_SaveControl.GetBool("IsNormalMode"));
 		Assert.Equal(practice, sys.IsPracticeMode());
@@ -225,7 +225,7 @@ public class SystemTests
 	public void Singleton2_FindsTheObjectOrNull()
 	{
 		Assert.True(SingletonMonobehaviour2<Test2_ActionGameSystem>.Instance == null);
-		var sys = StageScene(Test2_ActionGameSystem.StageMode.Normal);
+		var sys = StageSystem(Test2_ActionGameSystem.StageMode.Normal);
 		Assert.Same(sys, SingletonMonobehaviour2<Test2_ActionGameSystem>.Instance);
 	}
 
