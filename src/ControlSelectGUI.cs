@@ -122,13 +122,13 @@ public class ControlSelectGUI : MonoBehaviour {
 		if(open){
 			// Rows stack upward from the SELECT and RESET buttons, 60 pixels apart and 50 high
 			// each.
-			Rect rect = new Rect(0, Screen.height - 210, 240, 50);
-			Rect rect2 = new Rect(0, Screen.height - 150, 240, 50);
-			Rect rect3 = new Rect(0, Screen.height - 90, 240, 50);
+			Rect wireRect = new Rect(0, Screen.height - 210, 240, 50);
+			Rect moveRect = new Rect(0, Screen.height - 150, 240, 50);
+			Rect jumpRect = new Rect(0, Screen.height - 90, 240, 50);
 
-			int wmn = GUI.Toolbar(rect, wireModeNum, new string[]{"GRABSCREEN","WIRETOGGLE","FLICKCUT"});
-			int mmn = GUI.Toolbar(rect2, moveModeNum, new string[]{"PUNICON","GRAVITYPULL","GRAVITYONLY"});
-			int jmn = GUI.Toolbar(rect3, jumpModeNum, new string[]{"GRAVITY","CAHRTOUCH","BUTTON"});
+			int wmn = GUI.Toolbar(wireRect, wireModeNum, new string[]{"GRABSCREEN","WIRETOGGLE","FLICKCUT"});
+			int mmn = GUI.Toolbar(moveRect, moveModeNum, new string[]{"PUNICON","GRAVITYPULL","GRAVITYONLY"});
+			int jmn = GUI.Toolbar(jumpRect, jumpModeNum, new string[]{"GRAVITY","CAHRTOUCH","BUTTON"});
 
 			// GUI.Toolbar returns the current index every frame, so applying only on change keeps
 			// SelectWireMode from cutting the wire each frame.

@@ -10,9 +10,9 @@ using UnityEngine;
 public class Test2_MusicStopArea : MonoBehaviour {
 	public Test2_HitManager hitManager;
 	private bool stopped;
-	private bool stopped2;
+	private bool bgmStopped;
 	private float par;
-	private float sv;
+	private float savedVolume;
 	public float fadeOutSpeed = 1f;
 	public bool DoRestart = false;
 	public string restartBGM;
@@ -28,15 +28,15 @@ public class Test2_MusicStopArea : MonoBehaviour {
 		if (this.hitManager.IsHit && !stopped) {
 			stopped = true;
 			// 音量記録
-			sv = SingletonMonoBehaviour<Test2_BGMManager>.Instance.GetBGMVolume();
+			savedVolume = SingletonMonoBehaviour<Test2_BGMManager>.Instance.GetBGMVolume();
 		}
 
-		if (stopped && !stopped2) {
+		if (stopped && !bgmStopped) {
 			float vol = SingletonMonoBehaviour<Test2_BGMManager>.Instance.GetBGMVolume();
 			vol = Mathf.Min(1f, Mathf.Max(0f, vol - this.fadeOutSpeed * Time.deltaTime));
 			SingletonMonoBehaviour<Test2_BGMManager>.Instance.SetBGMVolume (vol);
 			if (vol == 0f) {
-				this.stopped2 = true;
+				this.bgmStopped = true;
 				// 再生位置記録
 				par = SingletonMonoBehaviour<Test2_BGMManager>.Instance.GetBGMPosition();
 
@@ -49,9 +49,9 @@ public class Test2_MusicStopArea : MonoBehaviour {
 			float resPar = this.DoRestart ? par : 0;
 			SingletonMonoBehaviour<Test2_BGMManager>.Instance.PlayBGM(this.restartBGM, resPar);
 			// This must follow PlayBGM, which resets the target volume to 1.
-			SingletonMonoBehaviour<Test2_BGMManager>.Instance.SetBGMVolume (sv);
+			SingletonMonoBehaviour<Test2_BGMManager>.Instance.SetBGMVolume (savedVolume);
 			stopped = false;
-			stopped2 = false;
+			bgmStopped = false;
 		}
 	}
 }

@@ -53,25 +53,25 @@ public class Test2_PlayerWalkSound : MonoBehaviour {
 
         if (walk || run)
         {
-            int time2 = (int)(aniInfo.normalizedTime / 0.5f);
+            int stepCount = (int)(aniInfo.normalizedTime / 0.5f);
 
             //床のサウンドを確認
             Collider2D floor = walkAction.GetFloorCollider();
             Test2_GroundSound groundSound = floor != null ? floor.GetComponent<Test2_GroundSound>() : null; ;
-            AudioClip sound = groundSound != null && groundSound.GetWalkSoundA() != null ? groundSound.walkSoundA : defaultWalkSoundA;
-            AudioClip sound2 = groundSound != null &&  groundSound.GetWalkSoundB() != null ? groundSound.walkSoundB : defaultWalkSoundB;
+            AudioClip soundA = groundSound != null && groundSound.GetWalkSoundA() != null ? groundSound.walkSoundA : defaultWalkSoundA;
+            AudioClip soundB = groundSound != null &&  groundSound.GetWalkSoundB() != null ? groundSound.walkSoundB : defaultWalkSoundB;
 
             if (walk)
             {
-                if (time2 > walkSoundCount)
+                if (stepCount > walkSoundCount)
                 {
-                    walkSoundCount = time2;
-                    if(time2 % 2 == 0)
+                    walkSoundCount = stepCount;
+                    if(stepCount % 2 == 0)
                     {
-                        audioSource.clip = sound;
+                        audioSource.clip = soundA;
                     }else
                     {
-                        audioSource.clip = sound2;
+                        audioSource.clip = soundB;
                     }
                     audioSource.Play();
                 }
@@ -79,16 +79,16 @@ public class Test2_PlayerWalkSound : MonoBehaviour {
 
             if (run)
             {
-                if (time2 > runSoundCount)
+                if (stepCount > runSoundCount)
                 {
-                    runSoundCount = time2;
-                    if (time2 % 2 == 0)
+                    runSoundCount = stepCount;
+                    if (stepCount % 2 == 0)
                     {
-                        audioSource.clip = sound2;
+                        audioSource.clip = soundB;
                     }
                     else
                     {
-                        audioSource.clip = sound;
+                        audioSource.clip = soundA;
                     }
                     audioSource.Play();
                 }

@@ -29,7 +29,7 @@ public class Test2_StageClearMotion : MonoBehaviour {
     /// スタート条件を満たしているかどうか
     /// </summary>
     bool started = false;
-    bool started2 = false;
+    bool animationStarted = false;
 
     void Update() {
 
@@ -45,10 +45,10 @@ public class Test2_StageClearMotion : MonoBehaviour {
                 windTimerArea.SetActive(true);
             }
         }
-        if(!started2 && timeAttackControl.CanStartClearAnimation()) {
+        if(!animationStarted && timeAttackControl.CanStartClearAnimation()) {
             if(hitManager.IsHit) {
                 
-				started2 = true;
+				animationStarted = true;
 
                 animator.SetBool("start", true);
             }
