@@ -16,10 +16,10 @@ public class Test2_BeltConveyor : MonoBehaviour {
 
 	//local
 	Test2I_EdgeColliderGetter edgeColliderGetter;
-	class D {//temp for hook
+	class HookRecord {//temp for hook
 		public Test2_HookMain hookMain;
 		public float time;
-		public D(Test2_HookMain hookMain) {this.hookMain = hookMain; time = Time.time; }
+		public HookRecord(Test2_HookMain hookMain) {this.hookMain = hookMain; time = Time.time; }
 	}
 
 	private EditablePolygon2D.LineDrawer lineDrawer;

@@ -44,13 +44,13 @@ public class Test2_ChissokuUI : MonoBehaviour
 
 		if(value < redLine)
 		{
-				int c=(int)(Time.time / tenmetsuTime);
-				if(c % 2 ==0)
+				int blinkCount=(int)(Time.time / tenmetsuTime);
+				if(blinkCount % 2 ==0)
 				{
 						backImageRed.gameObject.SetActive(true);
 						return;
 				}
-					if(c % 2 ==1)
+					if(blinkCount % 2 ==1)
 				{
 				backImageRed2.gameObject.SetActive(true);
 				return;

@@ -29,8 +29,8 @@ public class Test2_DenchuWireWire : MonoBehaviour {
 
 	//ワイヤーの角度を取得
 	public float GetDenchuAngle() {
-		Vector2 a = Position (topPositionA) - Position (topPositionB);
-		return Mathf.Atan2 (a.y, a.x);
+		Vector2 wireVector = Position (topPositionA) - Position (topPositionB);
+		return Mathf.Atan2 (wireVector.y, wireVector.x);
 	}
 
 	//ワイヤーの角度と位置を調整

@@ -24,9 +24,9 @@ public class Test2_EndingTimeSet : MonoBehaviour {
 	void Start() {
 		// Per-stage ranks appear only if at least one stage is rank S; otherwise every rank text
 		// is blank.
-		bool flag = false;
+		bool anyRankS = false;
 		for (int i = 1; i <= 5; i++) {
-			flag |= (Test2_SaveControl.GetStageRank (i) == "S");
+			anyRankS |= (Test2_SaveControl.GetStageRank (i) == "S");
 		}
 
 		float allTimeValue = Test2_TimeAttackControl.s_passedTime;
@@ -35,7 +35,7 @@ public class Test2_EndingTimeSet : MonoBehaviour {
 			stageTime [i - 1].text = GetTimeText (Test2_SaveControl.GetStageTime (i));
 
 			string rankString = Test2_SaveControl.GetStageRank (i);
-			clearRank [i - 1].text = flag ? GetRankText (rankString) : string.Empty;
+			clearRank [i - 1].text = anyRankS ? GetRankText (rankString) : string.Empty;
 		}
 		allTime.text = GetTimeText (allTimeValue);
 		string allRankString = GetAllRank (allTimeValue);

@@ -19,8 +19,8 @@ public class Test2_KihouEffect : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-        float a = Random.Range(0, 100);
-        transform.position += (Vector3)new Vector2(Mathf.Cos(a), Mathf.Sin(a)) * Random.Range(0, randDistance);
+        float angle = Random.Range(0, 100);
+        transform.position += (Vector3)new Vector2(Mathf.Cos(angle), Mathf.Sin(angle)) * Random.Range(0, randDistance);
         currentAngle = Random.Range(0, 1000);
         life = Random.Range(lifeMin, lifeMax);
     }

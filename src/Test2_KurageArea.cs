@@ -51,14 +51,14 @@ public class Test2_KurageArea : MonoBehaviour {
 		kurage.transform.parent = transform;
 	}
 
-	void KurageDestroyAction(Test2_Kurage obj) {
+	void KurageDestroyAction(Test2_Kurage kurage) {
 		Rect rect = GetRect();
-		Vector3 pos = obj.transform.position;
+		Vector3 pos = kurage.transform.position;
 		if (pos.x > rect.xMax) { pos.x = rect.xMin; }
 		if (pos.x < rect.xMin) { pos.x = rect.xMax; }
 		if (pos.y > rect.yMax) { pos.y = rect.yMin; }
 		if (pos.y < rect.yMin) { pos.y = rect.yMax; }
-		obj.transform.position = pos;
+		kurage.transform.position = pos;
 
 	}
 

@@ -31,10 +31,10 @@ public class Test2_MoveAirAction : MonoBehaviour {
 		if(this.flictionStarted) {
 			Vector2 velocity = this.myRigidbody2D.velocity;
 			if (velocity.magnitude >= this.flictionStartSpeed) {
-				Vector2 f = velocity * this.flictionRateX * -1 * this.myRigidbody2D.mass;
-				Vector2 g = velocity * this.flictionRateY * -1 * this.myRigidbody2D.mass;
-				Vector2 a = new Vector2(f.x, g.y);
-				this.myRigidbody2D.AddForce( a * Time.deltaTime * this.allPowerScale);
+				Vector2 frictionX = velocity * this.flictionRateX * -1 * this.myRigidbody2D.mass;
+				Vector2 frictionY = velocity * this.flictionRateY * -1 * this.myRigidbody2D.mass;
+				Vector2 friction = new Vector2(frictionX.x, frictionY.y);
+				this.myRigidbody2D.AddForce( friction * Time.deltaTime * this.allPowerScale);
 			}
 
 

@@ -34,13 +34,13 @@ public class Test2_OpenBridge : MonoBehaviour {
 		if (!playerCheckTrigger.IsHit) {
 			return false;
 		}
-		GameObject obj = playerCheckTrigger.HitCollider.gameObject;
-		while (obj != null) {
-			Test2_PlayerMain playerMain = obj.GetComponent<Test2_PlayerMain> ();
+		GameObject current = playerCheckTrigger.HitCollider.gameObject;
+		while (current != null) {
+			Test2_PlayerMain playerMain = current.GetComponent<Test2_PlayerMain> ();
 			if (playerMain != null) {
 				return true;
 			}
-			obj = (obj.transform.parent != null) ? obj.transform.parent.gameObject : null;
+			current = (current.transform.parent != null) ? current.transform.parent.gameObject : null;
 		}
 		return false;
 	}

@@ -51,14 +51,14 @@ public class Test2_PauseUIControl : MonoBehaviour {
 
     public void SetFace(float par)
     {
-        float    h0  = par0.anchoredPosition.x;
-        float    h1  = par100.anchoredPosition.x;
+        float    par0X  = par0.anchoredPosition.x;
+        float    par100X  = par100.anchoredPosition.x;
 
-        Vector2    v   = parFace.anchoredPosition;
+        Vector2    facePosition   = parFace.anchoredPosition;
 
-        v.x = (h1-h0)*par + h0;
+        facePosition.x = (par100X-par0X)*par + par0X;
 
-        parFace.anchoredPosition    = v;
+        parFace.anchoredPosition    = facePosition;
 
         parText.text    =  ((int)(par * 100 + 0.000001f)) +  "%";
     }

@@ -18,14 +18,14 @@ public class Test2_PlayerAnimatorUpdater : MonoBehaviour {
     private bool dirRightLog;
     public bool defaultDirRight = true;
     class Averager {
-        int num;
+        int maxCount;
         List<float> val = new List<float>();
-        public Averager(int num) {
-            this.num = num;
+        public Averager(int maxCount) {
+            this.maxCount = maxCount;
         }
         public void Set(float value) {
             val.Add(value);
-            if (val.Count > num) val.RemoveAt(0);
+            if (val.Count > maxCount) val.RemoveAt(0);
         }
         public float Get() {
             float sum = 0;

@@ -42,9 +42,9 @@ public class Test2_SceneChangeEffecter : MonoBehaviour {
 	}
 
 	static void Create(Mode mode, float effectTime, System.Action action) {
-		GameObject obj = new GameObject("SceneChangeEffecter");
-		Test2_SceneChangeEffecter effecter = obj.AddComponent<Test2_SceneChangeEffecter>();
-		effecter.image = obj.AddComponent<Image>();
+		GameObject effecterObject = new GameObject("SceneChangeEffecter");
+		Test2_SceneChangeEffecter effecter = effecterObject.AddComponent<Test2_SceneChangeEffecter>();
+		effecter.image = effecterObject.AddComponent<Image>();
 		effecter.mode = mode;
 		effecter.effectTime = effectTime;
 		effecter.callback = action;

@@ -124,11 +124,11 @@ public class Test2_SendHookAction : MonoBehaviour {
             endCount = 0;
 
             //HookJointの設定
-            DistanceJoint2D click = hookInstance.GetComponent<DistanceJoint2D>();
-            click.distance = autoRemoveDistance;
-            click.connectedAnchor = startWorldPosition;
+            DistanceJoint2D hookJoint = hookInstance.GetComponent<DistanceJoint2D>();
+            hookJoint.distance = autoRemoveDistance;
+            hookJoint.connectedAnchor = startWorldPosition;
 
-            click.anchor = hookInstance.GetComponent<CircleCollider2D>().offset;
+            hookJoint.anchor = hookInstance.GetComponent<CircleCollider2D>().offset;
 
         }
 
@@ -155,14 +155,14 @@ public class Test2_SendHookAction : MonoBehaviour {
             return IsRemovable() && !HasWireOpponent() && isSending;
         }
 
-        public void ResetSender(GameObject g)
+        public void ResetSender(GameObject senderHand)
         {
             if (hookMainScript == null)
             {
                 return;
             }
 
-            hookMainScript.ResetSender(g);
+            hookMainScript.ResetSender(senderHand);
         }
     }
 

@@ -334,11 +334,11 @@ public class Test2_TimeAttackUI : MonoBehaviour
     public void SetGameOverPar(float par)
     {
         // par%表示
-        int num = Mathf.Min(99,(int)(par*100 + 0.5));   // パー％では最大９９
-        // num rounds par to the nearest percent, capped at 99: par 0.456 gives 46%, and 0.995
+        int percent = Mathf.Min(99,(int)(par*100 + 0.5));   // パー％では最大９９
+        // percent rounds par to the nearest percent, capped at 99: par 0.456 gives 46%, and 0.995
         // would round to 100 but shows 99. The cursor is then placed on the world-space line
         // between the two minimap ends: par 0 at the left end, 0.5 at the midpoint.
-        timeUpParText.text = num + "%";
+        timeUpParText.text = percent + "%";
 
         // カーソル動かす
         cursor.transform.position = (minimapRight.position - minimapLeft.position) * par + minimapLeft.position;
@@ -373,7 +373,7 @@ public class Test2_TimeAttackUI : MonoBehaviour
     }
 
     // ステージごとのタイム
-    public void SetStageTime(List<int> num, List<string> time)
+    public void SetStageTime(List<int> stageNumbers, List<string> times)
     {
         // 初期化
         for (int i = 0; i < stageTimeText.Length; ++i)
@@ -384,12 +384,12 @@ public class Test2_TimeAttackUI : MonoBehaviour
             stageTimeParent[i].SetActive(false);
         }
 
-        // num holds 1-based stage numbers, and time is the matching list of times. num {2, 4}
-        // fills and shows slots 1 and 3.
-        for (int i = 0; i < num.Count;++i )
+        // stageNumbers holds 1-based stage numbers, and times is the matching list of times.
+        // stageNumbers {2, 4} fills and shows slots 1 and 3.
+        for (int i = 0; i < stageNumbers.Count;++i )
         {
-            stageTimeParent[num[i] - 1].SetActive(true);    // -1するのはステージ評価は１オリジンだから
-            stageTimeText[num[i] - 1].text = time[i];
+            stageTimeParent[stageNumbers[i] - 1].SetActive(true);    // -1するのはステージ評価は１オリジンだから
+            stageTimeText[stageNumbers[i] - 1].text = times[i];
         }
     }
 

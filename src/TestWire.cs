@@ -20,10 +20,10 @@ public class TestWire : MonoBehaviour {
 		playerRigidbody2d = player.GetComponent<Rigidbody2D> ();
 		lineRenderer = GetComponent<LineRenderer> ();
 		Vector2 playerPosition = this.playerRigidbody2d.position;
-		Vector2 h = (hookPosition - playerPosition);
+		Vector2 toHook = (hookPosition - playerPosition);
 		// Unit aim direction times hookSpeed, so launch speed does not depend on how far away the
 		// touch was.
-		Vector2 hookSpeed = (h / h.magnitude) * player.playerControl.hookSpeed;
+		Vector2 hookSpeed = (toHook / toHook.magnitude) * player.playerControl.hookSpeed;
 		this.testHook.Init (playerPosition, hookSpeed);
 	}
 

@@ -283,12 +283,12 @@ namespace FlickParser
 			{
 				// When the object only listens for long touch, the touch is promoted on its second
 				// frame without waiting, because no tap or flick could be delivered anyway.
-				bool b = touchData.touchMode == TouchMode.NULL;
+				bool onlyLongTouch = touchData.touchMode == TouchMode.NULL;
 				// and hasnt click&&tapListenr : return true
-				b &= touchData.longTouchListener != null;
-				b &= touchData.tapListener == null;
-				b &= touchData.flickListener == null;
-				if (b) {
+				onlyLongTouch &= touchData.longTouchListener != null;
+				onlyLongTouch &= touchData.tapListener == null;
+				onlyLongTouch &= touchData.flickListener == null;
+				if (onlyLongTouch) {
 					return true;
 				}
 			}

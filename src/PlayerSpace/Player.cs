@@ -192,9 +192,9 @@ namespace PlayerSpace{
 			}
 			// The new wire is parented to the player and given the target world point; the player
 			// then turns toward that point.
-			GameObject obj = Instantiate<GameObject> (WirePrefab);
-			obj.transform.parent = this.transform;
-			wire = obj.GetComponent<TestWire> ();
+			GameObject wireObject = Instantiate<GameObject> (WirePrefab);
+			wireObject.transform.parent = this.transform;
+			wire = wireObject.GetComponent<TestWire> ();
 			wire.Init (this, position);
 			ChangeDir( position.x - rigidbody2d.position.x >= 0);
 		}

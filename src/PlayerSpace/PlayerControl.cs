@@ -78,9 +78,9 @@ namespace PlayerSpace
 
 		public void JumpTapFunc(FlickParserArgs e){
 			// if jumpmode is touchbutton or buttonmode, and controlstate is ground, jump
-			bool mode = jumpMode == JUMPMODE.CHARTOUCH || jumpMode == JUMPMODE.BUTTON;
+			bool isTouchJumpMode = jumpMode == JUMPMODE.CHARTOUCH || jumpMode == JUMPMODE.BUTTON;
 			// The jump happens only on the ground, straight up, to jumpGroundHeight.
-			if (mode && player.ControlState == Player.CONTROLSTATE.GROUND) {
+			if (isTouchJumpMode && player.ControlState == Player.CONTROLSTATE.GROUND) {
 				
 				player.JumpGroundControl (0, jumpGroundHeight);
 			}
