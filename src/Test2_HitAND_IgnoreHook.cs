@@ -9,7 +9,6 @@ public class Test2_HitAND_IgnoreHook : Test2_HitAND
 	
 	public static bool StaticAND(Collider2D collider)
 	{
-		Test2_HookMain component = collider.GetComponent<Test2_HookMain>();
-		return component == null;
+		return collider.GetComponent<Test2_HookMain>() == null;
 	}
 }

@@ -109,8 +109,7 @@ public class Test2_HookMain : MonoBehaviour {
     public bool IsHitCanceling() {
         if (!hookCollider.IsHit) return false;
         Collider2D collider = hookCollider.HitCollision.collider;
-        Test2_HookCanceller hookCanceller = collider.GetComponent<Test2_HookCanceller>();
-        return hookCanceller != null;
+        return collider.GetComponent<Test2_HookCanceller>() != null;
     }
     private void DoHitAction(Collision2D collision, AudioClip hitClip) {
 
@@ -161,8 +160,7 @@ public class Test2_HookMain : MonoBehaviour {
             Vector2 vec = -velValue * (rigidbody2D.transform.position - hookCenter.position).magnitude;
             return pos + vec;
         } else {
-            ContactPoint2D contactPoint = GetContactPoint(collider, myCollider);
-            return contactPoint.point;
+            return GetContactPoint(collider, myCollider).point;
         }
     }
 

@@ -19,9 +19,7 @@ public class Test2_HookRemoveBody : MonoBehaviour
 				
 				if(player != null)
 				{
-					Test2_SendHookAction sendHook = player.GetComponent<Test2_SendHookAction>();
-					
-					sendHook.RemoveHookAll();
+					player.GetComponent<Test2_SendHookAction>().RemoveHookAll();
 				}
 			}
 		}

@@ -96,8 +96,7 @@ public class Test2_HookSecondMain : MonoBehaviour {
 	}
 	
 	bool IsHitCanceling(Collider2D collider) {
-		Test2_HookCanceller canceller = collider.GetComponent<Test2_HookCanceller>();
-		return canceller != null;
+		return collider.GetComponent<Test2_HookCanceller>() != null;
 	}
 
 	void DoHitAction(Collision2D collider) {
@@ -126,8 +125,7 @@ public class Test2_HookSecondMain : MonoBehaviour {
 		} else {
 			// With no contact whose otherCollider is this hook, a default ContactPoint2D is
 			// returned.
-			ContactPoint2D contactPoint = GetContactPoint(collider, myCollider);
-			return contactPoint.point;
+			return GetContactPoint(collider, myCollider).point;
 		}
 	}
 
