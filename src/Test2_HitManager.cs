@@ -50,11 +50,11 @@ public class Test2_HitManager : MonoBehaviour {
 	// With no OR every collider passes, otherwise one OR must accept it; every AND must accept it.
 	private bool IsCounted(Collider2D collider) {
 		Test2_HitOR[] ors = GetComponents<Test2_HitOR>();
-		bool b = ors.Length == 0;
+		bool accepted = ors.Length == 0;
 		foreach (Test2_HitOR hitOR in ors) {
-			b |= hitOR.OR(collider);
+			accepted |= hitOR.OR(collider);
 		}
-		if (!b)
+		if (!accepted)
 			return false;
 
 		foreach (Test2_HitAND hitAND in GetComponents<Test2_HitAND>()) {

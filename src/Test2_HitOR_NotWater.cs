@@ -4,14 +4,14 @@ public class Test2_HitOR_NotWater : Test2_HitOR
 {	
 	public override bool OR(Collider2D collider)
 	{
-		bool b = false;
+		bool accepted = false;
 		
 		// ParentTracker を使って エリアが Collider を持っているか判定
 		Test2_NotChissokuArea area = Test2_ParentTracker.Track<Test2_NotChissokuArea>(collider.gameObject);
 		
 		// area が null で無ければエリアがColliderを持っているということ
-		b |= (area != null);
+		accepted |= (area != null);
 		
-		return b;
+		return accepted;
 	}
 }

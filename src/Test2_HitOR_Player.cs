@@ -4,27 +4,27 @@ public class Test2_HitOR_Player : Test2_HitOR
 {	
 	public override bool OR(Collider2D collider)
 	{
-		bool b = false;
+		bool accepted = false;
         
         // ParentTracker を使って プレイヤーが Collider を持っているか判定
         Test2_PlayerMain player = Test2_ParentTracker.Track<Test2_PlayerMain>(collider.gameObject);
         
         // player が null で無ければプレイヤーがColliderを持っているということ
-        b |= (player != null) && !player.IsDead();
+        accepted |= (player != null) && !player.IsDead();
         
-        return b;
+        return accepted;
 	}
 
 	public override bool IgnoreOR(Collider2D collider)
 	{
-		bool b = false;
+		bool handled = false;
         
         // ParentTracker を使って プレイヤーが Collider を持っているか判定
         Test2_PlayerMain player = Test2_ParentTracker.Track<Test2_PlayerMain>(collider.gameObject);
         
         // player が null で無ければプレイヤーがColliderを持っているということ
-        b |= (player != null);
+        handled |= (player != null);
         
-        return b;
+        return handled;
 	}
 }

@@ -4,14 +4,14 @@ public class Test2_HitOR_Water : Test2_HitOR
 {	
 	public override bool OR(Collider2D collider)
 	{
-		bool b = false;
+		bool accepted = false;
 		
 		// ParentTracker を使って エリアが Collider を持っているか判定
 		Test2_ChissokuArea area = Test2_ParentTracker.Track<Test2_ChissokuArea>(collider.gameObject);
 		
 		// area が null で無ければエリアがColliderを持っているということ
-		b |= (area != null);
+		accepted |= (area != null);
 		
-		return b;
+		return accepted;
 	}
 }

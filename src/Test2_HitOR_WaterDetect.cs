@@ -4,11 +4,11 @@ public class Test2_HitOR_WaterDetect : Test2_HitOR
 {
     public override bool OR(Collider2D collider)
     {
-        bool b = false;
+        bool accepted = false;
 
         int mask = 1 << LayerMask.NameToLayer("WaterDetect");
-        b |= ((mask & 1 << (collider.gameObject.layer & 31)) > 0);
+        accepted |= ((mask & 1 << (collider.gameObject.layer & 31)) > 0);
         
-        return b;
+        return accepted;
     }
 }
