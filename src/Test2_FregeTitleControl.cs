@@ -25,18 +25,18 @@ public class Test2_FregeTitleControl : MonoBehaviour {
 
 	void LoadStartScene() {
 		Test2_SaveControl.ResetIntruptStage ();
-		bool flag = Test2_SaveControl.IsTutorialEnd ();
-		if (flag) {
+		bool tutorialEnded = Test2_SaveControl.IsTutorialEnd ();
+		if (tutorialEnded) {
 			Application.LoadLevel (nextSceneName);
 		}
-		if (!flag) {
+		if (!tutorialEnded) {
 			Application.LoadLevel (tutorialSceneName);
 		}
 	}
 
 	public void LoadInterruptScene() {
-		string s = Test2_SaveControl.GetIntaruptStage ();
+		string interruptedStage = Test2_SaveControl.GetIntaruptStage ();
 		Test2_SaveControl.ResetIntruptStage ();
-		Application.LoadLevel (s);
+		Application.LoadLevel (interruptedStage);
 	}
 }

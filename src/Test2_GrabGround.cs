@@ -23,21 +23,21 @@ public class Test2_GrabGround : MonoBehaviour {
 
 	
 	void UpdatePosition() {
-		float mind = INF;
+		float minDistance = INF;
 		GameObject nearestGameObject = null;
 		foreach(Test2_HitManager.Data data in footCollider.CollisionData) {
-			float d = (footCollider.transform.position -
+			float distance = (footCollider.transform.position -
 			           (Vector3)data.hitPosition).magnitude;
-			bool isBack = data.collider.attachedRigidbody != null; // 何かに乗っていれば、無視する
-			if (isBack)
+			bool hasRigidbody = data.collider.attachedRigidbody != null; // 何かに乗っていれば、無視する
+			if (hasRigidbody)
 				continue;
-			if (mind > d) {
-				mind = d;
+			if (minDistance > distance) {
+				minDistance = distance;
 				nearestGameObject = data.collider.gameObject;
 			}
 		}
 		// 一番近い座標が取れなかったら登録しない
-		if (mind == INF) {
+		if (minDistance == INF) {
 			prevHit = false;
 			return;
 		}

@@ -194,18 +194,18 @@ public class Test2_HomeUIControl : MonoBehaviour {
 
     public void IntaruptStart()
     {
-        int max = 4;
+        int firstUncleared = 4;
         for (int i = 1; i < 4; i++) {
             if (!Test2_SaveControl.GetBool("StageClear" + i)) {
-                max = i;
+                firstUncleared = i;
                 break;
             }
         }
 
-        if (max == 1) NormalStart();
-        if (max == 2) Stage2Start();
-        if (max == 3) Stage3Start();
-        if (max == 4) Stage4Start();
+        if (firstUncleared == 1) NormalStart();
+        if (firstUncleared == 2) Stage2Start();
+        if (firstUncleared == 3) Stage3Start();
+        if (firstUncleared == 4) Stage4Start();
     }
 
     public void Stage2Start()

@@ -78,8 +78,8 @@ public class Test2_HookMain : MonoBehaviour {
         }
     }
 
-    public void ResetSender(GameObject g) {
-        hookWire.ResetSender(g);
+    public void ResetSender(GameObject senderHand) {
+        hookWire.ResetSender(senderHand);
     }
 
     public void RemoveHook() {
@@ -151,21 +151,21 @@ public class Test2_HookMain : MonoBehaviour {
         rigidbody2D.velocity = Vector2.zero;
     }
 
-    private Vector2 GetHitPosition(Collision2D collider) {
-        Test2_HookLocater hookLocater = collider.gameObject.GetComponent<Test2_HookLocater>();
+    private Vector2 GetHitPosition(Collision2D collision) {
+        Test2_HookLocater hookLocater = collision.gameObject.GetComponent<Test2_HookLocater>();
         if (hookLocater != null) {
             Vector2 pos = hookLocater.GetPosition();
             float rad = (transform.rotation.eulerAngles.z - 90) / 180.0f * Mathf.PI;
-            Vector2 velValue = new Vector2(-Mathf.Cos(rad), -Mathf.Sin(rad));
-            Vector2 vec = -velValue * (rigidbody2D.transform.position - hookCenter.position).magnitude;
+            Vector2 dir = new Vector2(-Mathf.Cos(rad), -Mathf.Sin(rad));
+            Vector2 vec = -dir * (rigidbody2D.transform.position - hookCenter.position).magnitude;
             return pos + vec;
         } else {
-            return GetContactPoint(collider, myCollider).point;
+            return GetContactPoint(collision, myCollider).point;
         }
     }
 
-    private ContactPoint2D GetContactPoint(Collision2D collider, Collider2D myCollider) {
-        foreach (ContactPoint2D p in collider.contacts) {
+    private ContactPoint2D GetContactPoint(Collision2D collision, Collider2D myCollider) {
+        foreach (ContactPoint2D p in collision.contacts) {
             if (p.otherCollider == myCollider) return p;
         }
         return new ContactPoint2D();
@@ -192,17 +192,17 @@ public class Test2_HookMain : MonoBehaviour {
         Rigidbody2D senderRigidbody = senderObject.GetComponent<Rigidbody2D>();
         Rigidbody2D opponentRigidbody = opponentObject.GetComponent<Rigidbody2D>();
 
-        Test2_HookPowerCanceller channelSender = senderObject.GetComponent<Test2_HookPowerCanceller>();
-        Test2_HookPowerCanceller channelOpponent = opponentObject.GetComponent<Test2_HookPowerCanceller>();
+        Test2_HookPowerCanceller senderCanceller = senderObject.GetComponent<Test2_HookPowerCanceller>();
+        Test2_HookPowerCanceller opponentCanceller = opponentObject.GetComponent<Test2_HookPowerCanceller>();
 
-        if (senderRigidbody != null && channelSender == null) {
+        if (senderRigidbody != null && senderCanceller == null) {
             Vector2 force = -1.0f * dir * spring_k * springLength(vec.magnitude) * Time.deltaTime;
             if (ignoreXPowerTime > time) {
                 force.y /= 2.0f;
             }
             senderRigidbody.AddForce(force);
         }
-        if (opponentRigidbody != null && channelOpponent == null) {
+        if (opponentRigidbody != null && opponentCanceller == null) {
             opponentRigidbody.AddForce(dir * spring_k * springLength(vec.magnitude) * Time.deltaTime);
         }
     }

@@ -99,20 +99,20 @@ public class Test2_HookSecondMain : MonoBehaviour {
 		return collider.GetComponent<Test2_HookCanceller>() != null;
 	}
 
-	void DoHitAction(Collision2D collider) {
-		Vector2 hitPosition = GetHitPosition(collider);
+	void DoHitAction(Collision2D collision) {
+		Vector2 hitPosition = GetHitPosition(collision);
 		Vector3 newHookPosition = new Vector3(hitPosition.x, hitPosition.y, this.transform.position.z);
 		this.transform.position = newHookPosition;
 
-		opponentObject = collider.gameObject;
+		opponentObject = collision.gameObject;
 		fromOpponentPosition = GetFromOpponentPosition(opponentObject, newHookPosition);
 
 		/* 慣性で進むのを止める */
 		rigidbody2D.velocity = new Vector2(0, 0);
 	}
 
-	Vector2 GetHitPosition(Collision2D collider) {
-		Test2_HookLocater hookLocater = collider.gameObject.GetComponent<Test2_HookLocater>();
+	Vector2 GetHitPosition(Collision2D collision) {
+		Test2_HookLocater hookLocater = collision.gameObject.GetComponent<Test2_HookLocater>();
 		if (hookLocater != null) {
 			Vector2 oppPosition = hookLocater.GetPosition();
 			// Steps back from the locater point along the hook's facing by the pivot-to-hookCenter
@@ -125,7 +125,7 @@ public class Test2_HookSecondMain : MonoBehaviour {
 		} else {
 			// With no contact whose otherCollider is this hook, a default ContactPoint2D is
 			// returned.
-			return GetContactPoint(collider, myCollider).point;
+			return GetContactPoint(collision, myCollider).point;
 		}
 	}
 
@@ -135,8 +135,8 @@ public class Test2_HookSecondMain : MonoBehaviour {
 		return opponent.transform.worldToLocalMatrix * (worldPosition - opponent.transform.position);
 	}
 
-	ContactPoint2D GetContactPoint(Collision2D collider, Collider2D myCollider) {
-		foreach (ContactPoint2D contact in collider.contacts) {
+	ContactPoint2D GetContactPoint(Collision2D collision, Collider2D myCollider) {
+		foreach (ContactPoint2D contact in collision.contacts) {
 			if (contact.otherCollider == myCollider) {
 				return contact;
 			}
@@ -155,13 +155,13 @@ public class Test2_HookSecondMain : MonoBehaviour {
 		vectorForce /= vectorForce.magnitude;
 		Rigidbody2D senderRigidbody2D = senderObject.GetComponent<Rigidbody2D>();
 		Rigidbody2D opponentRigidbody2D = opponentObject.GetComponent<Rigidbody2D>();
-		Test2_HookPowerCanceller sc = senderObject.GetComponent<Test2_HookPowerCanceller>();
-		Test2_HookPowerCanceller oc = opponentObject.GetComponent<Test2_HookPowerCanceller>();
+		Test2_HookPowerCanceller senderCanceller = senderObject.GetComponent<Test2_HookPowerCanceller>();
+		Test2_HookPowerCanceller opponentCanceller = opponentObject.GetComponent<Test2_HookPowerCanceller>();
 		// Bodies lacking a Rigidbody2D or carrying Test2_HookPowerCanceller get no force.
-		if (senderRigidbody2D != null && sc == null) {
+		if (senderRigidbody2D != null && senderCanceller == null) {
 			senderRigidbody2D.AddForce(-1f * vectorForce * spring_k * springLength(vectorForceP.magnitude) * Time.deltaTime);
 		}
-		if (opponentRigidbody2D != null && oc == null) {
+		if (opponentRigidbody2D != null && opponentCanceller == null) {
 			opponentRigidbody2D.AddForce(vectorForce * spring_k * springLength(vectorForceP.magnitude) * Time.deltaTime);
 		}
 	}

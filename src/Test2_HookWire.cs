@@ -61,8 +61,8 @@ public class Test2_HookWire : MonoBehaviour {
         return pos;
     }
 
-    public void ResetSender(GameObject g) {
-        senderObject = g;
+    public void ResetSender(GameObject senderHand) {
+        senderObject = senderHand;
     }
 
     [System.Serializable]
