@@ -1,7 +1,7 @@
 /*
  * At Start, asks the shared music manager to play bgmName, or a random pick of bgmName and
- * bgmName2 when both are set. With uwagaki off, it only does this while the manager's AudioSource
- * is silent.
+ * bgmName2 when both are set. With uwagaki off, it only does this while the manager's current
+ * AudioSource is silent.
  */
 using UnityEngine;
 
@@ -12,7 +12,7 @@ public class Test2_BGMSetter : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		if (uwagaki || !SingletonMonoBehaviour<Test2_BGMManager>.Instance.GetComponent<AudioSource>().isPlaying) {
+		if (uwagaki || !SingletonMonoBehaviour<Test2_BGMManager>.Instance.GetBGMSource().isPlaying) {
 			if (this.bgmName != string.Empty) {
 				if (this.bgmName2 == string.Empty) {
 					SingletonMonoBehaviour<Test2_BGMManager>.Instance.PlayBGM(this.bgmName);

@@ -239,6 +239,12 @@ public class SystemTests
 		setter.gameObject.SetActive(true);
 		Host.Frames(2);
 		Assert.Equal("stage", Host.Played[Host.Played.Count - 1].name);
+		Test2_BGMSetter quiet = Host.Object("QuietSetter").AddComponent<Test2_BGMSetter>();
+		quiet.uwagaki = false;
+		quiet.bgmName = "boss";
+		quiet.gameObject.SetActive(true);
+		Host.Frames(2);
+		Assert.Equal("stage", Host.Played[Host.Played.Count - 1].name); // no override while music plays
 
 		GameObject player = null;
 		Host.SceneLoader = name => {
